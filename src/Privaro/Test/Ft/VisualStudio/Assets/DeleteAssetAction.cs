@@ -1,0 +1,75 @@
+using System;
+using System.Windows.Forms;
+
+using Privaro.Test.Ft.Services.Ide;
+using Privaro.Test.Ft.VisualStudio.Cm;
+using Privaro.Test.Ft.VisualStudio.Dialogs;
+using Privaro.Test.Ft.Util;
+
+namespace Privaro.Test.Ft.VisualStudio.Assets
+{
+	/// <summary>
+	/// Action that removes assets from the parent script and deletes assets
+	/// from their owning datastores (and from the parent script, since the settings
+	/// for each asset is stored in the parent script).
+	/// </summary>
+	class DeleteAssetAction
+	{
+		private ScriptAssets scriptAssets;
+		
+		private static FtDebug debug = new FtDebug("delete assest");
+
+		/// <summary>
+		/// Constructor called from AssetView.
+		/// </summary>
+		/// <param name="scriptAssets"></param>
+		public DeleteAssetAction(ScriptAssets scriptAssets)
+		{
+			this.scriptAssets = scriptAssets;
+		}
+
+		/// <summary>
+		/// Must be either an object or a single selected vp.
+		/// Must show a confirmation dialog.
+		/// </summary>
+		public bool Run()
+		{
+			DeleteAssetActionService service = new DeleteAssetActionService(
+				scriptAssets.GetDatastore(),scriptAssets.GetScriptName());
+			service.SetTestObjects(scriptAssets.GetSelectedTestObjectNames());
+			service.SetVPs(scriptAssets.GetSelectedVPNames());
+			service.SetDatapool(scriptAssets.GetSelectedPrivateDatapool());
+
+			UIMessage messenger = new UIMessage();
+			bool bConfirmation = messenger.AskYesNoQuestion(Message.Fmt("vs.deleteassetaction.deleteassets"), service.GetAssets());
+			if (bConfirmation)
+			{
+				string sScriptName = service.GetScriptName();
+				debug.Verbose("In Delete asset action, scipt name is " + sScriptName);
+				// The script must be checked out before its assets change, because asset settings
+				// are stored in the script.
+				CheckoutOnDemandAction  coAction = new CheckoutOnDemandAction( sScriptName);
+				if (coAction.run() == false)
+				{
+					return false;
+				}
+				UIFeedback uiFeedback = new UIFeedback();
+				try
+				{
+					service.DeleteAssets(uiFeedback);
+					// The view refreshes only after a successful delete.
+					scriptAssets.Refresh();
+				}
+				catch (Exception exception)
+				{
+					messenger.ShowThrowableAsError(exception);
+				}
+				finally
+				{
+					uiFeedback.Done();
+				}
+			}
+			return bConfirmation;
+		}
+	}
+}

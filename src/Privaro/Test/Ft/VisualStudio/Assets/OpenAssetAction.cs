@@ -1,0 +1,54 @@
+using System;
+
+using Privaro.Test.Ft.Application;
+using Privaro.Test.Ft.VisualStudio.Dialogs;
+
+namespace Privaro.Test.Ft.VisualStudio.Assets
+{
+	/// <summary>
+	/// Action that opens a window for an action in Studio.
+	/// </summary>
+	class OpenAssetAction
+	{
+		private string datastore;
+		private string filename;
+		private string mapId; // might be null
+		private string script; // can be null
+		
+		public OpenAssetAction(string datastore, string filename, string mapId, string script)
+		{
+			this.datastore = datastore;
+			this.filename = filename;
+			this.mapId = mapId;
+			this.script = script;
+		}
+
+		public void Run()
+		{
+			// The operation is marked started before the edit, so that windows opened by EditFile
+			// are not closed; it is marked completed here only on failure.
+			lock (this)
+			{
+				// Prevent Privaro.Test.Ft.VisualStudio.Events.WindowEventManager from 
+				// closing the windows that are about to be opened
+				privaro_ide.GetIDE().SetOperationStarted();
+				EditFileDelegate();			
+			}
+		}
+
+		private void EditFileDelegate()
+		{
+			privaro_ft_client client = FtClientManager.GetClient(datastore, false);
+			try
+			{
+				client.EditFile(filename, mapId, script);
+			}
+			catch (Exception e)
+			{
+				privaro_ide.GetIDE().SetOperationCompleted();
+				UIMessage messenger = new UIMessage();
+				messenger.ShowThrowableAsError(e);
+			}
+		}
+	}
+}

@@ -1,0 +1,120 @@
+using System;
+using System.IO;
+using System.Resources;
+using System.Windows.Forms;
+using System.Threading;
+
+using EnvDTE;
+
+using Rational.Test.Ft;
+using Rational.Test.Ft.Datapool;
+using Rational.Test.Ft.Ui.WizardDialog;
+using Rational.Test.Ft.Cm;
+using Rational.Test.Ft.Services;
+using Rational.Test.Ft.Services.Ide;
+using Rational.Test.Ft.VisualStudio.Dialogs;
+using Rational.Test.Ft.VisualStudio.Project;
+using Rational.Test.Ft.VisualStudio.Cm;
+using Rational.Test.Ft.Util;
+using Rational.Test.Ft.Script.Impl;
+using Rational.Test.Ft.VisualStudio.Utils;
+using Rational.Test.Ft.Ui;
+
+namespace Rational.Test.Ft.VisualStudio.Script
+{
+    /// <summary>
+    /// Records into the active script, inserting at a valid line near the cursor.
+    /// </summary>
+    class RecordIntoAction
+    {
+        EnvDTE.DTE dte;
+        private int startLine;
+        FileInfo file;
+        private static FtDebug debug = new FtDebug("RecordIntoAction");
+
+        public RecordIntoAction(EnvDTE.DTE dte)
+        {
+            this.dte = dte;
+        }
+
+        public void Run()
+        {
+            UIMessage msgObj = new UIMessage();
+            if (!AppToolService.EnsureAppToolClosed(msgObj, 0) || !EnablerService.EnsureEnablerClosed(msgObj, 0) || !ObjectToolService.EnsureObjectToolClosed(msgObj, 0))
+            {
+                return;
+            }
+
+            Document doc = dte.ActiveDocument;
+
+            TextDocument txtdoc = (TextDocument)doc.Object("TextDocument");
+
+            if (txtdoc != null)
+            {
+                this.startLine = CodeInsert.GetValidInsertionLine(txtdoc);
+
+                // -1 means there is no valid insertion point, so nothing is recorded.
+                if (startLine == -1)
+                    return;
+
+                file = new FileInfo(doc.FullName);
+
+                String project = doc.ProjectItem.ContainingProject.FileName;
+
+                project = new FileInfo(project).Directory.FullName;
+
+                // The project folder acts as the datastore; "C:\p\a\S.vb" in "C:\p" gives script
+                // "a.S".
+                String script = file.FullName.Substring(project.Length);
+
+                script = script.Substring(0, script.Length - file.Extension.Length);
+
+                script = script.Replace(Path.DirectorySeparatorChar.ToString(), ".").Trim(new char[] { '.' });
+
+                // The document is saved and closed before recording changes the file on disk.
+                doc.Close(EnvDTE.vsSaveChanges.vsSaveChangesYes);
+
+                IDEModes modes = IDEModes.GetInstance();
+                rational_ide ide = rational_ide.GetIDE();
+
+                ScriptDefinition sd = ScriptDefinition.Load(ScriptDefinition.GetFile(project, script));
+                String map = sd.GetMapName();
+
+                FileInfo mapFile = null;
+                long mapLength = -1;
+
+                FileManager.GetFileType(FileManager.GetFileSuffix(map));
+                if (map != null && !map.Equals(""))
+                {
+                    mapFile = new FileInfo(project + "\\" + map);
+                }
+                // With no map name the length is 0, so the map is not opened after recording.
+                mapLength = mapFile != null ? mapFile.Length : 0;
+
+                UIMessage dlg = new UIMessage();
+                new RecordIntoService(IDEModes.GetInstance(), dlg, ide).Run(project, script, startLine);
+                // The script is reopened on a separate thread after recording.
+                Thread postRecord = new Thread(new ThreadStart(OpenDelegate));
+                postRecord.Start();
+
+                if (mapLength > 600)
+                    new OpenMapAfterRecordingService(dlg).run(project, script, sd, mapLength);
+            }
+        }
+        private void OpenDelegate()
+        {
+            try
+            {
+                // Opening failures are ignored, but the caret move below still runs on the active
+                // document.
+                dte.OpenFile(EnvDTE.Constants.vsViewKindPrimary, file.FullName).Visible = true;
+            }
+            catch (Exception)
+            {
+
+            }
+
+            ((TextDocument)dte.ActiveDocument.Object("TextDocument")).Selection.GotoLine(startLine, false);
+        }
+    }
+}
