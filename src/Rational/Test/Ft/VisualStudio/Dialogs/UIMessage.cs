@@ -1,12 +1,12 @@
 using System;
 using System.Windows.Forms;
 using EnvDTE;
-using Privaro.Test.Ft.Services.Ide;
-using Privaro.Test.Ft.Util;
+using Rational.Test.Ft.Services.Ide;
+using Rational.Test.Ft.Util;
 
-namespace Privaro.Test.Ft.VisualStudio.Dialogs
+namespace Rational.Test.Ft.VisualStudio.Dialogs
 {
-	internal class UIMessage : Privaro.Test.Ft.Services.Ide.IMessageDialog
+	internal class UIMessage : Rational.Test.Ft.Services.Ide.IMessageDialog
 	{
 		/// <summary>
 		/// caption box title
@@ -48,7 +48,7 @@ namespace Privaro.Test.Ft.VisualStudio.Dialogs
 
 		public bool AskYesNoQuestion(string message, object[] details)
 		{
-            Privaro.Test.Ft.VisualStudio.Dialogs.MessageDetailDialog dlg = new Privaro.Test.Ft.VisualStudio.Dialogs.MessageDetailDialog();
+            Rational.Test.Ft.VisualStudio.Dialogs.MessageDetailDialog dlg = new Rational.Test.Ft.VisualStudio.Dialogs.MessageDetailDialog();
 			dlg.buttonYes.Text = Util.Message.Fmt( "vs.messagedetaildialog.yes" );
 			dlg.buttonNo.Text = Util.Message.Fmt( "vs.messagedetaildialog.no" );
 			dlg.Text = TOOL_TITLE;
@@ -104,21 +104,21 @@ namespace Privaro.Test.Ft.VisualStudio.Dialogs
 		private string CreateMessage(System.Exception exc)
 		{
 			// For remote exceptions the nested message is used. The nested type name is prefixed
-			// when the type is outside com.privaro. or the message is empty. For example, "a.B"
+			// when the type is outside com.rational. or the message is empty. For example, "a.B"
 			// with "failed" gives "a.B\r\nfailed".
 			string message = exc.Message;
-			if( exc is PrivaroTestRemoteException )
+			if( exc is RationalTestRemoteException )
             {
-                string nestedname = ((PrivaroTestRemoteException)exc).GetNestedExceptionName();
-				message = ((PrivaroTestRemoteException)exc).GetNestedExceptionMessage();
-                // Sometimes the original exception is nested in other, non-Privaro Test exceptions.
+                string nestedname = ((RationalTestRemoteException)exc).GetNestedExceptionName();
+				message = ((RationalTestRemoteException)exc).GetNestedExceptionMessage();
+                // Sometimes the original exception is nested in other, non-Rational Test exceptions.
                 // Check for those special cases
-                if (!nestedname.StartsWith("com.privaro.") || message == null || message.Equals(""))
+                if (!nestedname.StartsWith("com.rational.") || message == null || message.Equals(""))
                 {
                     message = nestedname + "\r\n" + message;
                 }
             }
-			else if( !(exc is PrivaroTestException) || message == null || message.Equals("") )
+			else if( !(exc is RationalTestException) || message == null || message.Equals("") )
 	 		{
 				// Other exceptions, or ones with no message, use ToString, which includes the type
 				// and stack trace.

@@ -1,14 +1,14 @@
 using System;
-using Privaro.Test.Ft.Cm;
-using Privaro.Test.Ft.Services;
-using Privaro.Test.Ft.Util;
+using Rational.Test.Ft.Cm;
+using Rational.Test.Ft.Services;
+using Rational.Test.Ft.Util;
 
-namespace Privaro.Test.Ft.VisualStudio.Dialogs
+namespace Rational.Test.Ft.VisualStudio.Dialogs
 {
 	/// <summary>
 	/// action monitor wrapper around the progress feedback form
 	/// </summary>
-	internal class UIFeedbackInternal : Privaro.Test.Ft.Services.IActionMonitor
+	internal class UIFeedbackInternal : Rational.Test.Ft.Services.IActionMonitor
 	{
 		/// <summary>
 		/// private form
@@ -208,7 +208,7 @@ namespace Privaro.Test.Ft.VisualStudio.Dialogs
 				if ( m_form.IsCanceled() )
 				{
 					// Throwing lets long operations unwind from wherever they poll for cancel.
-					throw new PrivaroCMInterruptedException( Message.Fmt( "uifeedback.interrupt" ));
+					throw new RationalCMInterruptedException( Message.Fmt( "uifeedback.interrupt" ));
 				}
 			}
 		}

@@ -3,13 +3,13 @@ using System.Collections;
 using System.IO;
 using System.Windows.Forms;
 
-using Privaro.Test.Ft.VisualStudio.Dialogs;
-using Privaro.Test.Ft.Cm;
-using Privaro.Test.Ft.Services;
-using Privaro.Test.Ft.Util;
-using Privaro.Test.Ft.Script.Impl;
+using Rational.Test.Ft.VisualStudio.Dialogs;
+using Rational.Test.Ft.Cm;
+using Rational.Test.Ft.Services;
+using Rational.Test.Ft.Util;
+using Rational.Test.Ft.Script.Impl;
 
-namespace Privaro.Test.Ft.VisualStudio.Cm
+namespace Rational.Test.Ft.VisualStudio.Cm
 {
 	/// <summary>
 	/// manages all items user has selected
@@ -285,7 +285,7 @@ namespace Privaro.Test.Ft.VisualStudio.Cm
 			{
 				for (int i = 0; i < m_fileList.Count; i++)
 				{
-					// Cancelling through CheckCancel raises PrivaroCMInterruptedException, which
+					// Cancelling through CheckCancel raises RationalCMInterruptedException, which
 					// discards every item gathered so far.
 					DiskObj diskobj = new DiskObj((string)(m_fileList[i]));
 					string sFormat = Message.Fmt("wsw.feedback_lookup", diskobj.GetName());
@@ -340,7 +340,7 @@ namespace Privaro.Test.Ft.VisualStudio.Cm
 					}
 				}
 			} 
-			catch (PrivaroCMInterruptedException)
+			catch (RationalCMInterruptedException)
 			{
 				//
 				// Clear the list as operation has been interrupted

@@ -3,7 +3,7 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-namespace Privaro.Test.Ft.VisualStudio.Dialogs
+namespace Rational.Test.Ft.VisualStudio.Dialogs
 {
 	/// <summary>
 	/// message delivery dialog with a check box

@@ -2,11 +2,11 @@ using System;
 using System.Collections;
 using EnvDTE;
 using VSLangProj;
-using Privaro.Test.Ft.Cm;
-using Privaro.Test.Ft.Util;
+using Rational.Test.Ft.Cm;
+using Rational.Test.Ft.Util;
 using System.Runtime.InteropServices;
 
-namespace Privaro.Test.Ft.VisualStudio.Cm
+namespace Rational.Test.Ft.VisualStudio.Cm
 {
 	/// <summary>
 	/// Summary description for Automation.

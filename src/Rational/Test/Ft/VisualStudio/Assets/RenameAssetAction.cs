@@ -1,12 +1,12 @@
 using System;
 
-using Privaro.Test.Ft.Services.Ide;
-using Privaro.Test.Ft.VisualStudio.Cm;
-using Privaro.Test.Ft.VisualStudio.Dialogs;
+using Rational.Test.Ft.Services.Ide;
+using Rational.Test.Ft.VisualStudio.Cm;
+using Rational.Test.Ft.VisualStudio.Dialogs;
 
 using EnvDTE;
 
-namespace Privaro.Test.Ft.VisualStudio.Assets
+namespace Rational.Test.Ft.VisualStudio.Assets
 {
 	class RenameAssetAction
 	{
@@ -36,7 +36,7 @@ namespace Privaro.Test.Ft.VisualStudio.Assets
 			if (errorMessage != null)
 			{
 				new UIMessage().ShowError(errorMessage);
-				throw new PrivaroTestException(errorMessage);
+				throw new RationalTestException(errorMessage);
 			}
 			UIFeedback uiFeedback = new UIFeedback();
 			try

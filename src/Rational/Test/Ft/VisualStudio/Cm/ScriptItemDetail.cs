@@ -1,8 +1,8 @@
 using System;
-using Privaro.Test.Ft.VisualStudio.Dialogs;
-using Privaro.Test.Ft.Cm;
+using Rational.Test.Ft.VisualStudio.Dialogs;
+using Rational.Test.Ft.Cm;
 
-namespace Privaro.Test.Ft.VisualStudio.Cm
+namespace Rational.Test.Ft.VisualStudio.Cm
 {
 	/// <summary>
 	/// represents a script item 

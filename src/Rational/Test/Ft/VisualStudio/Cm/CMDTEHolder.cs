@@ -1,7 +1,7 @@
 using System;
 using EnvDTE;
 
-namespace Privaro.Test.Ft.VisualStudio.Cm {
+namespace Rational.Test.Ft.VisualStudio.Cm {
     public class CMDTEHolder {
         private DTE m_DTE;
         private static CMDTEHolder m_CMDTEInstance;
@@ -36,7 +36,7 @@ namespace Privaro.Test.Ft.VisualStudio.Cm {
 	public IntPtr GetMainWindowHWnd() {
 	    // Throws when no DTE has been set yet.
 	    if (m_DTE == null) {
-		throw new PrivaroTestException("Unable to complete the current operation because of an internal error.");
+		throw new RationalTestException("Unable to complete the current operation because of an internal error.");
 	    }
 	    return (IntPtr) m_DTE.MainWindow.HWnd;
       }

@@ -3,20 +3,20 @@ using System.Collections;
 using System.Windows.Forms;
 using System.IO;
 
-using Privaro.Test.Ft;
-using Privaro.Test.Ft.Cm;
-using Privaro.Test.Ft.Script;
-using Privaro.Test.Ft.Script.Impl;
-using Privaro.Test.Ft.VisualStudio.Dialogs;
+using Rational.Test.Ft;
+using Rational.Test.Ft.Cm;
+using Rational.Test.Ft.Script;
+using Rational.Test.Ft.Script.Impl;
+using Rational.Test.Ft.VisualStudio.Dialogs;
 
 using EnvDTE;
 using VSLangProj;
 
-using Privaro.Test.Ft.Util;
-using Privaro.Test.Ft.Application;
-using Message = Privaro.Test.Ft.Util.Message;
+using Rational.Test.Ft.Util;
+using Rational.Test.Ft.Application;
+using Message = Rational.Test.Ft.Util.Message;
 
-namespace Privaro.Test.Ft.VisualStudio.Cm
+namespace Rational.Test.Ft.VisualStudio.Cm
 {
     /// <summary>
     /// Shared state and logic for one item of a source-control operation. Its status is the worst
@@ -213,7 +213,7 @@ namespace Privaro.Test.Ft.VisualStudio.Cm
         //-----------------------------------------------------------------------------
 
         public void ShowCancelIfAppropriate(
-            Privaro.Test.Ft.VisualStudio.Dialogs.UIFeedback feedback,
+            Rational.Test.Ft.VisualStudio.Dialogs.UIFeedback feedback,
             CMOperation eOperation)
         {
             //don't show cancel button if the operation is to
@@ -623,7 +623,7 @@ namespace Privaro.Test.Ft.VisualStudio.Cm
             {
                 // Turns source-control errors into the tool's own exception and passes on only the
                 // message.
-                throw new PrivaroTestException(e.Message);
+                throw new RationalTestException(e.Message);
             }
         }
 

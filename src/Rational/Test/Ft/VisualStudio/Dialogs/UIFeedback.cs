@@ -1,17 +1,17 @@
 using System;
 using System.Threading;
-using Privaro.Test.Ft.VisualStudio.Cm;
-using Privaro.Test.Ft.Services;
-using Privaro.Test.Ft.VisualStudio.Dialogs;
+using Rational.Test.Ft.VisualStudio.Cm;
+using Rational.Test.Ft.Services;
+using Rational.Test.Ft.VisualStudio.Dialogs;
 
-namespace Privaro.Test.Ft.VisualStudio.Dialogs
+namespace Rational.Test.Ft.VisualStudio.Dialogs
 {
 	/// <summary>
 	/// Progress monitor whose form lives on its own thread with its own message loop, while calls
 	/// come from the creating thread.
 	/// </summary>
 	[System.Runtime.InteropServices.ComVisible(false)]
-	public class UIFeedback : Privaro.Test.Ft.Services.IActionMonitor
+	public class UIFeedback : Rational.Test.Ft.Services.IActionMonitor
 	{
 		/// <summary>
 		/// Static handoff. WorkerThreadMethod takes no arguments and reads the instance from here,

@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 
-namespace Privaro.Test.Ft.VisualStudio.Dialogs
+namespace Rational.Test.Ft.VisualStudio.Dialogs
 {
 	/// <summary>
 	/// GUI class to generate a progress bar during long running tasks

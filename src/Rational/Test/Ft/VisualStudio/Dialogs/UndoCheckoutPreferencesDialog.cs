@@ -2,9 +2,9 @@ using System;
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Privaro.Test.Ft.Util;
+using Rational.Test.Ft.Util;
 
-namespace Privaro.Test.Ft.VisualStudio.Dialogs
+namespace Rational.Test.Ft.VisualStudio.Dialogs
 {
     /// <summary>
     /// user dialog for undo checkout preference options
@@ -154,7 +154,7 @@ namespace Privaro.Test.Ft.VisualStudio.Dialogs
 
         public void PerformHelp()    
         {
-            privaro_ide rida =  privaro_ide.GetIDE();
+            rational_ide rida =  rational_ide.GetIDE();
             // The Help button and F1 both open this same help topic.
             rida.OpenHelp("Nt_CC_UndoCheckoutOpts.htm");
         }

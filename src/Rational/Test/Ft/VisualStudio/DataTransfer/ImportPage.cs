@@ -3,14 +3,14 @@ using System.IO;
 using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
-using Privaro.Test.Ft.Ui.WizardDialog;
-using Privaro.Test.Ft.VisualStudio;
-using Privaro.Test.Ft.VisualStudio.Dialogs;
-using Privaro.Test.Ft.Application;
-using Privaro.Test.Ft.Util;
-using Message = Privaro.Test.Ft.Util.Message;
+using Rational.Test.Ft.Ui.WizardDialog;
+using Rational.Test.Ft.VisualStudio;
+using Rational.Test.Ft.VisualStudio.Dialogs;
+using Rational.Test.Ft.Application;
+using Rational.Test.Ft.Util;
+using Message = Rational.Test.Ft.Util.Message;
 
-namespace Privaro.Test.Ft.VisualStudio.DataTransfer
+namespace Rational.Test.Ft.VisualStudio.DataTransfer
 {
 	/// <summary>
 	/// Summary description for ImportPage.
@@ -24,7 +24,7 @@ namespace Privaro.Test.Ft.VisualStudio.DataTransfer
 		private String datastore;
 		private ImportPageControl pageControl;
 
-		private const String DESTINATION_NAME_ID = "Privaro.Test.Ft.VisualStudio.DataTransfer.ImportPage.destination";
+		private const String DESTINATION_NAME_ID = "Rational.Test.Ft.VisualStudio.DataTransfer.ImportPage.destination";
 		/// <summary>
 		/// Makes the stored file name load only on the first showing, so a name typed in since is
 		/// not overwritten when the user comes back to this page.
@@ -64,7 +64,7 @@ namespace Privaro.Test.Ft.VisualStudio.DataTransfer
 
 		public override void PerformHelp()
 		{
-			privaro_ide.GetIDE().OpenHelp("ImportProjectItemsPage.htm");
+			rational_ide.GetIDE().OpenHelp("ImportProjectItemsPage.htm");
 		}
 
 		/// <summary>
@@ -308,7 +308,7 @@ namespace Privaro.Test.Ft.VisualStudio.DataTransfer
 		/// </summary>
 		public override bool PerformFinish()
 		{
-			privaro_ide.GetIDE().SetOperationStarted();
+			rational_ide.GetIDE().SetOperationStarted();
 			mainPage.SavePersistentValues();
 			String importFile = mainPage.GetImportFileName();
 			String[] files = importOverwritePage.GetSelectedFilesArray();
@@ -325,15 +325,15 @@ namespace Privaro.Test.Ft.VisualStudio.DataTransfer
 			catch (Exception e)
 			{
 				// The IDE operation state is closed on both the failure and the success path.
-				privaro_ide.GetIDE().SetOperationCompleted();
+				rational_ide.GetIDE().SetOperationCompleted();
 				new UIMessage().ShowThrowableAsErrorDetail(Message.Fmt("vs.importwizard.operation_failed"), e);
 
 				// return false so we can handle the exception in our method above instead of in the caller
 				return false;
 			}
-			privaro_ide.GetIDE().SetOperationCompleted();
+			rational_ide.GetIDE().SetOperationCompleted();
 			// The IDE is refreshed only for the selected files and only after a successful import.
-			privaro_ide.GetIDE().Refresh(files);
+			rational_ide.GetIDE().Refresh(files);
 
 			return true;
 		}
@@ -350,19 +350,19 @@ namespace Privaro.Test.Ft.VisualStudio.DataTransfer
 					// "C:\ds" gives "pkg.Test1".
 					String testName = item.FullName.Substring(datastore.Length);
 					testName = testName.Substring(0, testName.Length - item.Extension.Length).Replace("\\", ".").Trim(new char[] { '.' });
-					Privaro.Test.Ft.Cm.CMScriptTransaction cmScriptTransaction = new Privaro.Test.Ft.Cm.CMScriptTransaction(Script.Impl.ScriptDefinition.Load(datastore, testName));
-					cmScriptTransaction.Remove(Privaro.Test.Ft.Cm.CMBaseTransaction.REMOVE_KEEP);
+					Rational.Test.Ft.Cm.CMScriptTransaction cmScriptTransaction = new Rational.Test.Ft.Cm.CMScriptTransaction(Script.Impl.ScriptDefinition.Load(datastore, testName));
+					cmScriptTransaction.Remove(Rational.Test.Ft.Cm.CMBaseTransaction.REMOVE_KEEP);
 				}else if (item.FullName.StartsWith(datastore + "_logs\\")) {
 					try {
 						foreach (FileInfo f in item.Directory.GetFiles()) {
-							new Privaro.Test.Ft.Cm.CMFileTransaction(f.FullName).CheckoutIfNecessary("", false, false);
+							new Rational.Test.Ft.Cm.CMFileTransaction(f.FullName).CheckoutIfNecessary("", false, false);
 						}
 					}catch (System.Exception) {
 					}
 				}
 				else
 				{
-					new Privaro.Test.Ft.Cm.CMFileTransaction(item.FullName).CheckoutIfNecessary("", false, false);
+					new Rational.Test.Ft.Cm.CMFileTransaction(item.FullName).CheckoutIfNecessary("", false, false);
 				}
 			}
 		}

@@ -1,10 +1,10 @@
 using System;
 using System.Collections;
-using Privaro.Test.Ft.Cm;
-using Privaro.Test.Ft.Script.Impl;
-using Privaro.Test.Ft.Util;
+using Rational.Test.Ft.Cm;
+using Rational.Test.Ft.Script.Impl;
+using Rational.Test.Ft.Util;
 
-namespace Privaro.Test.Ft.VisualStudio.Cm
+namespace Rational.Test.Ft.VisualStudio.Cm
 {
 	/// <summary>
 	/// searches for scripts that are using the same object map as the 

@@ -1,12 +1,12 @@
 using System;
 using System.Windows.Forms;
 
-using Privaro.Test.Ft.Services.Ide;
-using Privaro.Test.Ft.VisualStudio.Cm;
-using Privaro.Test.Ft.VisualStudio.Dialogs;
-using Privaro.Test.Ft.Util;
+using Rational.Test.Ft.Services.Ide;
+using Rational.Test.Ft.VisualStudio.Cm;
+using Rational.Test.Ft.VisualStudio.Dialogs;
+using Rational.Test.Ft.Util;
 
-namespace Privaro.Test.Ft.VisualStudio.Assets
+namespace Rational.Test.Ft.VisualStudio.Assets
 {
 	/// <summary>
 	/// Action that removes assets from the parent script and deletes assets

@@ -1,9 +1,9 @@
 using System;
 
-using Privaro.Test.Ft.Application;
-using Privaro.Test.Ft.VisualStudio.Dialogs;
+using Rational.Test.Ft.Application;
+using Rational.Test.Ft.VisualStudio.Dialogs;
 
-namespace Privaro.Test.Ft.VisualStudio.Assets
+namespace Rational.Test.Ft.VisualStudio.Assets
 {
 	/// <summary>
 	/// Action that opens a window for an action in Studio.
@@ -29,23 +29,23 @@ namespace Privaro.Test.Ft.VisualStudio.Assets
 			// are not closed; it is marked completed here only on failure.
 			lock (this)
 			{
-				// Prevent Privaro.Test.Ft.VisualStudio.Events.WindowEventManager from 
+				// Prevent Rational.Test.Ft.VisualStudio.Events.WindowEventManager from 
 				// closing the windows that are about to be opened
-				privaro_ide.GetIDE().SetOperationStarted();
+				rational_ide.GetIDE().SetOperationStarted();
 				EditFileDelegate();			
 			}
 		}
 
 		private void EditFileDelegate()
 		{
-			privaro_ft_client client = FtClientManager.GetClient(datastore, false);
+			rational_ft_client client = FtClientManager.GetClient(datastore, false);
 			try
 			{
 				client.EditFile(filename, mapId, script);
 			}
 			catch (Exception e)
 			{
-				privaro_ide.GetIDE().SetOperationCompleted();
+				rational_ide.GetIDE().SetOperationCompleted();
 				UIMessage messenger = new UIMessage();
 				messenger.ShowThrowableAsError(e);
 			}

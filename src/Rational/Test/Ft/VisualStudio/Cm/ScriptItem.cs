@@ -3,14 +3,14 @@ using System.Collections;
 using System.IO;
 using System.Threading;
 
-using Privaro.Test.Ft.VisualStudio.Dialogs;
-using Privaro.Test.Ft.Application;
-using Privaro.Test.Ft.Cm;
-using Privaro.Test.Ft.Script.Impl;
-using Privaro.Test.Ft.Services;
-using Privaro.Test.Ft.Util;
+using Rational.Test.Ft.VisualStudio.Dialogs;
+using Rational.Test.Ft.Application;
+using Rational.Test.Ft.Cm;
+using Rational.Test.Ft.Script.Impl;
+using Rational.Test.Ft.Services;
+using Rational.Test.Ft.Util;
 
-namespace Privaro.Test.Ft.VisualStudio.Cm
+namespace Rational.Test.Ft.VisualStudio.Cm
 {	
 	/// <summary>
 	/// represents an item whose type is script
@@ -142,9 +142,9 @@ namespace Privaro.Test.Ft.VisualStudio.Cm
 			}
 			catch (ClearCaseException e)
 			{
-				// Callers see a PrivaroTestException carrying only the message of the ClearCase
+				// Callers see a RationalTestException carrying only the message of the ClearCase
 				// error.
-				throw new PrivaroTestException(e.Message);
+				throw new RationalTestException(e.Message);
 			}
 			finally
 			{

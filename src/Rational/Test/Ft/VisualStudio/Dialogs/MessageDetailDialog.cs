@@ -3,7 +3,7 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-namespace Privaro.Test.Ft.VisualStudio.Dialogs
+namespace Rational.Test.Ft.VisualStudio.Dialogs
 {
 	/// <summary>
 	/// This dlg is used to deliver messages with additional details in a listbox.

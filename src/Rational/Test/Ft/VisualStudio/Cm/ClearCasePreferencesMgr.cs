@@ -1,8 +1,8 @@
-using Privaro.Test.Ft.Util;
-using Privaro.Test.Ft.Cm;
-using Privaro.Test.Ft.VisualStudio.Dialogs;
+using Rational.Test.Ft.Util;
+using Rational.Test.Ft.Cm;
+using Rational.Test.Ft.VisualStudio.Dialogs;
 
-namespace Privaro.Test.Ft.VisualStudio.Cm
+namespace Rational.Test.Ft.VisualStudio.Cm
 {   
 	/// <summary>
 	/// this class records user's preference setting for clearcase related UI dialogs

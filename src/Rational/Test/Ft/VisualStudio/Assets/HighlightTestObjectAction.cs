@@ -1,10 +1,10 @@
 using System;
 
-using Privaro.Test.Ft.Application;
-using Privaro.Test.Ft.Services.Ide;
-using Privaro.Test.Ft.VisualStudio.Dialogs;
+using Rational.Test.Ft.Application;
+using Rational.Test.Ft.Services.Ide;
+using Rational.Test.Ft.VisualStudio.Dialogs;
 
-namespace Privaro.Test.Ft.VisualStudio.Assets
+namespace Rational.Test.Ft.VisualStudio.Assets
 {
 	/// <summary>
 	/// Action that launches "Find in VP Map" from the IDE through Studio.
@@ -31,7 +31,7 @@ namespace Privaro.Test.Ft.VisualStudio.Assets
 		{
 			UIMessage messenger = new UIMessage();
 			new HighlightService(
-				privaro_ide.GetIDE(), 
+				rational_ide.GetIDE(), 
 				messenger).Run(this.datastore, scriptName, testObjectName);
 		}
 	}

@@ -1,13 +1,13 @@
 using System;
 using System.IO;
 using System.Windows.Forms;
-using Privaro.Test.Ft.Util;
-using Privaro.Test.Ft.Cm;
-using Privaro.Test.Ft.Script.Impl;
+using Rational.Test.Ft.Util;
+using Rational.Test.Ft.Cm;
+using Rational.Test.Ft.Script.Impl;
 using System.Runtime.InteropServices;
-using Message = Privaro.Test.Ft.Util.Message;
+using Message = Rational.Test.Ft.Util.Message;
 
-namespace Privaro.Test.Ft.VisualStudio.Cm
+namespace Rational.Test.Ft.VisualStudio.Cm
 {
   /// <summary>
   /// Summary description for CheckoutOnDemandAction.

@@ -1,11 +1,11 @@
 using System;
 
-using Privaro.Test.Ft.Services.Ide;
-using Privaro.Test.Ft.VisualStudio.Script;
+using Rational.Test.Ft.Services.Ide;
+using Rational.Test.Ft.VisualStudio.Script;
 
 using EnvDTE;
 
-namespace Privaro.Test.Ft.VisualStudio.Assets
+namespace Rational.Test.Ft.VisualStudio.Assets
 {
 	/// <summary>
 	/// Action that inserts assets to script based on user input.
