@@ -15,6 +15,7 @@ using Rational.Test.Ft.VisualStudio;
 using Rational.Test.Ft.VisualStudio.Cm;
 
 using EnvDTE;
+using Message = Rational.Test.Ft.Util.Message;
 // Make sure teh weird namespaces always work. Wixtomsbuild has a local override.
 namespace WixToMSBuild.VSIP.Project 
 {}

@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 using EnvDTE;
-using Rational.Test.Ft.VisualStudio.Debugger;
 
 namespace Rational.Test.Ft.VisualStudio
 {

@@ -28,9 +28,7 @@ using Rational.Test.Ft.VisualStudio.Cm;
 using Rational.Test.Ft.VisualStudio.Log;
 using Rational.Test.Ft.VisualStudio.Folder;
 using Rational.Test.Ft.Vp.Impl;
-using Rational.Test.Ft.VisualStudio.Data;
 using Rational.Test.Ft.Datapool.Access;
-using Rational.Test.Ft.VisualStudio.Settings;
 using Rational.Test.Ft.Ui;
 using Rational.Test.Ft.Util;
 

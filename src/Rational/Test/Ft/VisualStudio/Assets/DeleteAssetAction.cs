@@ -5,6 +5,7 @@ using Rational.Test.Ft.Services.Ide;
 using Rational.Test.Ft.VisualStudio.Cm;
 using Rational.Test.Ft.VisualStudio.Dialogs;
 using Rational.Test.Ft.Util;
+using Message = Rational.Test.Ft.Util.Message;
 
 namespace Rational.Test.Ft.VisualStudio.Assets
 {

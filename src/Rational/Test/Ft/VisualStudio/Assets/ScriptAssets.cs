@@ -11,6 +11,7 @@ using Rational.Test.Ft.VisualStudio.Dp;
 using Rational.Test.Ft.VisualStudio.SuperScript;
 using Rational.Test.Ft.Application;
 using System.Windows.Forms;
+using Message = Rational.Test.Ft.Util.Message;
 
 namespace Rational.Test.Ft.VisualStudio.Assets
 {

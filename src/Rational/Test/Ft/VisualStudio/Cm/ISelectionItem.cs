@@ -1,8 +1,6 @@
 using System;
 using System.Windows.Forms;
 using Rational.Test.Ft.Cm;
-using Rational.Test.Ft.VisualStudio.UI;
-using Rational.Test.Ft.VisualStudio.Cm.SCC;
 using System.Runtime.InteropServices;
 
 namespace Rational.Test.Ft.VisualStudio.Cm

@@ -7,6 +7,7 @@ using System.Runtime.InteropServices;
 using Rational.Test.Ft.VisualStudio;
 using Rational.Test.Ft.Cm;
 using Rational.Test.Ft.Util;
+using Message = Rational.Test.Ft.Util.Message;
 
 namespace Rational.Test.Ft.VisualStudio.Cm
 {

@@ -33,7 +33,7 @@ namespace Rational.Test.Ft.VisualStudio.Cm
 			// When adding to source control, zero-size files are filtered out of the detail list.
 			if (eOperation == CMOperation.ADDTOCM_OPERATION)
 				(list).FilterZeroSize();
-			if (eOperation == CMOperation.CHECKOUT_OPERATION)
+			if (eOperation == CMOperation.UNCHECKOUT_OPERATION)
 				(list).Filter(4);
 			IEnumerator fileListEnum = list.GetEnumerator();
 			while(fileListEnum.MoveNext())

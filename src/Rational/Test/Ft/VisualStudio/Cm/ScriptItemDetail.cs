@@ -18,15 +18,15 @@ namespace Rational.Test.Ft.VisualStudio.Cm
 		}
 
 		/// <summary>
-		/// Checkout and checkin use script-aware lookups; every other operation uses the base
+		/// Uncheckout and checkin use script-aware lookups; every other operation uses the base
 		/// lookup.
 		/// </summary>
 		protected override void LookupAttributes()
 		{
             switch (m_eOperation)
 			{
-			// The checkout case uses the uncheckout lookup.
-			case CMOperation.CHECKOUT_OPERATION:
+			// The uncheckout case uses the script-aware uncheckout lookup.
+			case CMOperation.UNCHECKOUT_OPERATION:
 				LookupScriptUncheckout lookup = new LookupScriptUncheckout(new DiskObj(m_file), m_sDatastoreLocation, m_sScriptName);
 				m_bApply = lookup.ShouldApply();
 				m_ePermission = lookup.GetPermission();

@@ -8,6 +8,7 @@ using Rational.Test.Ft.Cm;
 using Rational.Test.Ft.Services;
 using Rational.Test.Ft.Util;
 using Rational.Test.Ft.Script.Impl;
+using Message = Rational.Test.Ft.Util.Message;
 
 namespace Rational.Test.Ft.VisualStudio.Cm
 {

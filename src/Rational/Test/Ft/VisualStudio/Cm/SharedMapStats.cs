@@ -51,7 +51,7 @@ namespace Rational.Test.Ft.VisualStudio.Cm
 			// or " " when none are.
 			m_sSharedScripts = " ";
 			bool bIsSharedMap = IsSharedMap(m_file);
-			CMState fileState = ClearCase.GetInstance().GetState(m_file.GetPath());
+			ClearCaseState fileState = ClearCase.GetInstance().GetState(m_file.GetPath());
 			if (!fileState.IsCheckedOutSelf())
 			{
                 return;
@@ -73,7 +73,7 @@ namespace Rational.Test.Ft.VisualStudio.Cm
 					string sFilePath = FileManager.GetScriptFile(m_sDatastoreLocation,
 																 sScriptName,
 																 "vb");
-					CMState state = ClearCase.GetInstance().GetState(sFilePath);
+					ClearCaseState state = ClearCase.GetInstance().GetState(sFilePath);
 					if (state.IsCheckedOutSelf())
 					{
 						//

@@ -340,7 +340,7 @@ namespace Rational.Test.Ft.VisualStudio.DataTransfer
 
 		private void CheckOutSelectedAssets(ArrayList selectionList)
 		{
-			Script.Impl.DatastoreDefinition dataStoreDef = Script.Impl.DatastoreDefinition.Get(datastore);
+			Rational.Test.Ft.Script.Impl.DatastoreDefinition dataStoreDef = Rational.Test.Ft.Script.Impl.DatastoreDefinition.Get(datastore);
 			foreach (FileInfo item in (FileInfo[])(selectionList.ToArray(typeof(FileInfo))))
 			{
 				if (dataStoreDef.IsScript(item))
@@ -350,7 +350,7 @@ namespace Rational.Test.Ft.VisualStudio.DataTransfer
 					// "C:\ds" gives "pkg.Test1".
 					String testName = item.FullName.Substring(datastore.Length);
 					testName = testName.Substring(0, testName.Length - item.Extension.Length).Replace("\\", ".").Trim(new char[] { '.' });
-					Rational.Test.Ft.Cm.CMScriptTransaction cmScriptTransaction = new Rational.Test.Ft.Cm.CMScriptTransaction(Script.Impl.ScriptDefinition.Load(datastore, testName));
+					Rational.Test.Ft.Cm.CMScriptTransaction cmScriptTransaction = new Rational.Test.Ft.Cm.CMScriptTransaction(Rational.Test.Ft.Script.Impl.ScriptDefinition.Load(datastore, testName));
 					cmScriptTransaction.Remove(Rational.Test.Ft.Cm.CMBaseTransaction.REMOVE_KEEP);
 				}else if (item.FullName.StartsWith(datastore + "_logs\\")) {
 					try {

@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using EnvDTE;
 using Rational.Test.Ft.Services.Ide;
 using Rational.Test.Ft.Util;
+using Message = Rational.Test.Ft.Util.Message;
 
 namespace Rational.Test.Ft.VisualStudio.Dialogs
 {

@@ -7,7 +7,6 @@ using Rational.Test.Ft.Util;
 using Rational.Test.Ft.Services.Ide;
 using Rational.Test.Ft.Services;
 using Rational.Test.Ft.Script.Impl;
-using Rational.Test.Ft.VisualStudio.Ide;
 using Rational.Test.Ft.VisualStudio.Dialogs;
 
 namespace Rational.Test.Ft.VisualStudio.Dp

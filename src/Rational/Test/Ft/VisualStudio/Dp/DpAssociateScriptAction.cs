@@ -1,6 +1,5 @@
 using EnvDTE;
 using Rational.Test.Ft.Util;
-using Rational.Test.Ft.VisualStudio.Ide;
 using System.Windows.Forms;
 using Rational.Test.Ft.Ui.WizardDialog;
 

@@ -7,7 +7,7 @@ using Rational.Test.Ft.VisualStudio.Cm;
 using Rational.Test.Ft.VisualStudio.Dialogs;
 using Rational.Test.Ft.Script.Impl;
 using Rational.Test.Ft.Ui.WizardDialog;
-using Rational.Test.Ft.VisualStudio.Ide;
+using Message = Rational.Test.Ft.Util.Message;
 
 namespace Rational.Test.Ft.VisualStudio.Dp
 {

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using EnvDTE;
 
 using Rational.Test.Ft.Util;
-using Rational.Test.Ft.VisualStudio.Ide;
 using Rational.Test.Ft.Ui.WizardDialog;
 
 

@@ -10,6 +10,7 @@ using Rational.Test.Ft.Ui.WizardDialog;
 using Rational.Test.Ft.Util;
 using Rational.Test.Ft.VisualStudio.Cm;
 using Rational.Test.Ft.VisualStudio.Dialogs;
+using Message = Rational.Test.Ft.Util.Message;
 
 namespace Rational.Test.Ft.VisualStudio.Dp
 {

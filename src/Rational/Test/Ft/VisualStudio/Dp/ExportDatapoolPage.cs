@@ -7,6 +7,7 @@ using Rational.Test.Ft.Services.Ide;
 using Rational.Test.Ft.Ui;
 using Rational.Test.Ft.Ui.WizardDialog;
 using Rational.Test.Ft.Util;
+using Message = Rational.Test.Ft.Util.Message;
 
 namespace Rational.Test.Ft.VisualStudio.Dp
 {

@@ -14,7 +14,7 @@ namespace Rational.Test.Ft.VisualStudio.Dp
 	/// Summary description for SelectDatapoolDialog.
 	/// The dialog to pick a datapool.
 	/// </summary>
-	internal class SelectDatapoolDialog : System.Windows.Forms.Form
+	internal class SelectDatapoolDialog : System.Windows.Forms.Form, Rational.Test.Ft.VisualStudio.Script.IDatapoolSelector
 	{
 		/// <summary>
 		/// Comparisons against this localized label are exact and case-sensitive.

@@ -1,6 +1,5 @@
 using EnvDTE;
 using Rational.Test.Ft.Util;
-using Rational.Test.Ft.VisualStudio.Cm.InfraVSNET;
 using Rational.Test.Ft.Services;
 using Rational.Test.Ft.Services.Cm.Implementations.File;
 using Rational.Test.Ft.Script.Impl;

@@ -5,7 +5,7 @@ using Rational.Test.Ft.Ui.WizardDialog;
 using System.Windows.Forms;
 using Rational.Test.Ft.Util;
 using Rational.Test.Ft.Services;
-using Rational.Test.Ft.VisualStudio.Exceptions;
+using Message = Rational.Test.Ft.Util.Message;
 
 namespace Rational.Test.Ft.VisualStudio.Launcher
 {

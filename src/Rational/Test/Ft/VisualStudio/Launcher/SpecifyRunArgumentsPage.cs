@@ -7,6 +7,7 @@ using Rational.Test.Ft.Ui;
 using Rational.Test.Ft.Script.Impl;
 using Rational.Test.Ft.Rfc.UiTypes;
 using Rational.Test.Ft.Util;
+using Message = Rational.Test.Ft.Util.Message;
 
 namespace Rational.Test.Ft.VisualStudio.Launcher
 {

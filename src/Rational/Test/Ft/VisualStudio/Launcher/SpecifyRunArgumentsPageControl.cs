@@ -4,9 +4,9 @@ using System.Data;
 using System.IO;
 using System.Windows.Forms;
 using Rational.Test.Ft.Util;
-using Rational.Test.Ft.VisualStudio.Engines;
 using Rational.Test.Ft.VisualStudio.Dialogs;
 using com.ibm.rational.test.lt.arm;
+using Message = Rational.Test.Ft.Util.Message;
 
 namespace Rational.Test.Ft.VisualStudio.Launcher
 {

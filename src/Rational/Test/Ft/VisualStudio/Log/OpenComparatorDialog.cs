@@ -6,8 +6,8 @@ using Rational.Test.Ft.Vp.Impl;
 using Rational.Test.Ft.Sys;
 using Rational.Test.Ft.Util;
 using Rational.Test.Ft.Services;
-using Rational.Test.Ft.VisualStudio.Exceptions;
 using Rational.Test.Ft.VisualStudio.Dialogs;
+using Message = Rational.Test.Ft.Util.Message;
 
 /**
 * Used to resolve differences for a VP.

@@ -10,6 +10,7 @@ using Rational.Test.Ft.Services;
 using Rational.Test.Ft.Ui.WizardDialog;
 using Rational.Test.Ft.Util;
 using Rational.Test.Ft.Ui;
+using Message = Rational.Test.Ft.Util.Message;
 
 namespace Rational.Test.Ft.VisualStudio.Map
 {

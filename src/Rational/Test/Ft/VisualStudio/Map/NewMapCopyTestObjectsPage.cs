@@ -14,6 +14,7 @@ namespace Rational.Test.Ft.VisualStudio.Map
 	using Rational.Test.Ft.Script;
 	using Rational.Test.Ft.Script.Impl;
 	using Rational.Test.Ft.VisualStudio;
+	using Message = Rational.Test.Ft.Util.Message;
 
 	/// <summary>
 	/// Code-behind for the first page of the new map wizard.  Lets the user 

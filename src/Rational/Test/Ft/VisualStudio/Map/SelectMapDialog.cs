@@ -8,11 +8,12 @@ namespace Rational.Test.Ft.VisualStudio.Map
 	using System.Windows.Forms;
 	using Rational.Test.Ft.Cm;
 	using Rational.Test.Ft.Script.Impl;
+	using Message = Rational.Test.Ft.Util.Message;
 
 	/// <summary>
 	/// The Select map dialog.
 	/// </summary>
-	internal class SelectMapDialog : Form
+	internal class SelectMapDialog : Form, Rational.Test.Ft.VisualStudio.Script.IMapSelector
 	{
         private System.Windows.Forms.ListView listViewMaps;
         private System.Windows.Forms.TextBox textBoxMapName;

@@ -12,6 +12,7 @@ using Rational.Test.Ft.Vhdc;
 using Rational.Test.Ft.VisualStudio.Cm;
 using Rational.Test.Ft.VisualStudio.Dialogs;
 using Rational.Test.Ft.Cm;
+using Message = Rational.Test.Ft.Util.Message;
 
 namespace Rational.Test.Ft.VisualStudio.Project
 {

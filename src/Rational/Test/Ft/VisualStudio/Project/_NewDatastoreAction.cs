@@ -8,6 +8,7 @@ using Rational.Test.Ft.VisualStudio.Script;
 using WixToMSBuild.VSIP.Project;
 using Rational.Test.Ft.VisualStudio.Dialogs;
 using Rational.Test.Ft.Services.Ide;
+using Message = Rational.Test.Ft.Util.Message;
 
 namespace Rational.Test.Ft.VisualStudio.Project 
 {

@@ -100,7 +100,7 @@ namespace Rational.Test.Ft.VisualStudio.Script {
 		} catch(Exception e) {
       	 	// Exceptions are only written to the console, and whatever retVal holds at that point
       	 	// is returned.
-      	 	Console.WriteLine(e.ToString());
+      	 	System.Console.WriteLine(e.ToString());
       	}
       	
         // Non-recorded VPs are prefixed with a test object call. For example, "Button1" gives

@@ -14,7 +14,7 @@ using Rational.Test.Ft.VisualStudio.Project;
 using Rational.Test.Ft.VisualStudio.Cm;
 using Rational.Test.Ft.Util;
 using Rational.Test.Ft.Script.Impl;
-using Rational.Test.Ft.VisualStudio.Utils;
+using Message = Rational.Test.Ft.Util.Message;
 
 namespace Rational.Test.Ft.VisualStudio.Script
 {

@@ -11,6 +11,7 @@ using Rational.Test.Ft.Util;
 using Rational.Test.Ft.Cm;
 using Rational.Test.Ft.Script.Impl;
 using Rational.Test.Ft.Ui;
+using Message = Rational.Test.Ft.Util.Message;
 
 namespace Rational.Test.Ft.VisualStudio.Script
 {

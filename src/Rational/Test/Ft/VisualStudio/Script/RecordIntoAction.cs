@@ -17,7 +17,6 @@ using Rational.Test.Ft.VisualStudio.Project;
 using Rational.Test.Ft.VisualStudio.Cm;
 using Rational.Test.Ft.Util;
 using Rational.Test.Ft.Script.Impl;
-using Rational.Test.Ft.VisualStudio.Utils;
 using Rational.Test.Ft.Ui;
 
 namespace Rational.Test.Ft.VisualStudio.Script
@@ -94,7 +93,7 @@ namespace Rational.Test.Ft.VisualStudio.Script
                 UIMessage dlg = new UIMessage();
                 new RecordIntoService(IDEModes.GetInstance(), dlg, ide).Run(project, script, startLine);
                 // The script is reopened on a separate thread after recording.
-                Thread postRecord = new Thread(new ThreadStart(OpenDelegate));
+                System.Threading.Thread postRecord = new System.Threading.Thread(new ThreadStart(OpenDelegate));
                 postRecord.Start();
 
                 if (mapLength > 600)

@@ -10,6 +10,7 @@ using Rational.Test.Ft.Util;
 using Rational.Test.Ft.VisualStudio.Project;
 using Rational.Test.Ft.Ui;
 using Rational.Test.Ft.Script.Impl;
+using Message = Rational.Test.Ft.Util.Message;
 
 namespace Rational.Test.Ft.VisualStudio.Script
 {

@@ -6,7 +6,7 @@ namespace Rational.Test.Ft.VisualStudio.SuperScript {
   /// <summary>
   /// Summary description for SelectHelperSuperclassDialog.
   /// </summary>
-  internal class SelectHelperSuperclassDialog : System.Windows.Forms.Form {
+  internal class SelectHelperSuperclassDialog : System.Windows.Forms.Form, Rational.Test.Ft.VisualStudio.Script.IHelperSelector {
     private System.Windows.Forms.ListView listViewClasses;
 
     private System.Windows.Forms.TextBox textBoxClassName;

@@ -1,0 +1,9 @@
+using System;
+
+namespace Eclipse.Hyades.Execution.Runtime.Datapool
+{
+	public interface IDatapoolVariable
+	{
+		string GetName();
+	}
+}

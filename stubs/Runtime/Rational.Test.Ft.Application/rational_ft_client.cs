@@ -1,0 +1,31 @@
+using System;
+
+namespace Rational.Test.Ft.Application
+{
+	public class rational_ft_client : FtClient
+	{
+		public void RecreateHelper(string dir) { throw new System.NotImplementedException(); }
+		public void EditFile(string filename, string mapId, string script) { throw new System.NotImplementedException(); }
+		public void FontChange() { throw new System.NotImplementedException(); }
+		public void EditApplications(string arg0, bool arg1) { throw new System.NotImplementedException(); }
+		public void RunTestObjectInspectorTool(bool arg0) { throw new System.NotImplementedException(); }
+		public int GetDefaultEnvironmentsCount() { throw new System.NotImplementedException(); }
+		public string EnableNextDefaultEnvironment() { throw new System.NotImplementedException(); }
+		public void EnableDefaultJRE() { throw new System.NotImplementedException(); }
+		public void EnableEnvironment(string arg0, bool arg1) { throw new System.NotImplementedException(); }
+		public void editObjectLibrary(bool arg0) { throw new System.NotImplementedException(); }
+		public void CreateDataset(string datastore, string fullName) { throw new System.NotImplementedException(); }
+		public void OpenDataset(string datapoolName) { throw new System.NotImplementedException(); }
+		public void CreateMap(object arg0, string targetFile) { throw new System.NotImplementedException(); }
+		public void CombineMaps(string targetFile, string[] exceptions, bool bReconnect) { throw new System.NotImplementedException(); }
+		public void CreateUtilityClass(string className, string lang) { throw new System.NotImplementedException(); }
+		public void ImportFiles(string importFile, string datastore, string[] files) { throw new System.NotImplementedException(); }
+		public void CreateHelperSuperclass(string className, string lang) { throw new System.NotImplementedException(); }
+		public bool ValidateDataTransferFile(string importFile) { throw new System.NotImplementedException(); }
+		public string[] GetMatchingDataTransferFiles(string datastore, string tempDir) { throw new System.NotImplementedException(); }
+		public void ExportFiles(string[] datastores, string[] files, string file) { throw new System.NotImplementedException(); }
+		public int GetDatasetColumnCount(string datasetFileName) { throw new System.NotImplementedException(); }
+		public string GetDatasetColumnName(string datasetFileName, int i) { throw new System.NotImplementedException(); }
+		public void SaveDisplays(string[] filename) { throw new System.NotImplementedException(); }
+	}
+}

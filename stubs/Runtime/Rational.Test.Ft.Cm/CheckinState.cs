@@ -1,0 +1,11 @@
+using System;
+
+namespace Rational.Test.Ft.Cm
+{
+	public class CheckinState
+	{
+		public static CheckinState GetInstance() { throw new System.NotImplementedException(); }
+		public int GetState() { throw new System.NotImplementedException(); }
+		public void SetState(int arg0) { throw new System.NotImplementedException(); }
+	}
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Rational.Test.Ft.Cm
+{
+	public class ClearCaseException : System.Exception
+	{
+		public ClearCaseException(string message) { }
+	}
+}

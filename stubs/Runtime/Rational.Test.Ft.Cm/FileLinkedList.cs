@@ -1,0 +1,10 @@
+using System;
+
+namespace Rational.Test.Ft.Cm
+{
+	public class FileLinkedList : System.Collections.ArrayList
+	{
+		public void Filter(int arg0) { throw new System.NotImplementedException(); }
+		public void FilterZeroSize() { throw new System.NotImplementedException(); }
+	}
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace Rational.Test.Ft.Cm
+{
+	public interface IFileContent
+	{
+	}
+}

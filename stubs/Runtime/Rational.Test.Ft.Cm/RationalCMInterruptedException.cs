@@ -1,0 +1,9 @@
+using System;
+
+namespace Rational.Test.Ft.Cm
+{
+	public class RationalCMInterruptedException : System.Exception
+	{
+		public RationalCMInterruptedException(object fmt) { }
+	}
+}

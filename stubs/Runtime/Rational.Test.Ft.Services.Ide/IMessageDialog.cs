@@ -1,0 +1,9 @@
+using System;
+
+namespace Rational.Test.Ft.Services.Ide
+{
+	public interface IMessageDialog
+	{
+		void ShowWarning(string toString);
+	}
+}

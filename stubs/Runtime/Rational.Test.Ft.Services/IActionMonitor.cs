@@ -1,0 +1,13 @@
+using System;
+
+namespace Rational.Test.Ft.Services
+{
+	public interface IActionMonitor
+	{
+		void Worked(int monitorIncrement);
+		void SetItemCount(int count, int arg1);
+		void Verbose(string sFormat);
+		void CheckCancel();
+		void Done();
+	}
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Rational.Test.Ft.Services
+{
+	public class OptionDefinitionJava : MergedOption
+	{
+		public object GetDefaultValue() { throw new System.NotImplementedException(); }
+	}
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace Rational.Test.Ft.Services
+{
+	public class TestManagerException : System.Exception
+	{
+	}
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Rational.Test.Ft.Services
+{
+	public interface ide
+	{
+		void OpenHelp(string arg0);
+	}
+}

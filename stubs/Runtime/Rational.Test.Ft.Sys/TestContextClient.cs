@@ -1,0 +1,9 @@
+using System;
+
+namespace Rational.Test.Ft.Sys
+{
+	public class TestContextClient
+	{
+		public static void Create() { throw new System.NotImplementedException(); }
+	}
+}
