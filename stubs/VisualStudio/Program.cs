@@ -1,10 +1,97 @@
-// Stand-in for Visual Studio, the host that loads the add-in. Filled by the start issue.
+// The stand-in Visual Studio (not the real host) and the host's part: it opens the solution
+// folder named on the command line, creates the add-in's RftNet and calls Init, then reads
+// calls, one a line ("MethodName arg1 arg2 ...", quotes around an argument with spaces),
+// invokes each on that RftNet and prints its result and out parameters. At the end of input
+// it calls Terminate.
+using System;
+using System.Collections;
+using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Text.RegularExpressions;
+using Rational.Test.Ft.VisualStudio;
+
+[assembly: InternalsVisibleTo("Tests")]
+
 namespace VisualStudio
 {
 	internal static class Program
 	{
-		private static void Main(string[] args)
+		[STAThread]
+		private static int Main(string[] args)
 		{
+			if (args.Length != 1)
+			{
+				Console.Error.WriteLine("usage: devenv.exe <solution-folder>");
+				return 2;
+			}
+			StandInDte dte = new StandInDte(args[0], Console.Out);
+			RftNet rft = new RftNet();
+			rft.Init(dte.Api);
+			string line;
+			while ((line = Console.ReadLine()) != null)
+			{
+				if (line.Trim().Length > 0)
+					Console.WriteLine(Call(rft, line));
+			}
+			rft.Terminate();
+			return 0;
+		}
+
+		/// <summary>
+		/// Invokes one typed call and tells what it gave.
+		/// </summary>
+		public static string Call(object target, string line)
+		{
+			ArrayList words = new ArrayList();
+			foreach (Match m in Regex.Matches(line, "\"([^\"]*)\"|(\\S+)"))
+				words.Add(m.Groups[1].Success ? m.Groups[1].Value : m.Groups[2].Value);
+			string name = (string)words[0];
+			words.RemoveAt(0);
+			foreach (MethodInfo method in target.GetType().GetMethods())
+			{
+				ParameterInfo[] parameters = method.GetParameters();
+				int inCount = 0;
+				foreach (ParameterInfo p in parameters)
+					if (!p.IsOut) inCount++;
+				if (method.Name != name || inCount != words.Count)
+					continue;
+				object[] values = new object[parameters.Length];
+				int next = 0;
+				for (int i = 0; i < parameters.Length; i++)
+					if (!parameters[i].IsOut)
+						values[i] = Convert((string)words[next++], parameters[i].ParameterType);
+				try
+				{
+					object result = method.Invoke(target, values);
+					string text = method.ReturnType == typeof(void) ? "ok" : "=> " + Show(result);
+					for (int i = 0; i < parameters.Length; i++)
+						if (parameters[i].IsOut || parameters[i].ParameterType.IsByRef)
+							text += Environment.NewLine + parameters[i].Name + " = " + Show(values[i]);
+					return text;
+				}
+				catch (TargetInvocationException e)
+				{
+					return "error: " + e.InnerException.GetType().Name + ": " + e.InnerException.Message;
+				}
+			}
+			return "error: no method " + name + " with " + words.Count + " arguments";
+		}
+
+		private static object Convert(string word, Type type)
+		{
+			if (type.IsByRef)
+				type = type.GetElementType();
+			if (word == "null" && !type.IsValueType)
+				return null;
+			if (type.IsEnum)
+				return Enum.Parse(type, word, true);
+			return System.Convert.ChangeType(word, type, System.Globalization.CultureInfo.InvariantCulture);
+		}
+
+		private static string Show(object value)
+		{
+			return value == null ? "null" : value.ToString();
 		}
 	}
 }

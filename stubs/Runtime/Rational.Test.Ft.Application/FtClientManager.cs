@@ -1,14 +1,57 @@
 using System;
+using System.Collections;
 
 namespace Rational.Test.Ft.Application
 {
+	/// <summary>
+	/// The clients of the test engine, one a datastore ("" for none), made on first use once
+	/// the manager is created.
+	/// </summary>
 	public class FtClientManager
 	{
-		public static Rational.Test.Ft.Application.rational_ft_client GetClient(string projectName, bool arg1) { throw new System.NotImplementedException(); }
-		public static void CreateFtClientManager(object ivoryInstall, object getFTJarPath, string mailslotName, string iDE_TYPE) { throw new System.NotImplementedException(); }
-		public static void Close() { throw new System.NotImplementedException(); }
-		public static System.Collections.IEnumerable GetAllClients() { throw new System.NotImplementedException(); }
-		public static Rational.Test.Ft.Application.rational_ft_client GetClient(string arg0) { throw new System.NotImplementedException(); }
-		public static void CloseClient(string datastoreLocation) { throw new System.NotImplementedException(); }
+		private static Hashtable clients;
+
+		public static void CreateFtClientManager(string ivoryInstall, string jarPath, string mailslot, string ideType)
+		{
+			clients = new Hashtable();
+		}
+
+		public static rational_ft_client GetClient(string datastore)
+		{
+			return GetClient(datastore, true);
+		}
+
+		/// <summary>
+		/// The stand-in has no engine process to start, so startEngine is not used.
+		/// </summary>
+		public static rational_ft_client GetClient(string datastore, bool startEngine)
+		{
+			if (clients == null)
+				throw new InvalidOperationException("The test engine's client manager has not been created.");
+			string key = datastore == null ? "" : datastore;
+			rational_ft_client client = (rational_ft_client)clients[key];
+			if (client == null)
+			{
+				client = new rational_ft_client(key);
+				clients[key] = client;
+			}
+			return client;
+		}
+
+		public static IEnumerable GetAllClients()
+		{
+			return clients == null ? new ArrayList() : new ArrayList(clients.Values);
+		}
+
+		public static void CloseClient(string datastore)
+		{
+			if (clients != null)
+				clients.Remove(datastore);
+		}
+
+		public static void Close()
+		{
+			clients = null;
+		}
 	}
 }

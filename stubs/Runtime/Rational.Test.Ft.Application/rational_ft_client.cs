@@ -1,10 +1,20 @@
+// Stand-in for the test engine, a separate program that is not rebuilt here: the add-in's
+// client of it. It writes the files that a call asks the engine to write; where the real
+// engine lets a person pick something in the application under test, the pick comes from the
+// settings file that the tester writes.
 using System;
 
 namespace Rational.Test.Ft.Application
 {
 	public class rational_ft_client : FtClient
 	{
-		public void RecreateHelper(string dir) { throw new System.NotImplementedException(); }
+		private readonly string datastore;
+
+		public rational_ft_client(string datastore)
+		{
+			this.datastore = datastore;
+		}
+
 		public void EditFile(string filename, string mapId, string script) { throw new System.NotImplementedException(); }
 		public void FontChange() { throw new System.NotImplementedException(); }
 		public void EditApplications(string arg0, bool arg1) { throw new System.NotImplementedException(); }

@@ -1,9 +1,16 @@
 using System;
+using OperatingSystem = Rational.Test.Ft.Sys.OperatingSystem;
 
 namespace Rational.Test.Ft.Services
 {
 	public class FtInstallOptions
 	{
-		public static string GetFtNetReference() { throw new System.NotImplementedException(); }
+		/// <summary>
+		/// The runtime library that scripts reference, in the install folder.
+		/// </summary>
+		public static string GetFtNetReference()
+		{
+			return System.IO.Path.Combine(OperatingSystem.GetIvoryInstall(), "rational_ft.dll");
+		}
 	}
 }

@@ -4,8 +4,25 @@ namespace Rational.Test.Ft.Sys
 {
 	public class OperatingSystem
 	{
-		public static string GetIvoryInstall() { throw new System.NotImplementedException(); }
-		public static object getFTJarPath() { throw new System.NotImplementedException(); }
+		/// <summary>
+		/// The product's install folder: the folder that the setting FT_INSTALL_DIR names, or
+		/// else the folder of this library.
+		/// </summary>
+		public static string GetIvoryInstall()
+		{
+			string folder = Environment.GetEnvironmentVariable("FT_INSTALL_DIR");
+			if (folder == null || folder.Length == 0)
+				folder = System.IO.Path.GetDirectoryName(typeof(OperatingSystem).Assembly.Location);
+			return folder;
+		}
+
+		/// <summary>
+		/// The test engine's library in the install folder.
+		/// </summary>
+		public static string getFTJarPath()
+		{
+			return System.IO.Path.Combine(GetIvoryInstall(), "rational_ft.jar");
+		}
 		public static void Exec(string arg0, string arg1) { throw new System.NotImplementedException(); }
 		public static int GetForegroundLockTimeout() { throw new System.NotImplementedException(); }
 		public static void SetForegroundLockTimeout(int arg0) { throw new System.NotImplementedException(); }

@@ -2,10 +2,31 @@ using System;
 
 namespace Rational.Test.Ft.Sys
 {
+	/// <summary>
+	/// The test context of this process: the objects registered with it and the mailslot name
+	/// under which the process is reached.
+	/// </summary>
 	public class TestContext
 	{
-		public static Rational.Test.Ft.Sys.TestContext GetRunningTestContext() { throw new System.NotImplementedException(); }
-		public static void SetMailslotName(string mailslotName) { throw new System.NotImplementedException(); }
-		public Rational.Test.Ft.Sys.RegisteredObjects GetRegisteredObjects() { throw new System.NotImplementedException(); }
+		private static TestContext running;
+		private static string mailslotName;
+		private readonly RegisteredObjects registeredObjects = new RegisteredObjects();
+
+		public static TestContext GetRunningTestContext()
+		{
+			if (running == null)
+				running = new TestContext();
+			return running;
+		}
+
+		public static void SetMailslotName(string name)
+		{
+			mailslotName = name;
+		}
+
+		public RegisteredObjects GetRegisteredObjects()
+		{
+			return registeredObjects;
+		}
 	}
 }

@@ -2,8 +2,14 @@ using System;
 
 namespace Rational.Test.Ft.Sys
 {
+	/// <summary>
+	/// Joins this process to the test context.
+	/// </summary>
 	public class TestContextClient
 	{
-		public static void Create() { throw new System.NotImplementedException(); }
+		public static void Create()
+		{
+			TestContext.GetRunningTestContext();
+		}
 	}
 }
