@@ -4,6 +4,6 @@ namespace Rational.Test.Ft.Services
 {
 	public interface ide
 	{
-		void OpenHelp(string arg0);
+		void OpenHelp(string topicURL);
 	}
 }

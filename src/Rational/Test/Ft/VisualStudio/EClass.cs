@@ -1,12 +1,15 @@
-using System;
+using Rational.Test.Ft.VisualStudio.Project;
 
 namespace Rational.Test.Ft.VisualStudio
 {
-	public class EClass
+	/// <summary>
+	/// The kinds of item that the host names, as BaseAction's type numbers.
+	/// </summary>
+	internal class EClass
 	{
-		public const int FOLDER = 1;
-		public const int TESTFILE = 2;
-		public const int TESTSCRIPT = 3;
-		public const int TESTDATASTORE = 4;
+		public const int TESTSCRIPT = BaseAction.SCRIPT;
+		public const int TESTFILE = BaseAction.FILE;
+		public const int TESTDATASTORE = BaseAction.PROJECT;
+		public const int FOLDER = BaseAction.DIRECTORY;
 	}
 }
