@@ -19,6 +19,11 @@ namespace Tests
 		public readonly StandInDte Dte;
 		public readonly RftNet Rft = new RftNet();
 
+		static Host()
+		{
+			Environment.SetEnvironmentVariable("FT_PREFERENCES_DIR", Path.Combine(Path.GetTempPath(), "rft-tests", Guid.NewGuid().ToString("N"), "preferences"));
+		}
+
 		public Host()
 		{
 			Folder = Path.Combine(Path.GetTempPath(), "rft-tests", Guid.NewGuid().ToString("N"));

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using Rational.Test.Ft.VisualStudio;
@@ -47,6 +48,13 @@ namespace Tests
 			Type type = typeof(RftNet).Assembly.GetType("Rational.Test.Ft.VisualStudio." + name, true);
 			ConstructorInfo ctor = type.GetConstructors()[0];
 			object[] args = new object[ctor.GetParameters().Length];
+			if (name == "Log.OpenComparatorDialog")
+			{
+				string log = Path.Combine(Path.GetTempPath(), "rft-tests", Guid.NewGuid().ToString("N"));
+				Directory.CreateDirectory(log);
+				File.WriteAllText(Path.Combine(log, "vp1.actual.rftvp"), "");
+				args[0] = log;
+			}
 			return (Control)ctor.Invoke(args);
 		}
 	}

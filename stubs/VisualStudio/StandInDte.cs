@@ -135,7 +135,7 @@ namespace VisualStudio
 			this.content = content;
 		}
 
-		public int HWnd { get { return form == null ? 0 : form.Handle.ToInt32(); } }
+		public IntPtr HWnd { get { return form == null ? IntPtr.Zero : form.Handle; } }
 		public object Object { get { return content; } }
 
 		public bool Visible

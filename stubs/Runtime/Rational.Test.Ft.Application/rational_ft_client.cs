@@ -3,6 +3,10 @@
 // engine lets a person pick something in the application under test, the pick comes from the
 // settings file that the tester writes.
 using System;
+using System.Collections;
+using Rational.Test.Ft.Services;
+using Rational.Test.Ft.Sys;
+using Rational.Test.Ft.Util;
 
 namespace Rational.Test.Ft.Application
 {
@@ -16,7 +20,31 @@ namespace Rational.Test.Ft.Application
 		}
 
 		public void EditFile(string filename, string mapId, string script) { throw new System.NotImplementedException(); }
-		public void FontChange() { throw new System.NotImplementedException(); }
+		/// <summary>
+		/// Takes the fonts of the IDE registered in the test context for the engine's tools and
+		/// stores them in the preferences file "fonts".
+		/// </summary>
+		public void FontChange()
+		{
+			foreach (object registered in TestContext.GetRunningTestContext().GetRegisteredObjects().GetObjects())
+			{
+				ide ide = registered as ide;
+				if (ide == null)
+					continue;
+				Hashtable fonts = new Hashtable();
+				fonts["dialog"] = ide.GetDialogFont();
+				fonts["banner"] = ide.GetBannerFont();
+				fonts["ome"] = ide.GetOMEFont();
+				fonts["vpc"] = ide.GetVPCFont();
+				fonts["vpe"] = ide.GetVPEFont();
+				PreferenceFile file = new PreferenceFile("fonts");
+				Hashtable stored = file.Load();
+				foreach (DictionaryEntry font in fonts)
+					if (font.Value != null)
+						stored[font.Key] = font.Value.ToString();
+				file.Save(stored);
+			}
+		}
 		public void EditApplications(string arg0, bool arg1) { throw new System.NotImplementedException(); }
 		public void RunTestObjectInspectorTool(bool arg0) { throw new System.NotImplementedException(); }
 		public int GetDefaultEnvironmentsCount() { throw new System.NotImplementedException(); }

@@ -1,9 +1,18 @@
 using System;
+using Rational.Test.Ft.Value;
 
 namespace Rational.Test.Ft.Services
 {
+	/// <summary>
+	/// The IDE as the product's services and the test engine reach it.
+	/// </summary>
 	public interface ide
 	{
 		void OpenHelp(string topicURL);
+		FontInfo GetDialogFont();
+		FontInfo GetBannerFont();
+		FontInfo GetOMEFont();
+		FontInfo GetVPCFont();
+		FontInfo GetVPEFont();
 	}
 }

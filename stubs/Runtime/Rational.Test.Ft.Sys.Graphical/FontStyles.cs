@@ -4,8 +4,8 @@ namespace Rational.Test.Ft.Sys.Graphical
 {
 	public class FontStyles
 	{
-		public const int PLAIN = 1;
-		public const int REGULAR = 2;
-		public const int BOLD = 3;
+		public const int PLAIN = 0;
+		public const int REGULAR = PLAIN;
+		public const int BOLD = 1;
 	}
 }

@@ -1,13 +1,60 @@
 using System;
+using System.Windows.Forms;
 
 namespace Rational.Test.Ft.Sys.Graphical
 {
+	/// <summary>
+	/// Window calls on the windows of this process, by handle: show or hide, minimize, maximize
+	/// and restore through WM_SYSCOMMAND, and their state.
+	/// </summary>
 	public class Win32Layer
 	{
-		public static void ShowWindow(System.IntPtr topWindow, int nCmdShow) { throw new System.NotImplementedException(); }
-		public static void SendMessage(System.IntPtr arg0, int wM_SYSCOMMAND, int sC_MINIMIZE, int arg3) { throw new System.NotImplementedException(); }
-		public static bool IsIconic(System.IntPtr hwnd) { throw new System.NotImplementedException(); }
-		public static bool IsWindowVisible(System.IntPtr hWnd) { throw new System.NotImplementedException(); }
-		public static bool IsZoomed(System.IntPtr hWnd) { throw new System.NotImplementedException(); }
+		private const int WM_SYSCOMMAND = 0x0112;
+		private const int SC_MINIMIZE = 0xF020;
+		private const int SC_MAXIMIZE = 0xF030;
+		private const int SC_RESTORE = 0xF120;
+
+		private static Form FormOf(IntPtr hwnd)
+		{
+			return Control.FromHandle(hwnd) as Form;
+		}
+
+		public static void ShowWindow(IntPtr hwnd, int nCmdShow)
+		{
+			Form form = FormOf(hwnd);
+			if (form != null)
+				form.Visible = nCmdShow != NativeConstants.SW_HIDE;
+		}
+
+		public static void SendMessage(IntPtr hwnd, int message, int wParam, int lParam)
+		{
+			Form form = FormOf(hwnd);
+			if (form == null || message != WM_SYSCOMMAND)
+				return;
+			if (wParam == SC_MINIMIZE)
+				form.WindowState = FormWindowState.Minimized;
+			else if (wParam == SC_MAXIMIZE)
+				form.WindowState = FormWindowState.Maximized;
+			else if (wParam == SC_RESTORE)
+				form.WindowState = FormWindowState.Normal;
+		}
+
+		public static bool IsIconic(IntPtr hwnd)
+		{
+			Form form = FormOf(hwnd);
+			return form != null && form.WindowState == FormWindowState.Minimized;
+		}
+
+		public static bool IsZoomed(IntPtr hwnd)
+		{
+			Form form = FormOf(hwnd);
+			return form != null && form.WindowState == FormWindowState.Maximized;
+		}
+
+		public static bool IsWindowVisible(IntPtr hwnd)
+		{
+			Form form = FormOf(hwnd);
+			return form != null && form.Visible;
+		}
 	}
 }

@@ -14,5 +14,10 @@ namespace Rational.Test.Ft.Sys
 		{
 			objects[name] = obj;
 		}
+
+		public ICollection GetObjects()
+		{
+			return objects.Values;
+		}
 	}
 }

@@ -1,28 +1,70 @@
 using System;
+using System.Collections;
+using System.Drawing;
+using Rational.Test.Ft.Util;
 
 namespace Rational.Test.Ft.Ui
 {
+	/// <summary>
+	/// The recorder monitor's settings, one shared instance read from the preferences file
+	/// "ui": time stamps, help on startup, message colors and the message level filter.
+	/// </summary>
 	public class MonitorUIPreferences
 	{
-		public static Rational.Test.Ft.Ui.MonitorUIPreferences GetUIPreferences() { throw new System.NotImplementedException(); }
-		public bool IsIncludeTimeStamp() { throw new System.NotImplementedException(); }
-		public bool IsShowHelpOnStartup() { throw new System.NotImplementedException(); }
-		public System.Drawing.Color GetErrorMessageColor() { throw new System.NotImplementedException(); }
-		public System.Drawing.Color GetWarningMessageColor() { throw new System.NotImplementedException(); }
-		public System.Drawing.Color GetInfoMessageColor() { throw new System.NotImplementedException(); }
-		public int GetMessageLevelFilter() { throw new System.NotImplementedException(); }
-		public void SetShowHelpOnStartup(bool showHelpOnStartup) { throw new System.NotImplementedException(); }
-		public void SetErrorMessageColor(System.Drawing.Color color) { throw new System.NotImplementedException(); }
-		public void SetWarningMessageColor(System.Drawing.Color color) { throw new System.NotImplementedException(); }
-		public void SetInfoMessageColor(System.Drawing.Color color) { throw new System.NotImplementedException(); }
-		public void SetMessageLevelFilter(int messageLevelFilter) { throw new System.NotImplementedException(); }
-		public void Save() { throw new System.NotImplementedException(); }
-		public bool GetIncludeTimeStampDefault() { throw new System.NotImplementedException(); }
-		public bool GetShowHelpOnStartupDefault() { throw new System.NotImplementedException(); }
-		public System.Drawing.Color GetErrorMessageColorDefault() { throw new System.NotImplementedException(); }
-		public System.Drawing.Color GetWarningMessageColorDefault() { throw new System.NotImplementedException(); }
-		public System.Drawing.Color GetInfoMessageColorDefault() { throw new System.NotImplementedException(); }
-		public int GetMessageLevelFilterDefault() { throw new System.NotImplementedException(); }
-		public void SetIncludeTimeStamp(bool includeTimeStampInTheMessage) { throw new System.NotImplementedException(); }
+		private static readonly PreferenceFile file = new PreferenceFile("ui");
+		private static MonitorUIPreferences instance;
+		private readonly Hashtable values;
+
+		private MonitorUIPreferences()
+		{
+			values = file.Load();
+		}
+
+		public static MonitorUIPreferences GetUIPreferences()
+		{
+			if (instance == null)
+				instance = new MonitorUIPreferences();
+			return instance;
+		}
+
+		private string Get(string key, object defaultValue)
+		{
+			string value = (string)values["monitor." + key];
+			return value == null ? defaultValue.ToString() : value;
+		}
+
+		private void Set(string key, object value)
+		{
+			values["monitor." + key] = value.ToString();
+		}
+
+		public void Save()
+		{
+			Hashtable stored = file.Load();
+			foreach (DictionaryEntry entry in values)
+				stored[entry.Key] = entry.Value;
+			file.Save(stored);
+		}
+
+		public bool IsIncludeTimeStamp() { return Boolean.Parse(Get("timestamp", GetIncludeTimeStampDefault())); }
+		public bool IsShowHelpOnStartup() { return Boolean.Parse(Get("help", GetShowHelpOnStartupDefault())); }
+		public Color GetErrorMessageColor() { return PreferenceFile.ToColor(Get("error.color", PreferenceFile.ToText(GetErrorMessageColorDefault()))); }
+		public Color GetWarningMessageColor() { return PreferenceFile.ToColor(Get("warning.color", PreferenceFile.ToText(GetWarningMessageColorDefault()))); }
+		public Color GetInfoMessageColor() { return PreferenceFile.ToColor(Get("info.color", PreferenceFile.ToText(GetInfoMessageColorDefault()))); }
+		public int GetMessageLevelFilter() { return Int32.Parse(Get("level", GetMessageLevelFilterDefault())); }
+
+		public void SetIncludeTimeStamp(bool include) { Set("timestamp", include); }
+		public void SetShowHelpOnStartup(bool show) { Set("help", show); }
+		public void SetErrorMessageColor(Color color) { Set("error.color", PreferenceFile.ToText(color)); }
+		public void SetWarningMessageColor(Color color) { Set("warning.color", PreferenceFile.ToText(color)); }
+		public void SetInfoMessageColor(Color color) { Set("info.color", PreferenceFile.ToText(color)); }
+		public void SetMessageLevelFilter(int level) { Set("level", level); }
+
+		public bool GetIncludeTimeStampDefault() { return false; }
+		public bool GetShowHelpOnStartupDefault() { return true; }
+		public Color GetErrorMessageColorDefault() { return Color.Red; }
+		public Color GetWarningMessageColorDefault() { return Color.FromArgb(255, 128, 0); }
+		public Color GetInfoMessageColorDefault() { return Color.Black; }
+		public int GetMessageLevelFilterDefault() { return 2; }
 	}
 }

@@ -1,10 +1,21 @@
 using System;
+using Rational.Test.Ft.Services;
 
 namespace Rational.Test.Ft.Util
 {
+	/// <summary>
+	/// The current values of options.
+	/// </summary>
 	public class OptionManager
 	{
-		public static bool GetBoolean(string arg0) { throw new System.NotImplementedException(); }
-		public static string GetString(string arg0) { throw new System.NotImplementedException(); }
+		public static bool GetBoolean(string name)
+		{
+			return (bool)MergedOptions.GetOption(name).GetDefaultValue();
+		}
+
+		public static string GetString(string name)
+		{
+			return MergedOptions.GetOption(name).GetDefaultValue().ToString();
+		}
 	}
 }

@@ -2,8 +2,25 @@ using System;
 
 namespace Rational.Test.Ft.Value
 {
+	/// <summary>
+	/// A font: its name, style (FontStyles) and size in points.
+	/// </summary>
 	public class FontInfo
 	{
-		public FontInfo(string font, object pLAIN, int size) { }
+		private readonly string name;
+		private readonly int style;
+		private readonly int size;
+
+		public FontInfo(string name, int style, int size)
+		{
+			this.name = name;
+			this.style = style;
+			this.size = size;
+		}
+
+		public override string ToString()
+		{
+			return name + "," + style + "," + size;
+		}
 	}
 }

@@ -1328,6 +1328,7 @@ namespace Rational.Test.Ft.VisualStudio
             // gives a 10-point bold banner.
             di = new Rational.Test.Ft.Value.FontInfo( name, Rational.Test.Ft.Sys.Graphical.FontStyles.BOLD, size + 1 );
             ide.SetBannerFont( di );
+            ide.FontChange();
         }
 
         /// <summary>
@@ -1339,6 +1340,7 @@ namespace Rational.Test.Ft.VisualStudio
         {
             Rational.Test.Ft.Value.FontInfo di = new Rational.Test.Ft.Value.FontInfo( name, Rational.Test.Ft.Sys.Graphical.FontStyles.REGULAR, size );
             rational_ide.GetIDE().SetOMEFont( di );
+            rational_ide.GetIDE().FontChange();
         }
 
         /// <summary>
@@ -1350,6 +1352,7 @@ namespace Rational.Test.Ft.VisualStudio
         {
             Rational.Test.Ft.Value.FontInfo di = new Rational.Test.Ft.Value.FontInfo( name, Rational.Test.Ft.Sys.Graphical.FontStyles.REGULAR, size );
             rational_ide.GetIDE().SetVPEFont( di );
+            rational_ide.GetIDE().FontChange();
         }
 
         /// <summary>
@@ -1361,6 +1364,7 @@ namespace Rational.Test.Ft.VisualStudio
         {
             Rational.Test.Ft.Value.FontInfo di = new Rational.Test.Ft.Value.FontInfo( name, Rational.Test.Ft.Sys.Graphical.FontStyles.REGULAR, size );
             rational_ide.GetIDE().SetVPCFont( di );
+            rational_ide.GetIDE().FontChange();
         }
 
         /// <summary>
