@@ -5,7 +5,6 @@
 using System;
 using System.Collections;
 using Rational.Test.Ft.Services;
-using Rational.Test.Ft.Sys;
 using Rational.Test.Ft.Util;
 
 namespace Rational.Test.Ft.Application
@@ -26,25 +25,21 @@ namespace Rational.Test.Ft.Application
 		/// </summary>
 		public void FontChange()
 		{
-			foreach (object registered in TestContext.GetRunningTestContext().GetRegisteredObjects().GetObjects())
-			{
-				ide ide = registered as ide;
-				if (ide == null)
-					continue;
-				Hashtable fonts = new Hashtable();
-				fonts["dialog"] = ide.GetDialogFont();
-				fonts["banner"] = ide.GetBannerFont();
-				fonts["ome"] = ide.GetOMEFont();
-				fonts["vpc"] = ide.GetVPCFont();
-				fonts["vpe"] = ide.GetVPEFont();
-				PreferenceFile file = new PreferenceFile("fonts");
-				Hashtable stored = file.Load();
-				foreach (DictionaryEntry font in fonts)
-					if (font.Value != null)
-						stored[font.Key] = font.Value.ToString();
-				file.Save(stored);
-			}
+			ide ide = RegisteredIde.Get();
+			Hashtable fonts = new Hashtable();
+			fonts["dialog"] = ide.GetDialogFont();
+			fonts["banner"] = ide.GetBannerFont();
+			fonts["ome"] = ide.GetOMEFont();
+			fonts["vpc"] = ide.GetVPCFont();
+			fonts["vpe"] = ide.GetVPEFont();
+			PreferenceFile file = new PreferenceFile("fonts");
+			Hashtable stored = file.Load();
+			foreach (DictionaryEntry font in fonts)
+				if (font.Value != null)
+					stored[font.Key] = font.Value.ToString();
+			file.Save(stored);
 		}
+
 		public void EditApplications(string arg0, bool arg1) { throw new System.NotImplementedException(); }
 		public void RunTestObjectInspectorTool(bool arg0) { throw new System.NotImplementedException(); }
 		public int GetDefaultEnvironmentsCount() { throw new System.NotImplementedException(); }

@@ -1,12 +1,57 @@
+// Stand-in for the version-control system, which is not rebuilt here: a small working one over
+// a folder. The state of the elements of a folder is kept beside them in its ".cmstate" file.
 using System;
+using System.IO;
 
 namespace Rational.Test.Ft.Cm
 {
 	public class ClearCase
 	{
-		public static ClearCase GetInstance() { throw new System.NotImplementedException(); }
+		private static ClearCase instance;
+
+		public static ClearCase GetInstance()
+		{
+			if (instance == null)
+				instance = new ClearCase();
+			return instance;
+		}
+
+		/// <summary>
+		/// The state file of the folder that holds a file or folder.
+		/// </summary>
+		internal static string StateFile(string path)
+		{
+			return Path.Combine(Path.GetDirectoryName(Path.GetFullPath(path).TrimEnd(Path.DirectorySeparatorChar)), ".cmstate");
+		}
+
+		/// <summary>
+		/// The state of an element: its version, its checkout ("", "reserved" or "unreserved")
+		/// and whether it is hijacked; null when the path is not under source control.
+		/// </summary>
+		internal static string[] Entry(string path)
+		{
+			string file = StateFile(path);
+			if (!File.Exists(file))
+				return null;
+			string name = Path.GetFileName(Path.GetFullPath(path).TrimEnd(Path.DirectorySeparatorChar)) + "=";
+			foreach (string line in File.ReadAllLines(file))
+				if (line.StartsWith(name))
+					return line.Substring(name.Length).Split('|');
+			return null;
+		}
+
+		/// <summary>
+		/// Whether a file or folder is under source control.
+		/// </summary>
+		public bool IsElement(string path)
+		{
+			return Entry(path) != null;
+		}
 		public bool IsDynamicView(string sPath) { throw new System.NotImplementedException(); }
-		public Rational.Test.Ft.Cm.ClearCaseState GetState(string sPath) { throw new System.NotImplementedException(); }
+		public ClearCaseState GetState(string path)
+		{
+			return new ClearCaseState(Entry(path));
+		}
 		public bool IsMasterOfBranch(object path, bool bUseCache) { throw new System.NotImplementedException(); }
 		public void MastershipStatusChanged(object path, bool bAreWeTheMaster) { throw new System.NotImplementedException(); }
 		public bool IsLatest(string sDirectory) { throw new System.NotImplementedException(); }

@@ -1,36 +1,199 @@
 using System;
+using System.Collections;
+using System.IO;
+using System.Text.RegularExpressions;
+using Rational.Test.Ft.Util;
 
 namespace Rational.Test.Ft.Script.Impl
 {
+	/// <summary>
+	/// A script's definition, resources\&lt;script path&gt;.rftdef in its datastore: its map,
+	/// datapool, helper superclass and datapool iterator, and its test objects
+	/// ("testobject.&lt;name&gt;=&lt;map id&gt;|&lt;role&gt;|&lt;deleted&gt;") and verification points
+	/// ("vp.&lt;name&gt;=&lt;relative file&gt;").
+	/// </summary>
 	public class ScriptDefinition
 	{
-		public static Rational.Test.Ft.Script.Impl.ScriptDefinition Load(object datastore, string script) { throw new System.NotImplementedException(); }
-		public string GetDatasetName() { throw new System.NotImplementedException(); }
-		public string GetMapName() { throw new System.NotImplementedException(); }
-		public string GetScriptName() { throw new System.NotImplementedException(); }
-		public void SetDatasetName(string dsName) { throw new System.NotImplementedException(); }
-		public object GetScriptDefinitionFile() { throw new System.NotImplementedException(); }
-		public static void Store(Rational.Test.Ft.Script.Impl.ScriptDefinition scriptDef, object scriptDefinitionFile) { throw new System.NotImplementedException(); }
-		public string GetMapId(string testObjectName) { throw new System.NotImplementedException(); }
-		public string GetVpFileName(string vpName) { throw new System.NotImplementedException(); }
-		public System.Collections.IEnumerator GetVpNames() { throw new System.NotImplementedException(); }
-		public System.Collections.IEnumerator GetTestObjectNames() { throw new System.NotImplementedException(); }
-		public bool IsPrivateDataset() { throw new System.NotImplementedException(); }
-		public bool IsPrivateMap() { throw new System.NotImplementedException(); }
-		public bool IsDeletedFromMap(string testObjectName) { throw new System.NotImplementedException(); }
-		public string GetRole(string testObjectName) { throw new System.NotImplementedException(); }
-		public string GetHelperSuperClass() { throw new System.NotImplementedException(); }
-		public void SetHelperSuperClass(object arg0) { throw new System.NotImplementedException(); }
-		public void RemovePrivateDatapool() { throw new System.NotImplementedException(); }
-		public string GetDatastore() { throw new System.NotImplementedException(); }
-		public static void VerifyTestFolderName(object datastoreRelativeName, string arg1) { throw new System.NotImplementedException(); }
-		public void SetMapName(string mapname) { throw new System.NotImplementedException(); }
-		public static object GetFile(string project, string script) { throw new System.NotImplementedException(); }
-		public static Rational.Test.Ft.Script.Impl.ScriptDefinition Load(object file) { throw new System.NotImplementedException(); }
-		public static void VerifyDatapoolName(string name, string lang) { throw new System.NotImplementedException(); }
-		public static void VerifyScriptName(string scriptName, string suffix) { throw new System.NotImplementedException(); }
-		public string[] GetScriptAssets(bool arg0) { throw new System.NotImplementedException(); }
-		public System.IO.FileInfo GetScriptFile() { throw new System.NotImplementedException(); }
-		public static void Store(Rational.Test.Ft.Script.Impl.ScriptDefinition scriptDef, string datastore, string scriptName) { throw new System.NotImplementedException(); }
+		private string datastore;
+		private string scriptName;
+		private Properties properties;
+
+		internal ScriptDefinition(string datastore, string scriptName)
+		{
+			this.datastore = datastore.TrimEnd('\\', '/');
+			this.scriptName = scriptName;
+			properties = new Properties();
+		}
+
+		/// <summary>
+		/// A script name as dots, e.g. "pkg\Script1.vb" or "pkg.Script1" gives "pkg.Script1".
+		/// </summary>
+		internal static string Dotted(string script)
+		{
+			string name = script.Trim('\\', '/').Replace('\\', '.').Replace('/', '.');
+			return FileManager.IsSupportedLanguageSuffix(FileManager.GetFileSuffix(name)) ? FileManager.StripFileSuffix(name) : name;
+		}
+
+		internal static string DefinitionFile(string datastore, string script)
+		{
+			return Path.Combine(datastore, FileManager.RESOURCES + "\\" + Dotted(script).Replace('.', '\\') + "." + FileManager.GetFileSuffix(3));
+		}
+
+		public static FileInfo GetFile(string datastore, string script)
+		{
+			return new FileInfo(DefinitionFile(datastore, script));
+		}
+
+		public static ScriptDefinition Load(string datastore, string script)
+		{
+			FileInfo file = GetFile(datastore, script);
+			if (!file.Exists)
+				throw new RationalTestException(Message.Fmt("scriptdefinition.missing", Dotted(script)));
+			ScriptDefinition definition = new ScriptDefinition(datastore, Dotted(script));
+			definition.properties = Properties.Read(file.FullName);
+			return definition;
+		}
+
+		/// <summary>
+		/// The definition in a definition file, found from the file's place in its datastore.
+		/// </summary>
+		public static ScriptDefinition Load(FileInfo file)
+		{
+			string datastore = DatastoreDefinition.GetDatastorePathForFile(file);
+			string relative = DatastoreDefinition.GetDatastoreRelativeName(file);
+			if (datastore == null)
+				throw new RationalTestException(Message.Fmt("scriptdefinition.missing", file.FullName));
+			return Load(datastore, FileManager.StripFileSuffix(relative.Substring(FileManager.RESOURCES.Length + 1)));
+		}
+
+		public FileInfo GetScriptDefinitionFile()
+		{
+			return GetFile(datastore, scriptName);
+		}
+
+		public static void Store(ScriptDefinition definition, FileInfo file)
+		{
+			definition.properties.Write(file.FullName);
+		}
+
+		public static void Store(ScriptDefinition definition, string datastore, string scriptName)
+		{
+			Store(definition, GetFile(datastore, scriptName));
+		}
+
+		internal void Store()
+		{
+			Store(this, GetScriptDefinitionFile());
+		}
+
+		public string GetScriptName() { return scriptName; }
+		public string GetDatastore() { return datastore; }
+
+		public FileInfo GetScriptFile()
+		{
+			return new FileInfo(FileManager.GetScriptFile(datastore, scriptName, "vb"));
+		}
+
+		/// <summary>
+		/// The map's datastore-relative name: a shared map, or the script's private map.
+		/// </summary>
+		public string GetMapName() { return properties.Get("map"); }
+		public void SetMapName(string map) { properties.Set("map", map); }
+		public bool IsPrivateMap() { return GetMapName() != null && FileManager.GetFileType(FileManager.GetFileSuffix(GetMapName())) == 5; }
+
+		/// <summary>
+		/// The datapool's datastore-relative name, or null when the script has none.
+		/// </summary>
+		public string GetDatasetName() { return properties.Get("dataset"); }
+		public void SetDatasetName(string datapool) { properties.Set("dataset", datapool == null || datapool.Length == 0 ? null : datapool); }
+		public bool IsPrivateDataset() { return FileManager.IsPrivateDataset(datastore, GetDatasetName()); }
+
+		/// <summary>
+		/// Deletes the private datapool's file and drops it from the definition.
+		/// </summary>
+		public void RemovePrivateDatapool()
+		{
+			if (!IsPrivateDataset())
+				return;
+			File.Delete(Path.Combine(datastore, GetDatasetName()));
+			SetDatasetName(null);
+		}
+
+		public string GetHelperSuperClass() { return properties.Get("helper.superclass"); }
+		public void SetHelperSuperClass(string superclass) { properties.Set("helper.superclass", superclass); }
+		internal string GetIteratorClass() { return properties.Get("iterator"); }
+		internal void SetIteratorClass(string iterator) { properties.Set("iterator", iterator); }
+
+		public IEnumerator GetTestObjectNames() { return properties.Keys("testobject.").GetEnumerator(); }
+		public IEnumerator GetVpNames() { return properties.Keys("vp.").GetEnumerator(); }
+		public string GetVpFileName(string vpName) { return properties.Get("vp." + vpName); }
+		public string GetMapId(string testObjectName) { return TestObject(testObjectName, 0); }
+		public string GetRole(string testObjectName) { return TestObject(testObjectName, 1); }
+		public bool IsDeletedFromMap(string testObjectName) { return TestObject(testObjectName, 2) == "true"; }
+
+		internal void SetTestObject(string name, string mapId, string role, bool deleted)
+		{
+			properties.Set("testobject." + name, mapId + "|" + role + "|" + (deleted ? "true" : "false"));
+		}
+
+		internal void SetVp(string name, string file)
+		{
+			properties.Set("vp." + name, file);
+		}
+
+		private string TestObject(string name, int part)
+		{
+			string value = properties.Get("testobject." + name);
+			return value == null ? null : value.Split('|')[part];
+		}
+
+		/// <summary>
+		/// The datastore-relative files of the script's own assets: its definition, helper,
+		/// verification points, and with privateAssets its private map and datapool.
+		/// </summary>
+		public string[] GetScriptAssets(bool privateAssets)
+		{
+			ArrayList assets = new ArrayList();
+			assets.Add(FileManager.RESOURCES + "\\" + scriptName.Replace('.', '\\') + "." + FileManager.GetFileSuffix(3));
+			assets.Add(FileManager.RESOURCES + "\\" + scriptName.Replace('.', '\\') + FileManager.GetHelperClassNameSuffix() + "." + FileManager.GetFileSuffix(2));
+			foreach (string vp in properties.Keys("vp."))
+				assets.Add(GetVpFileName(vp));
+			if (privateAssets && IsPrivateMap())
+				assets.Add(GetMapName());
+			if (privateAssets && IsPrivateDataset())
+				assets.Add(GetDatasetName());
+			return (string[])assets.ToArray(typeof(string));
+		}
+
+		private static readonly Regex identifier = new Regex("^[A-Za-z_][A-Za-z0-9_]*$");
+		private static readonly string[] reserved = { "class", "module", "sub", "function", "end", "if", "then", "else", "for", "next", "dim", "new", "me", "nothing", "true", "false" };
+
+		/// <summary>
+		/// Throws unless the name can name a class of the language.
+		/// </summary>
+		public static void VerifyScriptName(string name, string language)
+		{
+			Verify(name, "scriptdefinition.invalid_script_name");
+		}
+
+		public static void VerifyDatapoolName(string name, string language)
+		{
+			Verify(name, "scriptdefinition.invalid_datapool_name");
+		}
+
+		/// <summary>
+		/// Checks each folder of a datastore-relative folder path.
+		/// </summary>
+		public static void VerifyTestFolderName(string name, string language)
+		{
+			foreach (string folder in name.Split('\\', '/'))
+				Verify(folder, "scriptdefinition.invalid_folder_name");
+		}
+
+		private static void Verify(string name, string key)
+		{
+			if (name == null || !identifier.IsMatch(name) || Array.IndexOf(reserved, name.ToLowerInvariant()) >= 0)
+				throw new RationalTestException(Message.Fmt(key, name));
+		}
 	}
 }

@@ -2,9 +2,29 @@ using System;
 
 namespace Rational.Test.Ft.Services.Ide
 {
+	/// <summary>
+	/// Refreshes what the IDE keeps of a datastore.
+	/// </summary>
 	public class RefreshDatastoreService
 	{
-		public RefreshDatastoreService(string dsPath, string projName, Rational.Test.Ft.Services.Ide.IMessageDialog uiMessage, Rational.Test.Ft.Services.IActionMonitor uiFeedback) { }
-		public void RefreshTMRegistration() { throw new System.NotImplementedException(); }
+		private readonly string datastore;
+		private readonly string projectName;
+
+		public RefreshDatastoreService(string datastore, string projectName, IMessageDialog messages, IActionMonitor monitor)
+		{
+			this.datastore = datastore;
+			this.projectName = projectName;
+		}
+
+		/// <summary>
+		/// A datastore registered with test management is registered again under the
+		/// project's name, when logged in.
+		/// </summary>
+		public void RefreshTMRegistration()
+		{
+			TestManager testManager = TestManager.GetInstance();
+			if (testManager != null && testManager.IsLoggedIn() && TestManager.Registration(datastore, 0) != null)
+				testManager.RegisterDatastore(datastore, projectName);
+		}
 	}
 }

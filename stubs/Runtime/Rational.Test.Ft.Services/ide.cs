@@ -9,6 +9,7 @@ namespace Rational.Test.Ft.Services
 	public interface ide
 	{
 		void OpenHelp(string topicURL);
+		void AddDatastore(string location, string name);
 		FontInfo GetDialogFont();
 		FontInfo GetBannerFont();
 		FontInfo GetOMEFont();

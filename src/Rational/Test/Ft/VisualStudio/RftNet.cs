@@ -272,7 +272,7 @@ namespace Rational.Test.Ft.VisualStudio
             // Inverse of SetMapDefault: the datastore path plus the stored relative name is
             // compared against mapFile ignoring case. When no default is stored, the comparison is
             // made against the datastore path alone.
-            return String.Compare( datastore + Datastore.GetDefaultMapName( datastore ), mapFile, true ) == 0;
+            return String.Compare( ( datastore + Datastore.GetDefaultMapName( datastore ) ).Replace( '/', '\\' ), mapFile.Replace( '/', '\\' ), true ) == 0;
         }
         public void OpenTestObject( String testObjectName )
         {
@@ -1108,9 +1108,9 @@ namespace Rational.Test.Ft.VisualStudio
                 if ( project.FullName.ToLower().StartsWith( datastoreLocation.ToLower() ) )
                 {
                     VSProject vsProject = (VSProject) project.Object;
-                    // References is indexed from 1 here. Removing an item while counting up shifts
-                    // later items down, so the item right after a removed one is not checked in
-                    // this pass, and the Count bound is re-read on each iteration.
+                    // References is indexed from 1 here. Removing an item shifts later items down,
+                    // so the index steps back to check the item that took its place, and the Count
+                    // bound is re-read on each iteration.
                     for ( int i = 1; i <= vsProject.References.Count; ++i )
                     {
                         Reference reference = vsProject.References.Item( i );
@@ -1120,6 +1120,7 @@ namespace Rational.Test.Ft.VisualStudio
                         if ( !new FileInfo( reference.Path ).Exists )
                         {
                             reference.Remove();
+                            --i;
                         }
                     }
 

@@ -76,7 +76,6 @@ namespace Rational.Test.Ft.VisualStudio.Map
 															
 				UIFeedback.SubTask(Message.Fmt("vs.newmapwizard.process_files"),0);
 			
-				PreferenceStore store = PreferenceStore.GetPreferenceStore();
 
 				ArrayList array=newMapCopyTestObjectsPage.GetFromFilesArray(UIFeedback);
 				string targetFile=this.mapFile;
@@ -107,9 +106,8 @@ namespace Rational.Test.Ft.VisualStudio.Map
 				UIFeedback.Worked(workLeftSize/2);
 				if (newMapCopyTestObjectsPage.GetMakeMapAsDefault())
 				{
-					// The key is the fixed prefix followed by the datastore path, so each
-					// datastore keeps its own default map.
-					store.SetValue("datastore.default.map"+ this.datastore,targetFile);
+					// Stored per datastore, in the one form that every reader expects.
+					Rational.Test.Ft.VisualStudio.Project.Datastore.SetDefaultMapName(this.datastore, targetFile);
 				}
 				UIFeedback.Worked(workLeftSize/2);
 			} 

@@ -30,10 +30,12 @@ namespace Rational.Test.Ft.VisualStudio.Project
 		/// </summary>
 		/// <param name="datastorePath">Valid path to a datastore</param>
 		/// <param name="map">Value is the name of the default map for the datastore</param>
+		/// <remarks>Every writer's form ("\maps\a.rftmap", "maps\a.rftmap", "/maps/a.rftmap") is
+		/// stored as one: a leading backslash and backslash separators.</remarks>
 		public static void SetDefaultMapName(string datastorePath, string map)
 		{
 			PreferenceStore.GetPreferenceStore().SetValue(
-				DEFAULT_MAP_PREFERENCE_NAME + datastorePath,map);
+				DEFAULT_MAP_PREFERENCE_NAME + datastorePath, "\\" + map.Replace('/', '\\').TrimStart('\\'));
 		}
 
 		/// <summary>

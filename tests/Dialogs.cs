@@ -1,0 +1,83 @@
+using System;
+using System.Windows.Forms;
+
+namespace Tests
+{
+	/// <summary>
+	/// Answers the modal dialogs that a job opens, through their own controls: a timer on the
+	/// test's thread ticks inside the dialog's loop, reads the dialog and presses a button.
+	/// </summary>
+	internal static class Dialogs
+	{
+		/// <summary>
+		/// Runs the job, pressing the button of that text (or running press) on each dialog that
+		/// opens; gives the texts of the dialogs seen.
+		/// </summary>
+		public static string Answer(Action job, params object[] answers)
+		{
+			string seen = "";
+			int next = 0;
+			Timer timer = new Timer();
+			timer.Interval = 50;
+			timer.Tick += delegate
+			{
+				foreach (Form form in Application.OpenForms)
+				{
+					if (!form.Modal || !form.Visible || form.InvokeRequired || next >= answers.Length)
+						continue;
+					seen += Texts(form) + "\n";
+					object answer = answers[next++];
+					if (answer is Action<Form>)
+						((Action<Form>)answer)(form);
+					else
+						Press(form, (string)answer);
+					return;
+				}
+			};
+			timer.Start();
+			try
+			{
+				job();
+			}
+			finally
+			{
+				timer.Stop();
+				timer.Dispose();
+			}
+			return seen;
+		}
+
+		public static void Press(Control parent, string text)
+		{
+			Button button = Find<Button>(parent, delegate (Button b) { return b.Text.Replace("&", "") == text.Replace("&", ""); });
+			if (button == null)
+				throw new InvalidOperationException("No button " + text + " in " + Texts(parent));
+			button.PerformClick();
+		}
+
+		public static T Find<T>(Control parent, Predicate<T> match) where T : Control
+		{
+			foreach (Control control in parent.Controls)
+			{
+				if (control is T && match((T)control))
+					return (T)control;
+				T found = Find<T>(control, match);
+				if (found != null)
+					return found;
+			}
+			return null;
+		}
+
+		public static string Texts(Control parent)
+		{
+			string texts = parent.Text;
+			// Mono's message box draws its message itself rather than in a label.
+			System.Reflection.FieldInfo message = parent.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+			if (message != null)
+				texts += " | " + message.GetValue(parent);
+			foreach (Control control in parent.Controls)
+				texts += " | " + Texts(control);
+			return texts;
+		}
+	}
+}
