@@ -16,6 +16,7 @@ namespace Tests
 		public static string Answer(Action job, params object[] answers)
 		{
 			string seen = "";
+			string unexpected = "";
 			int next = 0;
 			Timer timer = new Timer();
 			timer.Interval = 50;
@@ -23,14 +24,25 @@ namespace Tests
 			{
 				foreach (Form form in Application.OpenForms)
 				{
-					if (!form.Modal || !form.Visible || form.InvokeRequired || next >= answers.Length)
+					// The progress window runs on a thread of its own and is not answered.
+					if (!form.Modal || !form.Visible || form.GetType().Name.StartsWith("UIFeedback"))
 						continue;
-					seen += Texts(form) + "\n";
-					object answer = answers[next++];
-					if (answer is Action<Form>)
-						((Action<Form>)answer)(form);
+					// A dialog beyond the expected ones is closed and reported.
+					object answer = next < answers.Length ? answers[next] : (Action<Form>)delegate (Form extra) { unexpected += Texts(extra) + "\n"; extra.DialogResult = DialogResult.Cancel; };
+					next++;
+					MethodInvoker respond = delegate
+					{
+						seen += Texts(form) + "\n";
+						if (answer is Action<Form>)
+							((Action<Form>)answer)(form);
+						else
+							Press(form, (string)answer);
+					};
+					// A dialog that a job opens on a thread of its own is answered on that thread.
+					if (form.InvokeRequired)
+						form.Invoke(respond);
 					else
-						Press(form, (string)answer);
+						respond();
 					return;
 				}
 			};
@@ -44,6 +56,8 @@ namespace Tests
 				timer.Stop();
 				timer.Dispose();
 			}
+			if (unexpected.Length > 0)
+				throw new InvalidOperationException("Unexpected dialog: " + unexpected);
 			return seen;
 		}
 

@@ -29,6 +29,7 @@ namespace Tests
 			Folder = Path.Combine(Path.GetTempPath(), "rft-tests", Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(Folder);
 			Dte = new StandInDte(Folder, Output);
+			Dte.Rft = Rft;
 			Rft.Init(Dte.Api);
 		}
 	}

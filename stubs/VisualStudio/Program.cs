@@ -27,6 +27,7 @@ namespace VisualStudio
 			}
 			StandInDte dte = new StandInDte(args[0], Console.Out);
 			RftNet rft = new RftNet();
+			dte.Rft = rft;
 			rft.Init(dte.Api);
 			string line;
 			while ((line = Console.ReadLine()) != null)

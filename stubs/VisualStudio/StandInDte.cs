@@ -5,6 +5,7 @@ using System.Collections;
 using System.IO;
 using System.Windows.Forms;
 using EnvDTE;
+using Rational.Test.Ft.VisualStudio;
 
 namespace VisualStudio
 {
@@ -17,6 +18,7 @@ namespace VisualStudio
 		private readonly Form mainWindow = new Form();
 		private readonly Hashtable windows = new Hashtable();
 		private readonly TextWriter output;
+		private readonly StandInHierarchy hierarchy;
 
 		public StandInDte(string solutionFolder, TextWriter output)
 		{
@@ -24,6 +26,7 @@ namespace VisualStudio
 			mainWindow.Text = "Visual Studio";
 			solution = new StandInSolution(Path.GetFullPath(solutionFolder));
 			documents = new StandInDocuments(this);
+			hierarchy = new StandInHierarchy(solution);
 			Api = Forwarder.As<DTE>(this);
 		}
 
@@ -64,7 +67,7 @@ namespace VisualStudio
 			StandInWindow window = (StandInWindow)windows[kind];
 			if (window == null)
 			{
-				object content = kind == SolutionExplorerWindow ? Forwarder.As<UIHierarchy>(new StandInHierarchy(solution)) : null;
+				object content = kind == SolutionExplorerWindow ? Forwarder.As<UIHierarchy>(hierarchy) : null;
 				window = new StandInWindow(kind == "MainWindow" ? mainWindow : null, content);
 				windows[kind] = window;
 			}
@@ -72,13 +75,31 @@ namespace VisualStudio
 		}
 
 		/// <summary>
-		/// Carries out file.openproject; prints every other command.
+		/// The add-in that the host loaded, which the host's commands call.
+		/// </summary>
+		public RftNet Rft { get; set; }
+
+		/// <summary>
+		/// Carries out file.openproject, and File.AddEmptyScript and File.AddScriptUsingRecorder
+		/// as the host does: a new script, empty or recorded, "Script&lt;n&gt;.vb" with the first
+		/// free n, in the datastore selected in the Solution Explorer. Prints every other command.
 		/// </summary>
 		public void ExecuteCommand(string command, string args)
 		{
 			if (String.Compare(command, "file.openproject", true) == 0)
 			{
 				solution.Open(args.Trim().Trim('"'));
+				return;
+			}
+			if (command == "File.AddEmptyScript" || command == "File.AddScriptUsingRecorder")
+			{
+				string selected = hierarchy.Selected;
+				StandInProject project = (StandInProject)((StandInProjects)solution.Projects).Item(selected.Substring(selected.IndexOf('\\') + 1));
+				string datastore = Path.GetDirectoryName(project.FullName);
+				int n = 1;
+				while (File.Exists(Path.Combine(datastore, "Script" + n + ".vb")))
+					n++;
+				Rft.CreateScript(datastore, Path.Combine(datastore, "Script" + n + ".vb"), "vb", command == "File.AddEmptyScript", false);
 				return;
 			}
 			output.WriteLine("command: " + command + (args == null || args.Length == 0 ? "" : " " + args));

@@ -4,6 +4,7 @@
 // settings file that the tester writes.
 using System;
 using System.Collections;
+using Rational.Test.Ft.Script.Impl;
 using Rational.Test.Ft.Services;
 using Rational.Test.Ft.Util;
 
@@ -11,11 +12,26 @@ namespace Rational.Test.Ft.Application
 {
 	public class rational_ft_client : FtClient
 	{
-		private readonly string datastore;
-
 		public rational_ft_client(string datastore)
 		{
 			this.datastore = datastore;
+		}
+
+		/// <summary>
+		/// Records into a script: the test objects met go into the map and the definition, and
+		/// the recorded lines are given back.
+		/// </summary>
+		internal string[] Record(ScriptDefinition definition)
+		{
+			MapFile map = new MapFile(System.IO.Path.Combine(definition.GetDatastore(), definition.GetMapName()));
+			foreach (string testObject in EngineSettings.GetList("record.testobjects", ";"))
+			{
+				string[] nameRole = testObject.Split(':');
+				string role = nameRole.Length > 1 ? nameRole[1] : "Object";
+				definition.SetTestObject(nameRole[0], map.Add(nameRole[0], role), role, false);
+			}
+			map.Write();
+			return EngineSettings.GetList("record.lines", " ;; ");
 		}
 
 		public void EditFile(string filename, string mapId, string script) { throw new System.NotImplementedException(); }
@@ -40,20 +56,37 @@ namespace Rational.Test.Ft.Application
 			file.Save(stored);
 		}
 
-		public void EditApplications(string arg0, bool arg1) { throw new System.NotImplementedException(); }
-		public void RunTestObjectInspectorTool(bool arg0) { throw new System.NotImplementedException(); }
+		/// <summary>
+		/// Opens the engine's application configuration tool.
+		/// </summary>
+		public void EditApplications(string application, bool modal) { EngineTools.Open(EngineTools.APPLICATIONS); }
+		public void RunTestObjectInspectorTool(bool modal) { EngineTools.Open(EngineTools.INSPECTOR); }
 		public int GetDefaultEnvironmentsCount() { throw new System.NotImplementedException(); }
 		public string EnableNextDefaultEnvironment() { throw new System.NotImplementedException(); }
 		public void EnableDefaultJRE() { throw new System.NotImplementedException(); }
-		public void EnableEnvironment(string arg0, bool arg1) { throw new System.NotImplementedException(); }
-		public void editObjectLibrary(bool arg0) { throw new System.NotImplementedException(); }
+		public void EnableEnvironment(string environment, bool modal) { EngineTools.Open(EngineTools.ENABLER); }
+		public void editObjectLibrary(bool modal) { EngineTools.Open(EngineTools.OBJECT_LIBRARY); }
 		public void CreateDataset(string datastore, string fullName) { throw new System.NotImplementedException(); }
 		public void OpenDataset(string datapoolName) { throw new System.NotImplementedException(); }
 		public void CreateMap(object arg0, string targetFile) { throw new System.NotImplementedException(); }
 		public void CombineMaps(string targetFile, string[] exceptions, bool bReconnect) { throw new System.NotImplementedException(); }
-		public void CreateUtilityClass(string className, string lang) { throw new System.NotImplementedException(); }
+		/// <summary>
+		/// Writes a utility class from the datastore's template.
+		/// </summary>
+		public void CreateUtilityClass(string className, string lang)
+		{
+			ScriptFiles.WriteClass(datastore, className, lang, TemplateManager.UTILITY_CLASS);
+		}
 		public void ImportFiles(string importFile, string datastore, string[] files) { throw new System.NotImplementedException(); }
-		public void CreateHelperSuperclass(string className, string lang) { throw new System.NotImplementedException(); }
+		/// <summary>
+		/// Writes a helper superclass from the datastore's template and lists it with the
+		/// datastore's helper superclasses.
+		/// </summary>
+		public void CreateHelperSuperclass(string className, string lang)
+		{
+			ScriptFiles.WriteClass(datastore, className, lang, TemplateManager.HELPER_SUPERCLASS);
+			DatastoreDefinition.Get(datastore).AddSuperClass(lang, className);
+		}
 		public bool ValidateDataTransferFile(string importFile) { throw new System.NotImplementedException(); }
 		public string[] GetMatchingDataTransferFiles(string datastore, string tempDir) { throw new System.NotImplementedException(); }
 		public void ExportFiles(string[] datastores, string[] files, string file) { throw new System.NotImplementedException(); }

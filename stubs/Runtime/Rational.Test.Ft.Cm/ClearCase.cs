@@ -57,8 +57,8 @@ namespace Rational.Test.Ft.Cm
 		public bool IsLatest(string sDirectory) { throw new System.NotImplementedException(); }
 		public string[] GetCheckedOutReservedViewTags(string path) { throw new System.NotImplementedException(); }
 		public void SetCMInterface(int arg0) { throw new System.NotImplementedException(); }
-		public bool IsClearCaseRunning() { throw new System.NotImplementedException(); }
-		public bool IsClearCaseInstalled() { throw new System.NotImplementedException(); }
+		public bool IsClearCaseRunning() { return true; }
+		public bool IsClearCaseInstalled() { return true; }
 		public void RequestMastership(string path) { throw new System.NotImplementedException(); }
 		public void SetTypeIfNecessary(string path, string arg1) { throw new System.NotImplementedException(); }
 	}

@@ -4,16 +4,34 @@ namespace Rational.Test.Ft.Datapool
 {
 	public class DatapoolFactory
 	{
-		public static Rational.Test.Ft.Datapool.DatapoolFactory Get() { throw new System.NotImplementedException(); }
+		private static readonly DatapoolFactory instance = new DatapoolFactory();
+		private static readonly IteratorClassName[] iterators = {
+			new IteratorClassName("Rational.Test.Ft.Datapool.DatapoolIteratorSequential", "Sequential"),
+			new IteratorClassName("Rational.Test.Ft.Datapool.DatapoolIteratorRandom", "Random") };
+
+		public static DatapoolFactory Get() { return instance; }
 		public bool IsDatapoolInCache(string datapoolFileName) { throw new System.NotImplementedException(); }
 		public object Load(System.IO.FileInfo dpFile, bool arg1) { throw new System.NotImplementedException(); }
 		public void Unload(Eclipse.Hyades.Edit.Datapool.IDatapool ftData) { throw new System.NotImplementedException(); }
 		public void Save(Eclipse.Hyades.Edit.Datapool.IDatapool ftData) { throw new System.NotImplementedException(); }
-		public Rational.Test.Ft.Datapool.DatapoolFactory.IteratorClassName[] GetIteratorClassNames() { throw new System.NotImplementedException(); }
+		/// <summary>
+		/// The classes that can walk a script's datapool, sequential first.
+		/// </summary>
+		public IteratorClassName[] GetIteratorClassNames() { return iterators; }
+
 		public class IteratorClassName
 		{
-			public string GetDescription() { throw new System.NotImplementedException(); }
-			public string GetName() { throw new System.NotImplementedException(); }
+			private readonly string name;
+			private readonly string description;
+
+			public IteratorClassName(string name, string description)
+			{
+				this.name = name;
+				this.description = description;
+			}
+
+			public string GetDescription() { return description; }
+			public string GetName() { return name; }
 		}
 	}
 }

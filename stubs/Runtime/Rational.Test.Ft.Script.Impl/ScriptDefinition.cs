@@ -119,8 +119,11 @@ namespace Rational.Test.Ft.Script.Impl
 			SetDatasetName(null);
 		}
 
-		public string GetHelperSuperClass() { return properties.Get("helper.superclass"); }
-		public void SetHelperSuperClass(string superclass) { properties.Set("helper.superclass", superclass); }
+		/// <summary>
+		/// The helper's superclass; "" when the helper extends the default base class.
+		/// </summary>
+		public string GetHelperSuperClass() { return properties.Get("helper.superclass") ?? ""; }
+		public void SetHelperSuperClass(string superclass) { properties.Set("helper.superclass", superclass == null || superclass.Length == 0 ? null : superclass); }
 		internal string GetIteratorClass() { return properties.Get("iterator"); }
 		internal void SetIteratorClass(string iterator) { properties.Set("iterator", iterator); }
 
@@ -182,12 +185,14 @@ namespace Rational.Test.Ft.Script.Impl
 		}
 
 		/// <summary>
-		/// Checks each folder of a datastore-relative folder path.
+		/// Checks each folder of a datastore-relative path; a last part that is a script file
+		/// is checked without its suffix.
 		/// </summary>
 		public static void VerifyTestFolderName(string name, string language)
 		{
-			foreach (string folder in name.Split('\\', '/'))
-				Verify(folder, "scriptdefinition.invalid_folder_name");
+			string suffix = "." + FileManager.GetScriptLanguageSuffix(language);
+			foreach (string folder in name.Split(new char[] { '\\', '/' }, StringSplitOptions.RemoveEmptyEntries))
+				Verify(folder.EndsWith(suffix) ? folder.Substring(0, folder.Length - suffix.Length) : folder, "scriptdefinition.invalid_folder_name");
 		}
 
 		private static void Verify(string name, string key)

@@ -1,9 +1,17 @@
 using System;
+using Rational.Test.Ft.Application;
 
 namespace Rational.Test.Ft.Services.Ide
 {
 	public class AppToolService
 	{
-		public static bool EnsureAppToolClosed(Rational.Test.Ft.Services.Ide.IMessageDialog message, int arg1) { throw new System.NotImplementedException(); }
+		/// <summary>
+		/// True when the engine's tool is closed, or the user lets it be closed now; the
+		/// reason tells which work needs it closed.
+		/// </summary>
+		public static bool EnsureAppToolClosed(IMessageDialog message, int reason)
+		{
+			return EngineTools.EnsureClosed(EngineTools.APPLICATIONS, message, reason);
+		}
 	}
 }

@@ -1,9 +1,17 @@
 using System;
+using Rational.Test.Ft.Application;
 
 namespace Rational.Test.Ft.Services.Ide
 {
 	public class EnablerService
 	{
-		public static bool EnsureEnablerClosed(Rational.Test.Ft.Services.Ide.IMessageDialog message, int arg1) { throw new System.NotImplementedException(); }
+		/// <summary>
+		/// True when the engine's tool is closed, or the user lets it be closed now; the
+		/// reason tells which work needs it closed.
+		/// </summary>
+		public static bool EnsureEnablerClosed(IMessageDialog message, int reason)
+		{
+			return EngineTools.EnsureClosed(EngineTools.ENABLER, message, reason);
+		}
 	}
 }

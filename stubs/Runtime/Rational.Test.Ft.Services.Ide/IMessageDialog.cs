@@ -4,6 +4,7 @@ namespace Rational.Test.Ft.Services.Ide
 {
 	public interface IMessageDialog
 	{
-		void ShowWarning(string toString);
+		void ShowWarning(string message);
+		bool AskYesNoQuestion(string message);
 	}
 }

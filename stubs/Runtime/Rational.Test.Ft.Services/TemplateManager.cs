@@ -9,7 +9,8 @@ namespace Rational.Test.Ft.Services
 	/// superclass and a utility class. A datastore's own template file,
 	/// resources\templates\&lt;language&gt;\&lt;type&gt;.template, replaces the default that ships
 	/// with the runtime. In a template, %script% is the dotted name, %namespace% and %class%
-	/// its parts, and %helper% and %superclass% the script's helper and its superclass.
+	/// its parts, %helper% and %superclass% the script's helper and its superclass, and
+	/// %members% the helper's test objects and verification points.
 	/// </summary>
 	public class TemplateManager
 	{
@@ -69,7 +70,7 @@ namespace Rational.Test.Ft.Services
 		/// <summary>
 		/// The class that a template gives for a dotted class name.
 		/// </summary>
-		internal string Expand(string type, string dottedName, string helper, string superclass)
+		internal string Expand(string type, string dottedName, string helper, string superclass, string members)
 		{
 			int dot = dottedName.LastIndexOf('.');
 			return GetTemplateText(type)
@@ -77,7 +78,8 @@ namespace Rational.Test.Ft.Services
 				.Replace("%namespace%", dot < 0 ? "Scripts" : dottedName.Substring(0, dot))
 				.Replace("%class%", dottedName.Substring(dot + 1))
 				.Replace("%helper%", helper)
-				.Replace("%superclass%", superclass);
+				.Replace("%superclass%", superclass)
+				.Replace("%members%", members);
 		}
 	}
 }

@@ -1,0 +1,77 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Text;
+using Rational.Test.Ft.Services;
+using Rational.Test.Ft.Util;
+
+namespace Rational.Test.Ft.Script.Impl
+{
+	/// <summary>
+	/// Writes the classes of a datastore from its templates: a script, the script's helper
+	/// (with its test objects and verification points), a helper superclass or a utility class.
+	/// The helper of "pkg.Script1" is resources\pkg\Script1Helper.vb, class Script1Helper.
+	/// </summary>
+	internal class ScriptFiles
+	{
+		public static string HelperFile(string datastore, string script)
+		{
+			return Path.Combine(datastore, FileManager.RESOURCES + "\\" + script.Replace('.', '\\') + FileManager.GetHelperClassNameSuffix() + "." + FileManager.GetFileSuffix(2));
+		}
+
+		/// <summary>
+		/// Writes the script, with the recorded lines in its TestMain.
+		/// </summary>
+		public static void WriteScript(string datastore, string script, string language, string[] recorded)
+		{
+			string text = new TemplateManager(datastore, language).Expand(TemplateManager.SCRIPT, script, FileManager.GetBaseName(script) + FileManager.GetHelperClassNameSuffix(), "", "");
+			if (recorded != null && recorded.Length > 0)
+			{
+				int body = text.IndexOf('\n', text.IndexOf("TestMain")) + 1;
+				text = text.Substring(0, body) + "            " + String.Join("\n            ", recorded) + "\n" + text.Substring(body);
+			}
+			Write(FileManager.GetScriptFile(datastore, script, language), text);
+		}
+
+		/// <summary>
+		/// Writes the script's helper from its definition.
+		/// </summary>
+		public static void WriteHelper(ScriptDefinition definition, string language)
+		{
+			StringBuilder members = new StringBuilder();
+			IEnumerator names = definition.GetTestObjectNames();
+			while (names.MoveNext())
+			{
+				string name = (string)names.Current;
+				members.Append("\n        Protected Function " + name + "() As Object\n            Return GetMappedTestObject(\"" + definition.GetMapId(name) + "\")\n        End Function\n");
+			}
+			names = definition.GetVpNames();
+			while (names.MoveNext())
+			{
+				string name = (string)names.Current;
+				members.Append("\n        Protected Function " + name + "_VP() As Object\n            Return VP(\"" + name + "\")\n        End Function\n");
+			}
+			string script = definition.GetScriptName();
+			string superclass = definition.GetHelperSuperClass();
+			string text = new TemplateManager(definition.GetDatastore(), language).Expand(TemplateManager.HELPER, script + FileManager.GetHelperClassNameSuffix(), "",
+				superclass == null || superclass.Length == 0 ? "RationalTestScript" : superclass, members.ToString());
+			Write(HelperFile(definition.GetDatastore(), script), text);
+		}
+
+		/// <summary>
+		/// Writes a helper superclass or a utility class at the place of its dotted name.
+		/// </summary>
+		public static string WriteClass(string datastore, string className, string language, string type)
+		{
+			string file = FileManager.GetScriptFile(datastore, className, language);
+			Write(file, new TemplateManager(datastore, language).Expand(type, className, "", "", ""));
+			return file;
+		}
+
+		private static void Write(string file, string text)
+		{
+			Directory.CreateDirectory(Path.GetDirectoryName(file));
+			File.WriteAllText(file, text.Replace("\r\n", "\n").Replace("\n", Environment.NewLine));
+		}
+	}
+}
