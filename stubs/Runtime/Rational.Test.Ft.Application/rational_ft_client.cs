@@ -34,7 +34,14 @@ namespace Rational.Test.Ft.Application
 			return EngineSettings.GetList("record.lines", " ;; ");
 		}
 
-		public void EditFile(string filename, string mapId, string script) { throw new System.NotImplementedException(); }
+		/// <summary>
+		/// Opens a map or a verification point in the engine's editor, at a test object's map
+		/// id where one is given; the stand-in's editor reports what it opened.
+		/// </summary>
+		public void EditFile(string filename, string mapId, string script)
+		{
+			System.Console.WriteLine("engine editor: opened " + filename + (mapId == null ? "" : " at " + mapId) + (script == null ? "" : " for " + script));
+		}
 		/// <summary>
 		/// Takes the fonts of the IDE registered in the test context for the engine's tools and
 		/// stores them in the preferences file "fonts".

@@ -1,16 +1,111 @@
 using System;
+using System.Collections;
+using System.IO;
+using Rational.Test.Ft.Application;
+using Rational.Test.Ft.Script.Impl;
+using Rational.Test.Ft.Util;
 
 namespace Rational.Test.Ft.Services.Ide
 {
+	/// <summary>
+	/// Adds what the user picks in the application under test to a script's assets, and the
+	/// code that uses it: a test object is called as name(), a verification point through its
+	/// helper method or, entered by hand, through its test object.
+	/// </summary>
 	public class InsertIntoService
 	{
-		public InsertIntoService(Rational.Test.Ft.Services.IActionMonitor feedback, object ideModes) { }
-		public void InsertDataDrivenCommand(Rational.Test.Ft.Script.Impl.ScriptDefinition scriptDef, string datastore, string scriptName, int startLine) { throw new System.NotImplementedException(); }
-		public static string GetManualVpSuffix(string vpName) { throw new System.NotImplementedException(); }
-		public static string GetDynamicVpSuffix(string vpName) { throw new System.NotImplementedException(); }
-		public static string GetVpSuffix(string vpName, bool isManual) { throw new System.NotImplementedException(); }
-		public static string GetTestObjectSuffix() { throw new System.NotImplementedException(); }
-		public string InsertTestObject(Rational.Test.Ft.Script.Impl.ScriptDefinition scriptDefn, string projectFilePath, string split) { throw new System.NotImplementedException(); }
-		public string[] InsertVP(Rational.Test.Ft.Script.Impl.ScriptDefinition scriptDefn, string projectFilePath, string split) { throw new System.NotImplementedException(); }
+		private readonly IActionMonitor monitor;
+		private readonly object modes;
+
+		public InsertIntoService(IActionMonitor monitor, object modes)
+		{
+			this.monitor = monitor;
+			this.modes = modes;
+		}
+
+		public static string GetTestObjectSuffix() { return "()."; }
+		public static string GetManualVpSuffix(string vpName) { return ".PerformManualTest(\"" + vpName + "\")"; }
+		public static string GetDynamicVpSuffix(string vpName) { return vpName + "_VP().PerformDynamicTest()"; }
+
+		public static string GetVpSuffix(string vpName, bool isManual)
+		{
+			return isManual ? ".PerformTest(\"" + vpName + "\")" : vpName + "_VP().PerformTest()";
+		}
+
+		/// <summary>
+		/// The test object that the user picks, added to the script's map and helper; its
+		/// name, or null when nothing is picked.
+		/// </summary>
+		public string InsertTestObject(ScriptDefinition definition, string datastore, string scriptName)
+		{
+			string[] picked = Pick("pick.testobject");
+			if (picked == null)
+				return null;
+			AddTestObject(definition, picked[0], picked.Length > 1 ? picked[1] : "Object");
+			Save(definition);
+			return picked[0];
+		}
+
+		/// <summary>
+		/// The verification point that the user creates on a test object: its baseline is
+		/// written, and it is added to the script's definition and helper. Gives "VP=name" and
+		/// "TestObjectName=name", or null when nothing is picked.
+		/// </summary>
+		public string[] InsertVP(ScriptDefinition definition, string datastore, string scriptName)
+		{
+			string[] picked = Pick("pick.vp");
+			if (picked == null)
+				return null;
+			string vpName = picked[0];
+			string type = picked.Length > 1 ? picked[1] : Rational.Test.Ft.Vp.Impl.FtVerificationPoint.VerificationPointType[0];
+			string testObject = picked.Length > 2 ? picked[2] : "";
+			Properties baseline = new Properties();
+			baseline.Set("FTVerificationPointType", type);
+			baseline.Set("testobject", testObject);
+			string file = Rational.Test.Ft.Vp.Impl.FtVerificationPoint.GetVPBaselineFileName(datastore, definition.GetScriptName(), vpName);
+			baseline.Write(file);
+			definition.SetVp(vpName, DatastoreDefinition.GetDatastoreRelativeName(new FileInfo(file)));
+			if (testObject.Length > 0)
+				AddTestObject(definition, testObject, "Object");
+			Save(definition);
+			return new string[] { "VP=" + vpName, "TestObjectName=" + testObject };
+		}
+
+		public void InsertDataDrivenCommand(ScriptDefinition definition, string datastore, string scriptName, int startLine)
+		{
+			throw new NotImplementedException();
+		}
+
+		/// <summary>
+		/// What the user picked, as "name:..." from the engine stand-in's settings; null when
+		/// nothing is picked.
+		/// </summary>
+		private string[] Pick(string key)
+		{
+			IdeModes.Call(modes, "SetToRecord");
+			try
+			{
+				string picked = EngineSettings.Get(key);
+				return picked == null || picked.Trim().Length == 0 ? null : picked.Trim().Split(':');
+			}
+			finally
+			{
+				IdeModes.Call(modes, "SetToAfterRecord");
+			}
+		}
+
+		private static void AddTestObject(ScriptDefinition definition, string name, string role)
+		{
+			MapFile map = new MapFile(Path.Combine(definition.GetDatastore(), definition.GetMapName()));
+			definition.SetTestObject(name, map.Add(name, role), role, false);
+			map.Write();
+		}
+
+		private void Save(ScriptDefinition definition)
+		{
+			definition.Store();
+			ScriptFiles.WriteHelper(definition, "vb");
+			monitor.Worked(1);
+		}
 	}
 }

@@ -1,10 +1,26 @@
 using System;
+using System.IO;
+using Rational.Test.Ft.Application;
+using Rational.Test.Ft.Script.Impl;
 
 namespace Rational.Test.Ft.Services.Ide
 {
+	/// <summary>
+	/// After recording with a large map, opens the map in the engine's map editor so that the
+	/// user can look over what the recording added.
+	/// </summary>
 	public class OpenMapAfterRecordingService
 	{
-		public OpenMapAfterRecordingService(Rational.Test.Ft.Services.Ide.IMessageDialog dlg) { }
-		public void run(string project, string script, Rational.Test.Ft.Script.Impl.ScriptDefinition sd, long mapLength) { throw new System.NotImplementedException(); }
+		private readonly IMessageDialog messages;
+
+		public OpenMapAfterRecordingService(IMessageDialog messages)
+		{
+			this.messages = messages;
+		}
+
+		public void run(string datastore, string script, ScriptDefinition definition, long mapLength)
+		{
+			FtClientManager.GetClient(datastore).EditFile(Path.Combine(datastore, definition.GetMapName()), null, definition.GetScriptName());
+		}
 	}
 }

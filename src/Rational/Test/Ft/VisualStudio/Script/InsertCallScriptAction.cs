@@ -67,8 +67,8 @@ namespace Rational.Test.Ft.VisualStudio.Script {
       bool includeSubfolders = false;
       bool firstTimeAskingSubfolder = true;
 
-      // The path must equal the datastore string exactly. When it differs, no calls are collected,
-      // so str stays empty and the checkselection error is shown.
+      // The path must equal the datastore string exactly. When it differs, no calls are collected
+      // and the notfromdatastore warning is shown.
       if (!projectFilePath.Equals(datastore)) {
         fromOtherProject = true;
       } else {
@@ -90,6 +90,11 @@ namespace Rational.Test.Ft.VisualStudio.Script {
         }
       }
 
+      if(fromOtherProject) {
+        msgUI.ShowWarning(Message.Fmt("vs.insertcallscriptaction.notfromdatastore"));
+        return;
+      }
+
       // Empty when the selection holds no script files.
       if (str.Equals("")) {
         msgUI.ShowError(Message.Fmt("vs.insertcallscriptaction.checkselection"));
@@ -99,11 +104,6 @@ namespace Rational.Test.Ft.VisualStudio.Script {
       // CodeInsert saves the document first and inserts only when the caret is inside a Sub or
       // Function body.
       new CodeInsert(doc).AddToCurrentScript(str);
-
-      if(fromOtherProject) {
-        msgUI.ShowWarning(Message.Fmt("vs.insertcallscriptaction.notfromdatastore"));
-        return;
-      }
     }
     
 /**
