@@ -58,7 +58,7 @@ namespace Tests
 
 			OpenAt("Return Nothing");
 			host.Rft.InsertVP();
-			Assert.Contains("Return Nothingvp1_VP().PerformTest()", Saved());
+			Assert.Contains("Return Nothingvp1VP().PerformTest()", Saved());
 			Assert.True(File.Exists(Path.Combine(datastore, "resources", "Script1.vp1.base.rftvp")));
 
 			OpenAt("Return Nothing");

@@ -480,8 +480,9 @@ namespace VisualStudio
 		public static Regex Pattern(string what, int findOptions, bool regularExpression)
 		{
 			string pattern = regularExpression ? what : Regex.Escape(what);
-			if ((findOptions & (int)vsFindOptions.vsFindOptionsMatchWholeWord) != 0)
-				pattern = @"\b" + pattern + @"\b";
+			// A whole word: not part of a longer word at an end that is a word character.
+			if ((findOptions & (int)vsFindOptions.vsFindOptionsMatchWholeWord) != 0 && what.Length > 0)
+				pattern = (Regex.IsMatch(what.Substring(0, 1), @"\w") ? @"(?<!\w)" : "") + pattern + (Regex.IsMatch(what.Substring(what.Length - 1), @"\w") ? @"(?!\w)" : "");
 			return new Regex(pattern, (findOptions & (int)vsFindOptions.vsFindOptionsMatchCase) != 0 ? RegexOptions.None : RegexOptions.IgnoreCase);
 		}
 	}

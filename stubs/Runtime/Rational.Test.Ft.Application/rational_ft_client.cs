@@ -35,6 +35,15 @@ namespace Rational.Test.Ft.Application
 		}
 
 		/// <summary>
+		/// Highlights the test object of a map id in the application under test, as the
+		/// highlight options say; the stand-in reports it.
+		/// </summary>
+		internal void Highlight(string mapId)
+		{
+			System.Console.WriteLine("engine: highlighted " + mapId + " with a " + Rational.Test.Ft.Ui.Highlight.GetBorderWidth() + " pixel border");
+		}
+
+		/// <summary>
 		/// Opens a map or a verification point in the engine's editor, at a test object's map
 		/// id where one is given; the stand-in's editor reports what it opened.
 		/// </summary>

@@ -26,7 +26,7 @@ namespace Rational.Test.Ft.Script.Impl
 
 		private string Part(string id, int part)
 		{
-			string value = objects.Get(id);
+			string value = id == null ? null : objects.Get(id);
 			return value == null ? null : value.Split('|')[part];
 		}
 
@@ -41,6 +41,17 @@ namespace Rational.Test.Ft.Script.Impl
 			string newId = "obj" + (GetIds().Count + 1);
 			objects.Set(newId, name + "|" + role);
 			return newId;
+		}
+
+		public void Rename(string id, string name)
+		{
+			objects.Set(id, name + "|" + GetRole(id));
+		}
+
+		public void Remove(string id)
+		{
+			if (id != null)
+				objects.Set(id, null);
 		}
 
 		public void Write()

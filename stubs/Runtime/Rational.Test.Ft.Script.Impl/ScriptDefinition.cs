@@ -132,7 +132,14 @@ namespace Rational.Test.Ft.Script.Impl
 		public string GetVpFileName(string vpName) { return properties.Get("vp." + vpName); }
 		public string GetMapId(string testObjectName) { return TestObject(testObjectName, 0); }
 		public string GetRole(string testObjectName) { return TestObject(testObjectName, 1); }
-		public bool IsDeletedFromMap(string testObjectName) { return TestObject(testObjectName, 2) == "true"; }
+		/// <summary>
+		/// True when the test object is marked deleted, or its map no longer holds it.
+		/// </summary>
+		public bool IsDeletedFromMap(string testObjectName)
+		{
+			return TestObject(testObjectName, 2) == "true"
+				|| new MapFile(Path.Combine(datastore, GetMapName())).GetName(GetMapId(testObjectName)) == null;
+		}
 
 		internal void SetTestObject(string name, string mapId, string role, bool deleted)
 		{
@@ -143,6 +150,9 @@ namespace Rational.Test.Ft.Script.Impl
 		{
 			properties.Set("vp." + name, file);
 		}
+
+		internal void RemoveTestObject(string name) { properties.Set("testobject." + name, null); }
+		internal void RemoveVp(string name) { properties.Set("vp." + name, null); }
 
 		private string TestObject(string name, int part)
 		{

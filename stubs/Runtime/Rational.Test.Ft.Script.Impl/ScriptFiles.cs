@@ -49,7 +49,7 @@ namespace Rational.Test.Ft.Script.Impl
 			while (names.MoveNext())
 			{
 				string name = (string)names.Current;
-				members.Append("\n        Protected Function " + name + "_VP() As Object\n            Return VP(\"" + name + "\")\n        End Function\n");
+				members.Append("\n        Protected Function " + name + "VP() As Object\n            Return VP(\"" + name + "\")\n        End Function\n");
 			}
 			string script = definition.GetScriptName();
 			string superclass = definition.GetHelperSuperClass();

@@ -25,11 +25,11 @@ namespace Rational.Test.Ft.Services.Ide
 
 		public static string GetTestObjectSuffix() { return "()."; }
 		public static string GetManualVpSuffix(string vpName) { return ".PerformManualTest(\"" + vpName + "\")"; }
-		public static string GetDynamicVpSuffix(string vpName) { return vpName + "_VP().PerformDynamicTest()"; }
+		public static string GetDynamicVpSuffix(string vpName) { return vpName + "VP().PerformDynamicTest()"; }
 
 		public static string GetVpSuffix(string vpName, bool isManual)
 		{
-			return isManual ? ".PerformTest(\"" + vpName + "\")" : vpName + "_VP().PerformTest()";
+			return isManual ? ".PerformTest(\"" + vpName + "\")" : vpName + "VP().PerformTest()";
 		}
 
 		/// <summary>
@@ -65,7 +65,7 @@ namespace Rational.Test.Ft.Services.Ide
 			string file = Rational.Test.Ft.Vp.Impl.FtVerificationPoint.GetVPBaselineFileName(datastore, definition.GetScriptName(), vpName);
 			baseline.Write(file);
 			definition.SetVp(vpName, DatastoreDefinition.GetDatastoreRelativeName(new FileInfo(file)));
-			if (testObject.Length > 0)
+			if (testObject.Length > 0 && definition.GetMapId(testObject) == null)
 				AddTestObject(definition, testObject, "Object");
 			Save(definition);
 			return new string[] { "VP=" + vpName, "TestObjectName=" + testObject };

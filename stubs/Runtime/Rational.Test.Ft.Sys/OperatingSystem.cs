@@ -24,8 +24,14 @@ namespace Rational.Test.Ft.Sys
 			return System.IO.Path.Combine(GetIvoryInstall(), "rational_ft.jar");
 		}
 		public static void Exec(string arg0, string arg1) { throw new System.NotImplementedException(); }
-		public static int GetForegroundLockTimeout() { throw new System.NotImplementedException(); }
-		public static void SetForegroundLockTimeout(int arg0) { throw new System.NotImplementedException(); }
+		private static int foregroundLockTimeout = 200000;
+
+		/// <summary>
+		/// How long, in milliseconds, the system keeps other programs from taking the
+		/// foreground; the stand-in system keeps it in memory.
+		/// </summary>
+		public static int GetForegroundLockTimeout() { return foregroundLockTimeout; }
+		public static void SetForegroundLockTimeout(int milliseconds) { foregroundLockTimeout = milliseconds; }
 		public static void ShellExecute(string fullName) { throw new System.NotImplementedException(); }
 	}
 }

@@ -49,7 +49,7 @@ namespace Rational.Test.Ft.VisualStudio.Assets
 				debug.Verbose("In Delete asset action, scipt name is " + sScriptName);
 				// The script must be checked out before its assets change, because asset settings
 				// are stored in the script.
-				CheckoutOnDemandAction  coAction = new CheckoutOnDemandAction( sScriptName);
+				CheckoutOnDemandAction  coAction = new CheckoutOnDemandAction( FileManager.GetScriptFile(scriptAssets.GetDatastore(), sScriptName, "vb"));
 				if (coAction.run() == false)
 				{
 					return false;
