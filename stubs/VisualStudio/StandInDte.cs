@@ -24,6 +24,7 @@ namespace VisualStudio
 		{
 			this.output = output;
 			mainWindow.Text = "Visual Studio";
+			IntPtr created = mainWindow.Handle;
 			solution = new StandInSolution(Path.GetFullPath(solutionFolder));
 			documents = new StandInDocuments(this);
 			hierarchy = new StandInHierarchy(solution);
@@ -86,6 +87,13 @@ namespace VisualStudio
 		/// </summary>
 		public void ExecuteCommand(string command, string args)
 		{
+			// As with the real host's COM objects, a call from another thread runs on the
+			// host's thread.
+			if (mainWindow.InvokeRequired)
+			{
+				mainWindow.Invoke((MethodInvoker)delegate { ExecuteCommand(command, args); });
+				return;
+			}
 			if (String.Compare(command, "file.openproject", true) == 0)
 			{
 				solution.Open(args.Trim().Trim('"'));

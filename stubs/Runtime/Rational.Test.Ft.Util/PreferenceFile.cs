@@ -10,14 +10,22 @@ namespace Rational.Test.Ft.Util
 	/// </summary>
 	internal class PreferenceFile
 	{
-		private readonly string file;
+		private readonly string name;
 
 		public PreferenceFile(string name)
 		{
-			string folder = Environment.GetEnvironmentVariable("FT_PREFERENCES_DIR");
-			if (folder == null || folder.Length == 0)
-				folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "ft_preferences");
-			file = Path.Combine(folder, name + ".properties");
+			this.name = name;
+		}
+
+		private string file
+		{
+			get
+			{
+				string folder = Environment.GetEnvironmentVariable("FT_PREFERENCES_DIR");
+				if (folder == null || folder.Length == 0)
+					folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "ft_preferences");
+				return Path.Combine(folder, name + ".properties");
+			}
 		}
 
 		public Hashtable Load()

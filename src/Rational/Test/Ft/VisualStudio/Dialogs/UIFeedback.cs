@@ -42,6 +42,14 @@ namespace Rational.Test.Ft.VisualStudio.Dialogs
 		{	
 			m_event = new ManualResetEvent(false);
 			m_parent = parent;
+			// Mono's Windows Forms drive one user-interface thread only, so there the window is
+			// shown without a thread of its own.
+			if (Type.GetType("Mono.Runtime") != null)
+			{
+				m_feedback = new UIFeedbackInternal( m_parent );
+				m_feedback.Show();
+				return;
+			}
 			m_UIFeedbackThreaded = this;
 			Thread thread = new Thread( new ThreadStart(UIFeedback.WorkerThreadMethod));
 			thread.Start();
