@@ -14,6 +14,7 @@ namespace Rational.Test.Ft.Services
 	public class TestManager
 	{
 		private static TestManager instance;
+		private readonly string setting = Setting("FT_TESTMANAGER");
 		private static readonly PreferenceFile registrations = new PreferenceFile("testmanager");
 		private bool loggedIn = Setting("FT_TESTMANAGER") == "loggedin";
 
@@ -36,7 +37,7 @@ namespace Rational.Test.Ft.Services
 		{
 			if (!IsTestManagerInstalled())
 				return null;
-			if (instance == null)
+			if (instance == null || instance.setting != Setting("FT_TESTMANAGER"))
 				instance = new TestManager();
 			return instance;
 		}
@@ -69,6 +70,8 @@ namespace Rational.Test.Ft.Services
 		public void RegisterDatastore(string datastore, string logicalName)
 		{
 			CheckLoggedIn();
+			if (Registration(datastore, 0) != null)
+				throw new TestManagerException(Message.Fmt("testmanager.registered", datastore));
 			registrations.Set(Key(datastore), logicalName + "|" + DatastoreDefinition.Get(datastore).GetScriptSourceUID());
 		}
 
