@@ -77,9 +77,23 @@ namespace Rational.Test.Ft.Application
 		/// </summary>
 		public void EditApplications(string application, bool modal) { EngineTools.Open(EngineTools.APPLICATIONS); }
 		public void RunTestObjectInspectorTool(bool modal) { EngineTools.Open(EngineTools.INSPECTOR); }
-		public int GetDefaultEnvironmentsCount() { throw new System.NotImplementedException(); }
-		public string EnableNextDefaultEnvironment() { throw new System.NotImplementedException(); }
-		public void EnableDefaultJRE() { throw new System.NotImplementedException(); }
+		private static readonly string[] defaultEnvironments = { "Java Runtime", "Web Browser", "Windows Applications" };
+		private int nextEnvironment;
+
+		/// <summary>
+		/// The environments that the engine enables by default.
+		/// </summary>
+		public int GetDefaultEnvironmentsCount() { return defaultEnvironments.Length; }
+		/// <summary>
+		/// Enables the next default environment, kept in the preferences file "engine"; its name.
+		/// </summary>
+		public string EnableNextDefaultEnvironment()
+		{
+			string environment = defaultEnvironments[nextEnvironment++ % defaultEnvironments.Length];
+			new PreferenceFile("engine").Set("enabled." + environment, true);
+			return environment;
+		}
+		public void EnableDefaultJRE() { new PreferenceFile("engine").Set("enabled.jre", true); }
 		public void EnableEnvironment(string environment, bool modal) { EngineTools.Open(EngineTools.ENABLER); }
 		public void editObjectLibrary(bool modal) { EngineTools.Open(EngineTools.OBJECT_LIBRARY); }
 		public void CreateDataset(string datastore, string fullName) { throw new System.NotImplementedException(); }

@@ -23,7 +23,17 @@ namespace Rational.Test.Ft.Sys
 		{
 			return System.IO.Path.Combine(GetIvoryInstall(), "rational_ft.jar");
 		}
-		public static void Exec(string arg0, string arg1) { throw new System.NotImplementedException(); }
+		/// <summary>
+		/// Runs a command line in a folder.
+		/// </summary>
+		public static void Exec(string commandLine, string folder)
+		{
+			int space = commandLine.IndexOf(' ');
+			System.Diagnostics.ProcessStartInfo start = new System.Diagnostics.ProcessStartInfo(space < 0 ? commandLine : commandLine.Substring(0, space), space < 0 ? "" : commandLine.Substring(space + 1));
+			start.WorkingDirectory = folder;
+			start.UseShellExecute = false;
+			System.Diagnostics.Process.Start(start);
+		}
 		private static int foregroundLockTimeout = 200000;
 
 		/// <summary>
@@ -32,6 +42,12 @@ namespace Rational.Test.Ft.Sys
 		/// </summary>
 		public static int GetForegroundLockTimeout() { return foregroundLockTimeout; }
 		public static void SetForegroundLockTimeout(int milliseconds) { foregroundLockTimeout = milliseconds; }
-		public static void ShellExecute(string fullName) { throw new System.NotImplementedException(); }
+		/// <summary>
+		/// Opens a file with the program that the system associates with it.
+		/// </summary>
+		public static void ShellExecute(string file)
+		{
+			System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(file) { UseShellExecute = true });
+		}
 	}
 }

@@ -319,9 +319,9 @@ namespace Rational.Test.Ft.VisualStudio.Dialogs
 			}
 			else
 			{
-				// This path does not check the sum. A total above Maximum throws
-				// ArgumentOutOfRangeException.
-				progressBar.Value += nSize;
+				// The same check as on the form's own thread, so a total past the bar is not shown.
+				m_nSize = nSize;
+				WorkedEventHandler(this, System.EventArgs.Empty);
 				Refresh();
 			}
 		}
