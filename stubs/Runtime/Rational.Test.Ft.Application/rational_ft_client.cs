@@ -98,8 +98,51 @@ namespace Rational.Test.Ft.Application
 		public void editObjectLibrary(bool modal) { EngineTools.Open(EngineTools.OBJECT_LIBRARY); }
 		public void CreateDataset(string datastore, string fullName) { throw new System.NotImplementedException(); }
 		public void OpenDataset(string datapoolName) { throw new System.NotImplementedException(); }
-		public void CreateMap(object arg0, string targetFile) { throw new System.NotImplementedException(); }
-		public void CombineMaps(string targetFile, string[] exceptions, bool bReconnect) { throw new System.NotImplementedException(); }
+		/// <summary>
+		/// Writes a new map at a datastore-relative name, with the test objects of a map when
+		/// one is given.
+		/// </summary>
+		public void CreateMap(string fromMap, string targetFile)
+		{
+			CombineMaps(targetFile, fromMap == null ? new string[0] : new string[] { fromMap }, false);
+		}
+		/// <summary>
+		/// Writes a map at a datastore-relative name with the test objects of the sources: shared
+		/// maps, or scripts' private maps or definitions, whose maps are taken. With reconnect, those scripts use the
+		/// new map from then on.
+		/// </summary>
+		public void CombineMaps(string targetFile, string[] sources, bool reconnect)
+		{
+			// The map is named from the datastore, or by its full path.
+			string target = targetFile.StartsWith(datastore) ? targetFile.Substring(datastore.Length) : targetFile;
+			target = target.TrimStart('\\', '/');
+			MapFile combined = new MapFile(System.IO.Path.Combine(datastore, target));
+			foreach (string source in sources)
+			{
+				string relative = source.TrimStart('\\', '/');
+				ScriptDefinition script = null;
+				int kind = FileManager.GetFileType(FileManager.GetFileSuffix(relative));
+				if (kind == 3 || kind == 5)
+				{
+					script = ScriptDefinition.Load(datastore, FileManager.StripFileSuffix(relative.Substring(FileManager.RESOURCES.Length + 1)));
+					relative = script.GetMapName();
+				}
+				MapFile map = new MapFile(System.IO.Path.Combine(datastore, relative));
+				foreach (string id in map.GetIds())
+				{
+					string newId = combined.Add(map.GetName(id), map.GetRole(id));
+					if (script != null && reconnect)
+						foreach (string name in ScriptDefinition.TestObjectsOf(script, id))
+							script.SetTestObject(name, newId, script.GetRole(name), false);
+				}
+				if (script != null && reconnect)
+				{
+					script.SetMapName(target.Replace('/', '\\'));
+					script.Store();
+				}
+			}
+			combined.Write();
+		}
 		/// <summary>
 		/// Writes a utility class from the datastore's template.
 		/// </summary>

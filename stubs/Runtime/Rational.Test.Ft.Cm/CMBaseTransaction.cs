@@ -2,9 +2,30 @@ using System;
 
 namespace Rational.Test.Ft.Cm
 {
+	/// <summary>
+	/// A source-control operation on a set of files.
+	/// </summary>
 	public class CMBaseTransaction
 	{
-		public void CheckoutIfNecessary(string arg0, bool arg1, bool arg2) { throw new System.NotImplementedException(); }
+		protected readonly System.Collections.ArrayList files = new System.Collections.ArrayList();
+
+		/// <summary>
+		/// Checks out the files that are under source control and not checked out yet.
+		/// </summary>
+		public void CheckoutIfNecessary(string comment, bool reserved, bool preserveTime)
+		{
+			foreach (string file in files)
+			{
+				ClearCaseState state = ClearCase.GetInstance().GetState(file);
+				if (state.IsUnderCM() && !state.IsCheckedOutSelf())
+					ClearCase.SetCheckout(file, reserved ? "reserved" : "unreserved");
+			}
+		}
+
+		public void CheckoutIfNecessary(string comment, bool reserved, bool preserveTime, bool convertHijack)
+		{
+			CheckoutIfNecessary(comment, reserved, preserveTime);
+		}
 		public const int REMOVE_KEEP = 1;
 		public void SetFilteredList(Rational.Test.Ft.Cm.FileLinkedList arg0) { throw new System.NotImplementedException(); }
 		public void MergeIfNecessary() { throw new System.NotImplementedException(); }

@@ -1,19 +1,33 @@
 using System;
+using Rational.Test.Ft.Script.Impl;
+using Rational.Test.Ft.Services;
+using Rational.Test.Ft.Util;
 
 namespace Rational.Test.Ft.Cm
 {
 	public class CMScriptTransaction : CMBaseTransaction
 	{
-		public CMScriptTransaction(object def, object uiFeedback) { }
+		public CMScriptTransaction(ScriptDefinition definition, IActionMonitor monitor) : this(definition) { }
+
+		public CMScriptTransaction(string datastore, string script)
+		{
+			files.Add(FileManager.GetScriptFile(datastore, script, "vb"));
+		}
 		public void RenameTo(string newDatastoreRelativeName) { throw new System.NotImplementedException(); }
-		public CMScriptTransaction(object def) { }
+		/// <summary>
+		/// The script's file and its own assets.
+		/// </summary>
+		public CMScriptTransaction(ScriptDefinition definition)
+		{
+			files.Add(definition.GetScriptFile().FullName);
+			foreach (string asset in definition.GetScriptAssets(true))
+				files.Add(System.IO.Path.Combine(definition.GetDatastore(), asset));
+		}
 		public void CopyTo(string oldUID, string newFilePath) { throw new System.NotImplementedException(); }
-		public void CheckoutIfNecessary(string arg0, bool arg1, bool arg2) { throw new System.NotImplementedException(); }
 		public void Remove(object rEMOVE_KEEP) { throw new System.NotImplementedException(); }
 		public void SetFilteredList(Rational.Test.Ft.Cm.FileLinkedList arg0) { throw new System.NotImplementedException(); }
 		public void MergeSharedMap() { throw new System.NotImplementedException(); }
 		public void CheckinSharedMap(string sComment, bool bKeepCheckedOut) { throw new System.NotImplementedException(); }
-		public void CheckoutIfNecessary(string arg0, bool arg1, bool arg2, bool arg3) { throw new System.NotImplementedException(); }
 		public Rational.Test.Ft.Cm.FileLinkedList List() { throw new System.NotImplementedException(); }
 	}
 }

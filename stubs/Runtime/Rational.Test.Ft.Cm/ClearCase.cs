@@ -41,6 +41,29 @@ namespace Rational.Test.Ft.Cm
 		}
 
 		/// <summary>
+		/// Marks an element checked out ("reserved" or "unreserved") or in ("").
+		/// </summary>
+		internal static void SetCheckout(string path, string checkout)
+		{
+			string[] entry = Entry(path);
+			entry[1] = checkout;
+			SetEntry(path, entry);
+		}
+
+		internal static void SetEntry(string path, string[] entry)
+		{
+			string file = StateFile(path);
+			string name = Path.GetFileName(Path.GetFullPath(path).TrimEnd(Path.DirectorySeparatorChar)) + "=";
+			System.Collections.ArrayList lines = new System.Collections.ArrayList();
+			foreach (string line in File.Exists(file) ? File.ReadAllLines(file) : new string[0])
+				if (!line.StartsWith(name))
+					lines.Add(line);
+			if (entry != null)
+				lines.Add(name + String.Join("|", entry));
+			File.WriteAllLines(file, (string[])lines.ToArray(typeof(string)));
+		}
+
+		/// <summary>
 		/// Whether a file or folder is under source control.
 		/// </summary>
 		public bool IsElement(string path)

@@ -151,6 +151,18 @@ namespace Rational.Test.Ft.Script.Impl
 			properties.Set("vp." + name, file);
 		}
 
+		/// <summary>
+		/// The names of a script's test objects that a map id stands for.
+		/// </summary>
+		internal static ArrayList TestObjectsOf(ScriptDefinition definition, string mapId)
+		{
+			ArrayList names = new ArrayList();
+			foreach (string name in definition.properties.Keys("testobject."))
+				if (definition.GetMapId(name) == mapId)
+					names.Add(name);
+			return names;
+		}
+
 		internal void RemoveTestObject(string name) { properties.Set("testobject." + name, null); }
 		internal void RemoveVp(string name) { properties.Set("vp." + name, null); }
 

@@ -11,7 +11,10 @@ namespace Rational.Test.Ft.Util
 	/// </summary>
 	public class FileManager
 	{
-		public enum FILE_TYPE { MAP = 4 }
+		/// <summary>
+		/// A script's own map.
+		/// </summary>
+		public enum FILE_TYPE { MAP = 5 }
 
 		public const string RESOURCES = "resources";
 		private const string HELPER_SUFFIX = "Helper";
@@ -65,11 +68,12 @@ namespace Rational.Test.Ft.Util
 		}
 
 		/// <summary>
-		/// The last part of a dotted script name, e.g. "pkg.Script1" gives "Script1".
+		/// The datastore path of a dotted script name, e.g. "pkg.Script1" gives "pkg\Script1",
+		/// on which the names of the script's own files are built.
 		/// </summary>
 		public static string GetBaseName(string name)
 		{
-			return name.Substring(name.LastIndexOf('.') + 1);
+			return name.Replace('.', '\\');
 		}
 
 		public static string StripDirectory(string path)
