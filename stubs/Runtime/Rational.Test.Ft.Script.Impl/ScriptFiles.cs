@@ -24,7 +24,7 @@ namespace Rational.Test.Ft.Script.Impl
 		/// </summary>
 		public static void WriteScript(string datastore, string script, string language, string[] recorded)
 		{
-			string text = new TemplateManager(datastore, language).Expand(TemplateManager.SCRIPT, script, FileManager.GetBaseName(script) + FileManager.GetHelperClassNameSuffix(), "", "");
+			string text = new TemplateManager(datastore, language).Expand(TemplateManager.SCRIPT, script, script.Substring(script.LastIndexOf('.') + 1) + FileManager.GetHelperClassNameSuffix(), "", "");
 			if (recorded != null && recorded.Length > 0)
 			{
 				int body = text.IndexOf('\n', text.IndexOf("TestMain")) + 1;
