@@ -18,10 +18,13 @@ namespace Tests
 			string seen = "";
 			string unexpected = "";
 			int next = 0;
+			bool pending = false;
 			Timer timer = new Timer();
 			timer.Interval = 50;
 			timer.Tick += delegate
 			{
+				if (pending)
+					return;
 				foreach (Form form in Application.OpenForms)
 				{
 					// The progress window runs on a thread of its own and is not answered.
@@ -32,17 +35,17 @@ namespace Tests
 					next++;
 					MethodInvoker respond = delegate
 					{
+						pending = false;
 						seen += Texts(form) + "\n";
 						if (answer is Action<Form>)
 							((Action<Form>)answer)(form);
 						else
 							Press(form, (string)answer);
 					};
-					// A dialog that a job opens on a thread of its own is answered on that thread.
-					if (form.InvokeRequired)
-						form.Invoke(respond);
-					else
-						respond();
+					// Answered from the dialog's own loop, after this tick, so that a dialog which the
+					// answer opens is answered by a later tick.
+					pending = true;
+					form.BeginInvoke(respond);
 					return;
 				}
 			};

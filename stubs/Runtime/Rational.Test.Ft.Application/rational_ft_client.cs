@@ -96,8 +96,20 @@ namespace Rational.Test.Ft.Application
 		public void EnableDefaultJRE() { new PreferenceFile("engine").Set("enabled.jre", true); }
 		public void EnableEnvironment(string environment, bool modal) { EngineTools.Open(EngineTools.ENABLER); }
 		public void editObjectLibrary(bool modal) { EngineTools.Open(EngineTools.OBJECT_LIBRARY); }
-		public void CreateDataset(string datastore, string fullName) { throw new System.NotImplementedException(); }
-		public void OpenDataset(string datapoolName) { throw new System.NotImplementedException(); }
+		/// <summary>
+		/// Writes an empty datapool at a path, full or datastore-relative.
+		/// </summary>
+		public void CreateDataset(string datastore, string file)
+		{
+			new Rational.Test.Ft.Datapool.DatapoolFile().Write(System.IO.Path.Combine(datastore, file));
+		}
+		/// <summary>
+		/// Opens a datapool in the engine's editor; the stand-in's editor reports it.
+		/// </summary>
+		public void OpenDataset(string datapool)
+		{
+			System.Console.WriteLine("engine editor: opened datapool " + datapool);
+		}
 		/// <summary>
 		/// Writes a new map at a datastore-relative name, with the test objects of a map when
 		/// one is given.
@@ -163,8 +175,8 @@ namespace Rational.Test.Ft.Application
 		public bool ValidateDataTransferFile(string importFile) { throw new System.NotImplementedException(); }
 		public string[] GetMatchingDataTransferFiles(string datastore, string tempDir) { throw new System.NotImplementedException(); }
 		public void ExportFiles(string[] datastores, string[] files, string file) { throw new System.NotImplementedException(); }
-		public int GetDatasetColumnCount(string datasetFileName) { throw new System.NotImplementedException(); }
-		public string GetDatasetColumnName(string datasetFileName, int i) { throw new System.NotImplementedException(); }
+		public int GetDatasetColumnCount(string datapool) { return Rational.Test.Ft.Datapool.DatapoolFile.Read(datapool).Names.Count; }
+		public string GetDatasetColumnName(string datapool, int column) { return (string)Rational.Test.Ft.Datapool.DatapoolFile.Read(datapool).Names[column]; }
 		public void SaveDisplays(string[] filename) { throw new System.NotImplementedException(); }
 	}
 }

@@ -1,9 +1,16 @@
 using System;
+using Rational.Test.Ft.Application;
 
 namespace Rational.Test.Ft.Util
 {
 	public class LogExtensionUtil
 	{
-		public static Rational.Test.Ft.Application.rational_ft_client GetJavaServer() { throw new System.NotImplementedException(); }
+		/// <summary>
+		/// The test engine's client that serves no one datastore.
+		/// </summary>
+		public static rational_ft_client GetJavaServer()
+		{
+			return FtClientManager.GetClient("");
+		}
 	}
 }

@@ -209,8 +209,7 @@ namespace Rational.Test.Ft.VisualStudio
 
         public bool CheckDpStruct( string strDatastore, string strOldName, string strNewName )
         {
-            // Always returns true without inspecting its arguments.
-            return true;
+            return scriptAssets.CheckDpStruct( strDatastore, strOldName, strNewName );
         }
 
         public void SetStoreDatapool( string dpName )

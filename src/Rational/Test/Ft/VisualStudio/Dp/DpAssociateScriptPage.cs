@@ -36,9 +36,9 @@ namespace Rational.Test.Ft.VisualStudio.Dp
 			// Trailing backslashes are removed so paths built later as datastore + "\" + name
 			// never hold a doubled separator.
 			this.datastore = datastore.TrimEnd(new char[]{'\\'});
-			// Uses the untrimmed datastore length, so datapoolFile must begin with the datastore
-			// path followed by exactly one separator; the result is relative to the datastore.
-			this.datapoolFile = datapoolFile.Substring(datastore.Length + 1);
+			// datapoolFile must begin with the datastore path followed by one separator; the result
+			// is relative to the datastore.
+			this.datapoolFile = datapoolFile.Substring(this.datastore.Length + 1);
 			dd = DatastoreDefinition.Get(datastore);
 		}
 
@@ -175,8 +175,7 @@ namespace Rational.Test.Ft.VisualStudio.Dp
 		}
 
 		/// <summary>
-		/// An empty checked list marks the page incomplete; a non-empty list never sets it complete
-		/// again here.
+		/// An empty checked list marks the page incomplete; a non-empty one marks it complete.
 		/// </summary>
 		public void ValidatePage()
 		{
@@ -193,6 +192,7 @@ namespace Rational.Test.Ft.VisualStudio.Dp
 				return;
 			}
 			
+			SetPageComplete(true);
 			pageControl.treeViewScripts.Focus();
 			return;
 		}

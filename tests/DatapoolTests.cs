@@ -1,0 +1,74 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using Rational.Test.Ft.VisualStudio.Dp;
+using Xunit;
+
+namespace Tests
+{
+	public class DatapoolTests
+	{
+		private readonly Host host = new Host();
+		private readonly string datastore;
+		private readonly string datapool;
+
+		public DatapoolTests()
+		{
+			datastore = Path.Combine(host.Folder, "ds1");
+			host.Rft.CreateDatastore(datastore, "ds1", true);
+			foreach (string name in new[] { "Script1", "Script2" })
+				Dialogs.Answer(delegate { host.Rft.CreateScript(datastore, Path.Combine(datastore, name + ".vb"), "vb", true, false); }, "Finish");
+			datapool = Path.Combine(datastore, "people.rftdp");
+			Assert.True(host.Rft.CreateDatapool(datastore, datapool));
+		}
+
+		[Fact]
+		public void ANewDatapoolIsEmptyAndNamesAreChecked()
+		{
+			Assert.Equal("", File.ReadAllText(datapool));
+			host.Rft.VerifyDatapoolName(datastore, Path.Combine(datastore, "good.rftdp"), "rftdp");
+			string seen = Dialogs.Answer(delegate { Assert.ThrowsAny<Exception>(delegate { host.Rft.VerifyDatapoolName(datastore, Path.Combine(datastore, "a.b.rftdp"), "rftdp"); }); }, "OK");
+			Assert.Contains("cannot contain a period", seen);
+		}
+
+		[Fact]
+		public void ADatapoolIsExportedAsCsv()
+		{
+			File.WriteAllText(datapool, "column=name|String\ncolumn=age|Integer\nrow=Ann\t31\nrow=Bob; Jr\t42\n");
+			string csv = Path.Combine(host.Folder, "people.csv");
+			Action<Form> export = delegate (Form form)
+			{
+				Dialogs.Find<TextBox>(form, delegate (TextBox t) { return t.Name == "textBoxCSVFile"; }).Text = csv;
+				Dialogs.Find<ComboBox>(form, delegate (ComboBox c) { return true; }).SelectedItem = ";";
+				Dialogs.Press(form, "Finish");
+			};
+			Dialogs.Answer(delegate { host.Rft.ExportDatapool(datastore, "people.rftdp"); }, export);
+			Assert.Equal("name;age\nAnn;31\n\"Bob; Jr\";42\n", File.ReadAllText(csv).Replace("\r\n", "\n"));
+
+		}
+
+		[Fact]
+		public void CheckedScriptsAreAssociatedAfterTheQuestion()
+		{
+			bool associated = false;
+			string seen = Dialogs.Answer(delegate { associated = host.Rft.DpAssociateScript(datastore, datapool); },
+				(Action<Form>)delegate (Form form)
+				{
+					TreeView tree = Dialogs.Find<TreeView>(form, delegate (TreeView t) { return true; });
+					foreach (TreeNode node in tree.Nodes[0].Nodes)
+						node.Checked = true;
+					((DpAssociateScriptPageControl)tree.Parent).AddToList();
+					Dialogs.Press(form, "Finish");
+				}, "Yes");
+			Assert.True(associated);
+			Assert.Contains("already use another datapool", seen);
+			Assert.Contains("dataset=people.rftdp", File.ReadAllText(Path.Combine(datastore, "resources", "Script2.rftdef")));
+
+			host.Rft.UpdateAssets(datastore, "Script1");
+			Assert.Equal("people.rftdp", host.Rft.GetDatapoolCaption());
+			Assert.False(host.Rft.IsPrivateDatapool("people.rftdp"));
+			File.WriteAllText(datapool, "column=name|String\ncolumn=age|Integer\n");
+			Assert.Equal("name,age", host.Rft.GetDatasetColumnNames(datapool));
+		}
+	}
+}
