@@ -1,9 +1,20 @@
 using System;
+using System.IO;
+using Rational.Test.Ft.Application;
 
 namespace Rational.Test.Ft.Services.Ide
 {
+	/// <summary>
+	/// Opens an actual verification point result in the engine's comparator.
+	/// </summary>
 	public class VPComparatorService
 	{
-		public static void OpenComparator(object datastoreFromLog, string folder, string file, Rational.Test.Ft.Services.Ide.IMessageDialog arg3, Rational.Test.Ft.Services.ide iDE) { throw new System.NotImplementedException(); }
+		public static void OpenComparator(string datastore, string logFolder, string actualFile, IMessageDialog messages, ide ide)
+		{
+			if (!File.Exists(actualFile))
+				messages.ShowWarning(Rational.Test.Ft.Util.Message.Fmt("vs.opencomparatorpage.open_error"));
+			else
+				FtClientManager.GetClient(datastore ?? "").EditFile(actualFile, null, null);
+		}
 	}
 }

@@ -77,6 +77,7 @@ namespace Rational.Test.Ft.VisualStudio.Launcher
 				}
 
 				pageControl.labelIterationCount.Text = Message.Fmt("vs.specifyiterationcount_label");
+                pageControl.comboBoxIterationCount.Items.Clear();
                 pageControl.comboBoxIterationCount.Items.AddRange(DEFAULT_DP_COUNTS);
 				// The iteration count resets to "1" each time the page is shown.
 				pageControl.comboBoxIterationCount.SelectedIndex = 0;

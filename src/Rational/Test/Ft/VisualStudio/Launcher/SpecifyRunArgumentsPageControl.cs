@@ -107,7 +107,6 @@ namespace Rational.Test.Ft.VisualStudio.Launcher
             // 
             
             this.chkInteractive.Checked = OptionManager.GetBoolean("rt.perform_playback_in_interactive_mode");
-            this.chkInteractive.CheckState = CheckState.Checked;
             this.chkInteractive.Location = new System.Drawing.Point(8, 120);
             this.chkInteractive.Name = "chkInteractive";
             this.chkInteractive.Size = new System.Drawing.Size(504, 20);

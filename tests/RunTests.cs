@@ -1,0 +1,86 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Tests
+{
+	public class RunTests
+	{
+		private readonly Host host = new Host();
+		private readonly string datastore;
+		private readonly string log;
+
+		public RunTests()
+		{
+			datastore = Path.Combine(host.Folder, "ds1");
+			host.Rft.CreateDatastore(datastore, "ds1", true);
+			Dialogs.Answer(delegate { host.Rft.CreateScript(datastore, Path.Combine(datastore, "Script1.vb"), "vb", true, false); }, "Finish");
+			log = Path.Combine(datastore, "logs", "Script1");
+			Directory.CreateDirectory(log);
+			File.WriteAllText(Path.Combine(log, "log.txt"), "passed");
+			File.WriteAllText(Path.Combine(log, "vp1.actual.rftvp"), "");
+		}
+
+		[Fact]
+		public void TheRunArgumentsComeFromTheWizard()
+		{
+			string arguments = null;
+			string seen = Dialogs.Answer(delegate { arguments = host.Rft.GetRationalFtArguments(datastore, "Script1"); },
+				(Action<Form>)delegate (Form form)
+				{
+					Dialogs.Find<TextBox>(form, delegate (TextBox t) { return t.Name == "textBoxLogName"; }).Text = "run1";
+					Dialogs.Press(form, "Next >");
+				},
+				(Action<Form>)delegate (Form form)
+				{
+					Dialogs.Find<ComboBox>(form, delegate (ComboBox c) { return c.Name == "comboProgramArgs"; }).Text = "a b";
+					Dialogs.Find<ComboBox>(form, delegate (ComboBox c) { return c.Name == "comboBoxIterationCount"; }).Text = "3";
+					Dialogs.Press(form, "< Back");
+					Dialogs.Press(form, "Next >");
+					Assert.Equal(1, Dialogs.Find<ComboBox>(form, delegate (ComboBox c) { return c.Name == "comboBoxIterationCount"; }).FindStringExact("3") >= 0 ? 1 : 0);
+					Dialogs.Press(form, "Finish");
+				});
+			Assert.Contains("Script1", seen);
+			Assert.Contains("-log \"run1\"", arguments);
+			Assert.Contains("-nointeractive", arguments);
+			Assert.EndsWith("-playback Script1 -args a b", arguments);
+
+			host.Rft.Run();
+			host.Rft.Debug();
+			Assert.Contains("command: Debug.StartWithoutDebugging", host.Output.ToString());
+			Assert.Contains("command: Debug.Start\n", host.Output.ToString().Replace("\r", ""));
+		}
+
+		[Fact]
+		public void LogsAreListedOpenedAndDeleted()
+		{
+			Assert.True(host.Rft.HasLog(log));
+			Assert.True(host.Rft.HasActualVP(log));
+			Assert.Equal("vp1", host.Rft.GetFirstActualVP(log));
+			Assert.Null(host.Rft.GetNextActualVP());
+			Assert.Null(host.Rft.GetScreenSnapshot(log));
+
+			TextWriter console = Console.Out;
+			StringWriter engine = new StringWriter();
+			Console.SetOut(engine);
+			try
+			{
+				host.Rft.OpenLog(log);
+				host.Rft.OpenComparator(log);
+				File.WriteAllText(Path.Combine(log, "vp2.actual.rftvp"), "");
+				string seen = Dialogs.Answer(delegate { host.Rft.OpenComparator(log); }, "OK");
+				Assert.Contains("Open Comparator", seen);
+			}
+			finally
+			{
+				Console.SetOut(console);
+			}
+			Assert.Contains("engine log viewer: opened " + Path.Combine(log, "log.txt"), engine.ToString());
+			Assert.Contains("vp1.actual.rftvp", engine.ToString());
+
+			Assert.True(host.Rft.DeleteLog(log));
+			Assert.False(Directory.Exists(log));
+		}
+	}
+}
