@@ -67,6 +67,9 @@ namespace Tests
 			try
 			{
 				host.Rft.OpenLog(log);
+				File.WriteAllText(Path.Combine(log, "rational_ft_screensnapshot.jpg"), "");
+				Assert.Equal(Path.Combine(log, "rational_ft_screensnapshot.jpg"), host.Rft.GetScreenSnapshot(log));
+				host.Rft.OpenScreenSnapshot(log);
 				host.Rft.OpenComparator(log);
 				File.WriteAllText(Path.Combine(log, "vp2.actual.rftvp"), "");
 				string seen = Dialogs.Answer(delegate { host.Rft.OpenComparator(log); }, "OK");
@@ -78,6 +81,7 @@ namespace Tests
 			}
 			Assert.Contains("engine log viewer: opened " + Path.Combine(log, "log.txt"), engine.ToString());
 			Assert.Contains("vp1.actual.rftvp", engine.ToString());
+			Assert.Contains("shell: opened " + Path.Combine(log, "rational_ft_screensnapshot.jpg"), engine.ToString());
 
 			Assert.True(host.Rft.DeleteLog(log));
 			Assert.False(Directory.Exists(log));

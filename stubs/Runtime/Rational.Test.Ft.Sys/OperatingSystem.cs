@@ -43,11 +43,12 @@ namespace Rational.Test.Ft.Sys
 		public static int GetForegroundLockTimeout() { return foregroundLockTimeout; }
 		public static void SetForegroundLockTimeout(int milliseconds) { foregroundLockTimeout = milliseconds; }
 		/// <summary>
-		/// Opens a file with the program that the system associates with it.
+		/// Opens a file with the program that the system associates with it. The system's
+		/// shell is not rebuilt here: the stand-in reports the file it was asked to open.
 		/// </summary>
 		public static void ShellExecute(string file)
 		{
-			System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(file) { UseShellExecute = true });
+			System.Console.WriteLine("shell: opened " + file);
 		}
 	}
 }
