@@ -70,5 +70,34 @@ namespace Tests
 			File.WriteAllText(datapool, "column=name|String\ncolumn=age|Integer\n");
 			Assert.Equal("name,age", host.Rft.GetDatasetColumnNames(datapool));
 		}
+
+		[Fact]
+		public void ARenamedVariableIsRenamedInTheScriptsThatUseTheDatapool()
+		{
+			foreach (string name in new[] { "Script1", "Script2" })
+			{
+				host.Rft.InitScriptProperties(datastore, name);
+				host.Rft.SetScriptProperties("", "people.rftdp");
+				string file = Path.Combine(datastore, name + ".vb");
+				File.WriteAllText(file, File.ReadAllText(file).Replace("' Enter the script here.", "x(\"name\") + DpString(\"name\")"));
+			}
+			host.Dte.Api.OpenFile(EnvDTE.Constants.vsViewKindPrimary, Path.Combine(datastore, "Script2.vb"));
+			Dialogs.Answer(delegate { host.Rft.UpdateAssociatedScripts(datastore, datapool, "name", "fullName"); },
+				(Action<Form>)delegate (Form form)
+				{
+					TreeView tree = Dialogs.Find<TreeView>(form, delegate (TreeView t) { return true; });
+					foreach (TreeNode node in tree.Nodes)
+					{
+						node.Checked = true;
+						foreach (TreeNode child in node.Nodes)
+							child.Checked = true;
+					}
+					((DpUpdateAssociateScriptPageControl)tree.Parent).AddToList();
+					Dialogs.Press(form, "Finish");
+				});
+			Assert.Contains("x(\"name\") + DpString(\"fullName\")", File.ReadAllText(Path.Combine(datastore, "Script1.vb")));
+			host.Dte.Api.ActiveDocument.Save("");
+			Assert.Contains("x(\"name\") + DpString(\"fullName\")", File.ReadAllText(Path.Combine(datastore, "Script2.vb")));
+		}
 	}
 }

@@ -26,7 +26,6 @@ namespace Rational.Test.Ft.Ui.WizardDialog
 		private readonly Button cancel = new Button();
 		private readonly Button help = new Button();
 		private readonly ImageList images = new ImageList();
-		private bool pagesAdded;
 		private bool finished;
 		private int current;
 
@@ -60,6 +59,9 @@ namespace Rational.Test.Ft.Ui.WizardDialog
 			AddButton(help, "wizard.help", 472, delegate { Page().PerformHelp(); });
 			form.AcceptButton = finish;
 			form.CancelButton = cancel;
+			// The pages are made, and the first one shown, with the dialog.
+			wizard.AddPages();
+			Show(0);
 		}
 
 		private void AddButton(Button button, string key, int x, EventHandler click)
@@ -86,13 +88,7 @@ namespace Rational.Test.Ft.Ui.WizardDialog
 
 		public DialogResult ShowDialog()
 		{
-			if (!pagesAdded)
-			{
-				wizard.AddPages();
-				pagesAdded = true;
-			}
 			finished = false;
-			Show(current);
 			return form.ShowDialog();
 		}
 
@@ -105,7 +101,7 @@ namespace Rational.Test.Ft.Ui.WizardDialog
 		{
 			if (index < 0 || index >= wizard.Pages.Count)
 				return;
-			if (index != current)
+			if (index != current && current < wizard.Pages.Count)
 				Page().SetVisible(false);
 			current = index;
 			pageArea.Controls.Clear();

@@ -232,6 +232,7 @@ namespace Rational.Test.Ft.VisualStudio.Dp
 				SetPageComplete(false);
 				return;
 			}
+			SetPageComplete(true);
 			pageControl.treeViewScripts.Focus();
 		}
 
@@ -341,8 +342,8 @@ namespace Rational.Test.Ft.VisualStudio.Dp
 
 						foreach (string aFunc in DpFuncList)
 						{
-							// The scan stops at the first match not preceded by a listed function;
-							// later matches on the same line are then left unchanged.
+							// Only a match preceded by a listed function is renamed; the scan goes on
+							// past any other match to the later ones on the same line.
 							if (pos-aFunc.Length >= 0 && String.Compare(input, pos-aFunc.Length, aFunc, 0, aFunc.Length) == 0 )
 							{
 								newLine = newLine + input.Substring(start, pos-start) + "(\"" + newName + "\")";
@@ -351,7 +352,12 @@ namespace Rational.Test.Ft.VisualStudio.Dp
 								break;
 							}
 						}
-					} while(bFindFunc);
+						if (!bFindFunc)
+						{
+							newLine = newLine + input.Substring(start, pos + strLookFor.Length - start);
+							start = pos + strLookFor.Length;
+						}
+					} while(true);
 					newLine += input.Substring(start);
 				} else {
 					newLine = input;
