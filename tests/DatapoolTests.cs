@@ -99,5 +99,28 @@ namespace Tests
 			host.Dte.Api.ActiveDocument.Save("");
 			Assert.Contains("x(\"name\") + DpString(\"fullName\")", File.ReadAllText(Path.Combine(datastore, "Script2.vb")));
 		}
+
+		[Fact]
+		public void TheAssetsViewPicksAndDropsAScriptsDatapool()
+		{
+			host.Rft.UpdateAssets(datastore, "Script1");
+			string privateDatapool = Path.Combine(datastore, "resources", "Script1.rftxdp");
+			Assert.Equal(privateDatapool, host.Rft.GetDatapool().Replace('\\', '/'));
+			Assert.True(host.Rft.IsPrivateDatapool("resources\\Script1.rftxdp"));
+			host.Rft.CreateLocalDatapool();
+			Assert.True(File.Exists(privateDatapool));
+
+			string seen = Dialogs.Answer(delegate { Assert.Equal("<Private datapool>", host.Rft.SelectDatapoolName()); }, "OK");
+			Assert.Contains("<Private datapool>", seen);
+			string picked = null;
+			Dialogs.Answer(delegate { picked = host.Rft.AskTestDatapoolName(datastore, "people.rftdp", false); }, "OK");
+			Assert.Equal("people.rftdp", picked);
+
+			host.Rft.SetStoreDatapool("people.rftdp");
+			Assert.True(host.Rft.IsDatapool(datapool));
+			Assert.Equal("people.rftdp", host.Rft.GetDatapoolCaption());
+			Dialogs.Answer(delegate { host.Rft.RemoveDatapoolAssociation(); }, "Yes");
+			Assert.DoesNotContain("dataset=", File.ReadAllText(Path.Combine(datastore, "resources", "Script1.rftdef")));
+		}
 	}
 }

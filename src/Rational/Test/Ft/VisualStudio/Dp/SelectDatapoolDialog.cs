@@ -32,7 +32,6 @@ namespace Rational.Test.Ft.VisualStudio.Dp
 		/// </summary>
 		private System.ComponentModel.IContainer components;
 
-		private ScriptAssets scriptAssets;
 
 		public SelectDatapoolDialog()
 		{
@@ -104,9 +103,8 @@ namespace Rational.Test.Ft.VisualStudio.Dp
 
 			else
 			{
-				scriptAssets = new ScriptAssets();
 				// A private datapool is shown under the local label rather than its own name.
-				if(scriptAssets.IsPrivateDatapool(currentDatapool))
+				if(Rational.Test.Ft.Util.FileManager.IsPrivateDatapool(currentDatapool))
 				{
 					textBoxDatapoolName.Text = LOCAL_DATAPOOL;
 				}
