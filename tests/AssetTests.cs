@@ -63,9 +63,11 @@ namespace Tests
 			host.Rft.OpenTestObject("text1");
 			host.Rft.OpenVP("vp2");
 			host.Rft.OpenMap();
+			host.Rft.EditFile(datastore, "other.rftmap", "obj9", "Script1");
 			string opened = engine.ToString();
 			Assert.Contains("Script1.rftxmap at obj2 for Script1", opened);
 			Assert.Contains("Script1.vp2.base.rftvp for Script1", opened);
+			Assert.Contains("other.rftmap at obj9 for Script1", opened);
 			host.Rft.HighlightTestObject("button1");
 			Assert.Contains("engine: highlighted obj1", engine.ToString());
 			host.Rft.InterfaceSummary("button1");

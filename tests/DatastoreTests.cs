@@ -34,6 +34,11 @@ namespace Tests
 			Assert.Equal(Path.Combine(datastore, "ds1.rftvs"), Project(host).FullName);
 			Assert.True(rational_ide.GetIDE().HasDatastore(datastore));
 
+			Rational.Test.Ft.Application.FtClientManager.GetClient(datastore);
+			int clients = ((System.Collections.ICollection)Rational.Test.Ft.Application.FtClientManager.GetAllClients()).Count;
+			host.Rft.CloseDatastore(datastore);
+			Assert.Equal(clients - 1, ((System.Collections.ICollection)Rational.Test.Ft.Application.FtClientManager.GetAllClients()).Count);
+
 			Host other = new Host();
 			Assert.True(other.Rft.CreateDatastore(datastore, "ds1", false));
 			Assert.Equal("ds1", Project(other).Name);
