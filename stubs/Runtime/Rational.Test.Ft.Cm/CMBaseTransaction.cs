@@ -27,15 +27,15 @@ namespace Rational.Test.Ft.Cm
 			CheckoutIfNecessary(comment, reserved, preserveTime);
 		}
 		public const int REMOVE_KEEP = 1;
-		public void SetFilteredList(Rational.Test.Ft.Cm.FileLinkedList arg0) { throw new System.NotImplementedException(); }
+		public void SetFilteredList(FileLinkedList list) { throw new System.NotImplementedException(); }
 		public void MergeIfNecessary() { throw new System.NotImplementedException(); }
 		public void CheckIn(string sComment, bool bKeepCheckedOut) { throw new System.NotImplementedException(); }
 		public void StopCheckin() { throw new System.NotImplementedException(); }
-		public void CheckOut(string sComment, bool bConvertHijackToCheckout, bool arg2, bool bPreserveTime) { throw new System.NotImplementedException(); }
+		public void CheckOut(string sComment, bool bConvertHijackToCheckout, bool reserved, bool bPreserveTime) { throw new System.NotImplementedException(); }
 		public void Update() { throw new System.NotImplementedException(); }
 		public void AddToClearCase(string sComment, bool bKeepCheckedOut, bool reserved) { throw new System.NotImplementedException(); }
 		public void UncheckOut(bool bKeepFiles) { throw new System.NotImplementedException(); }
 		public const int REMOVE_NOKEEP = 2;
-		public void Remove(object rEMOVE_NOKEEP) { throw new System.NotImplementedException(); }
+		public void Remove(int how) { throw new System.NotImplementedException(); }
 	}
 }

@@ -24,8 +24,6 @@ namespace Rational.Test.Ft.Cm
 				files.Add(System.IO.Path.Combine(definition.GetDatastore(), asset));
 		}
 		public void CopyTo(string oldUID, string newFilePath) { throw new System.NotImplementedException(); }
-		public void Remove(object rEMOVE_KEEP) { throw new System.NotImplementedException(); }
-		public void SetFilteredList(Rational.Test.Ft.Cm.FileLinkedList arg0) { throw new System.NotImplementedException(); }
 		public void MergeSharedMap() { throw new System.NotImplementedException(); }
 		public void CheckinSharedMap(string sComment, bool bKeepCheckedOut) { throw new System.NotImplementedException(); }
 		public Rational.Test.Ft.Cm.FileLinkedList List() { throw new System.NotImplementedException(); }

@@ -6,6 +6,6 @@ namespace Rational.Test.Ft.Cm
 	{
 		public static CheckinState GetInstance() { throw new System.NotImplementedException(); }
 		public int GetState() { throw new System.NotImplementedException(); }
-		public void SetState(int arg0) { throw new System.NotImplementedException(); }
+		public void SetState(int state) { throw new System.NotImplementedException(); }
 	}
 }

@@ -79,10 +79,10 @@ namespace Rational.Test.Ft.Cm
 		public void MastershipStatusChanged(object path, bool bAreWeTheMaster) { throw new System.NotImplementedException(); }
 		public bool IsLatest(string sDirectory) { throw new System.NotImplementedException(); }
 		public string[] GetCheckedOutReservedViewTags(string path) { throw new System.NotImplementedException(); }
-		public void SetCMInterface(int arg0) { throw new System.NotImplementedException(); }
+		public void SetCMInterface(int cmInterface) { throw new System.NotImplementedException(); }
 		public bool IsClearCaseRunning() { return true; }
 		public bool IsClearCaseInstalled() { return true; }
 		public void RequestMastership(string path) { throw new System.NotImplementedException(); }
-		public void SetTypeIfNecessary(string path, string arg1) { throw new System.NotImplementedException(); }
+		public void SetTypeIfNecessary(string path, string type) { throw new System.NotImplementedException(); }
 	}
 }

@@ -4,7 +4,7 @@ namespace Rational.Test.Ft.Cm
 {
 	public class FileLinkedList : System.Collections.ArrayList
 	{
-		public void Filter(int arg0) { throw new System.NotImplementedException(); }
+		public void Filter(int kind) { throw new System.NotImplementedException(); }
 		public void FilterZeroSize() { throw new System.NotImplementedException(); }
 	}
 }

@@ -11,7 +11,7 @@ namespace Rational.Test.Ft.Datapool
 
 		public static DatapoolFactory Get() { return instance; }
 		public bool IsDatapoolInCache(string datapoolFileName) { throw new System.NotImplementedException(); }
-		public object Load(System.IO.FileInfo dpFile, bool arg1) { throw new System.NotImplementedException(); }
+		public object Load(System.IO.FileInfo dpFile, bool shared) { throw new System.NotImplementedException(); }
 		public void Unload(Eclipse.Hyades.Edit.Datapool.IDatapool ftData) { throw new System.NotImplementedException(); }
 		public void Save(Eclipse.Hyades.Edit.Datapool.IDatapool ftData) { throw new System.NotImplementedException(); }
 		/// <summary>
