@@ -4,6 +4,8 @@
 // settings file that the tester writes.
 using System;
 using System.Collections;
+using System.IO;
+using System.IO.Compression;
 using Rational.Test.Ft.Script.Impl;
 using Rational.Test.Ft.Services;
 using Rational.Test.Ft.Util;
@@ -162,7 +164,29 @@ namespace Rational.Test.Ft.Application
 		{
 			ScriptFiles.WriteClass(datastore, className, lang, TemplateManager.UTILITY_CLASS);
 		}
-		public void ImportFiles(string importFile, string datastore, string[] files) { throw new System.NotImplementedException(); }
+		/// <summary>
+		/// Writes the files of a data-transfer file into a datastore: every file that the
+		/// datastore does not have yet, and of the ones it has, those named (full paths or
+		/// datastore-relative names).
+		/// </summary>
+		public void ImportFiles(string importFile, string datastore, string[] files)
+		{
+			files = (string[])(files ?? new string[0]).Clone();
+			for (int i = 0; i < files.Length; i++)
+				files[i] = Path.GetFullPath(Path.Combine(datastore, files[i].Replace('\\', Path.DirectorySeparatorChar)));
+			using (ZipArchive zip = ZipFile.OpenRead(importFile))
+				foreach (ZipArchiveEntry entry in zip.Entries)
+				{
+					if (entry.FullName == TRANSFER_MANIFEST)
+						continue;
+					string target = TransferTarget(datastore, entry.FullName);
+					if (File.Exists(target) && Array.IndexOf(files, Path.GetFullPath(target)) < 0)
+						continue;
+					Directory.CreateDirectory(Path.GetDirectoryName(target));
+					entry.ExtractToFile(target, true);
+				}
+			DatastoreDefinition.Refresh(datastore);
+		}
 		/// <summary>
 		/// Writes a helper superclass from the datastore's template and lists it with the
 		/// datastore's helper superclasses.
@@ -172,9 +196,71 @@ namespace Rational.Test.Ft.Application
 			ScriptFiles.WriteClass(datastore, className, lang, TemplateManager.HELPER_SUPERCLASS);
 			DatastoreDefinition.Get(datastore).AddSuperClass(lang, className);
 		}
-		public bool ValidateDataTransferFile(string importFile) { throw new System.NotImplementedException(); }
-		public string[] GetMatchingDataTransferFiles(string datastore, string tempDir) { throw new System.NotImplementedException(); }
-		public void ExportFiles(string[] datastores, string[] files, string file) { throw new System.NotImplementedException(); }
+		/// <summary>
+		/// True for a data-transfer file: a zip that holds the transfer manifest.
+		/// </summary>
+		public bool ValidateDataTransferFile(string importFile)
+		{
+			try
+			{
+				using (ZipArchive zip = ZipFile.OpenRead(importFile))
+					return zip.GetEntry(TRANSFER_MANIFEST) != null;
+			}
+			catch (Exception)
+			{
+				// An empty name, a folder, a missing file or one that is not a zip.
+				return false;
+			}
+		}
+		/// <summary>
+		/// The files of a data-transfer file that the datastore has already, as full paths.
+		/// </summary>
+		public string[] GetMatchingDataTransferFiles(string datastore, string importFile)
+		{
+			System.Collections.ArrayList matches = new System.Collections.ArrayList();
+			if (!ValidateDataTransferFile(importFile))
+				return new string[0];
+			using (ZipArchive zip = ZipFile.OpenRead(importFile))
+				foreach (ZipArchiveEntry entry in zip.Entries)
+					if (entry.FullName != TRANSFER_MANIFEST && File.Exists(TransferTarget(datastore, entry.FullName)))
+						matches.Add(TransferTarget(datastore, entry.FullName));
+			return (string[])matches.ToArray(typeof(string));
+		}
+		private const string TRANSFER_MANIFEST = "datatransfer.properties";
+		private const string LOGS = "_logs";
+
+		/// <summary>
+		/// Writes a data-transfer file: a zip of the files, each under its path in its
+		/// datastore (a log store's under "_logs/"), with the transfer manifest. A listed asset
+		/// that was never written, such as an unused private datapool, is left out.
+		/// </summary>
+		public void ExportFiles(string[] datastores, string[] files, string file)
+		{
+			if (File.Exists(file))
+				File.Delete(file);
+			using (ZipArchive zip = ZipFile.Open(file, ZipArchiveMode.Create))
+			{
+				using (StreamWriter manifest = new StreamWriter(zip.CreateEntry(TRANSFER_MANIFEST).Open()))
+					manifest.WriteLine("version=1.0");
+				for (int i = 0; i < files.Length; i++)
+				{
+					string source = Path.Combine(datastores[i], files[i].TrimStart('\\', '/'));
+					if (!File.Exists(source))
+						continue;
+					string name = files[i].Replace('\\', '/').TrimStart('/');
+					if (datastores[i].TrimEnd('\\', '/').EndsWith(LOGS))
+						name = LOGS + "/" + name;
+					zip.CreateEntryFromFile(source, name);
+				}
+			}
+		}
+
+		private static string TransferTarget(string datastore, string entry)
+		{
+			if (entry.StartsWith(LOGS + "/"))
+				return Path.Combine(datastore.TrimEnd('\\', '/') + LOGS, entry.Substring(LOGS.Length + 1).Replace('/', Path.DirectorySeparatorChar));
+			return Path.Combine(datastore, entry.Replace('/', Path.DirectorySeparatorChar));
+		}
 		public int GetDatasetColumnCount(string datapool) { return Rational.Test.Ft.Datapool.DatapoolFile.Read(datapool).Names.Count; }
 		public string GetDatasetColumnName(string datapool, int column) { return (string)Rational.Test.Ft.Datapool.DatapoolFile.Read(datapool).Names[column]; }
 		public void SaveDisplays(string[] filename) { throw new System.NotImplementedException(); }

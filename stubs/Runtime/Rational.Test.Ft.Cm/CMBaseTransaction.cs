@@ -36,6 +36,19 @@ namespace Rational.Test.Ft.Cm
 		public void AddToClearCase(string sComment, bool bKeepCheckedOut, bool reserved) { throw new System.NotImplementedException(); }
 		public void UncheckOut(bool bKeepFiles) { throw new System.NotImplementedException(); }
 		public const int REMOVE_NOKEEP = 2;
-		public void Remove(int how) { throw new System.NotImplementedException(); }
+
+		/// <summary>
+		/// Takes the files out of source control; REMOVE_NOKEEP also deletes them.
+		/// </summary>
+		public void Remove(int how)
+		{
+			foreach (string file in files)
+			{
+				if (ClearCase.GetInstance().IsElement(file))
+					ClearCase.SetEntry(file, null);
+				if (how == REMOVE_NOKEEP)
+					System.IO.File.Delete(file);
+			}
+		}
 	}
 }

@@ -24,7 +24,16 @@ namespace Rational.Test.Ft.Ui.WizardDialog
 		public void SetControl(Control control) { Control = control; }
 		public void SetTitle(string title) { Title = title; Changed(); }
 		public void SetDescription(string description) { Description = description; Changed(); }
-		public void SetErrorMessage(string message) { ErrorMessage = message; Changed(); }
+
+		/// <summary>
+		/// A page that shows an error is incomplete; clearing the error completes it.
+		/// </summary>
+		public void SetErrorMessage(string message)
+		{
+			ErrorMessage = message;
+			complete = string.IsNullOrEmpty(message);
+			Changed();
+		}
 
 		/// <summary>
 		/// One of the dialog's page images, 0 to 10.

@@ -20,7 +20,7 @@ namespace Rational.Test.Ft.Util
 		private const string HELPER_SUFFIX = "Helper";
 
 		private static readonly int[] kinds = { 13, 2, 3, 4, 5, 6, 10, 21, 22, 42 };
-		private static readonly string[] suffixes = { "vb", "vb", "rftdef", "rftmap", "rftxmap", "rftvp", "rftdt", "rftdp", "rftxdp", "rftxdp" };
+		private static readonly string[] suffixes = { "vb", "vb", "rftdef", "rftmap", "rftxmap", "rftvp", "rftvdtr", "rftdp", "rftxdp", "rftxdp" };
 		private static readonly string[] locations = { "", RESOURCES, RESOURCES, "", RESOURCES, RESOURCES, "", "", RESOURCES, RESOURCES };
 
 		public static string GetFileSuffix(int kind)

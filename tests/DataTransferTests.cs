@@ -1,0 +1,92 @@
+using System;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Tests
+{
+	public class DataTransferTests
+	{
+		private readonly Host host = new Host();
+		private readonly string datastore;
+		private readonly string transfer;
+
+		public DataTransferTests()
+		{
+			datastore = Path.Combine(host.Folder, "ds1");
+			host.Rft.CreateDatastore(datastore, "ds1", true);
+			foreach (string name in new[] { "Script1", "Script2" })
+				Dialogs.Answer(delegate { host.Rft.CreateScript(datastore, Path.Combine(datastore, name + ".vb"), "vb", true, false); }, "Finish");
+			transfer = Path.Combine(host.Folder, "out.rftvdtr");
+		}
+
+		private static Action<Form> Name(string field, string file)
+		{
+			return delegate (Form form)
+			{
+				Dialogs.Find<TextBox>(form, delegate (TextBox t) { return t.Name == field; }).Text = file;
+				Dialogs.Press(form, "Finish");
+			};
+		}
+
+		private void Export()
+		{
+			Dialogs.Answer(delegate { host.Rft.Export(datastore); }, Name("exportNameField", Path.Combine(host.Folder, "out")));
+		}
+
+		[Fact]
+		public void CheckedScriptsAreExportedWithTheirAssets()
+		{
+			Export();
+			using (ZipArchive zip = ZipFile.OpenRead(transfer))
+			{
+				string[] names = zip.Entries.Select(e => e.FullName).ToArray();
+				Assert.Contains("Script1.vb", names);
+				Assert.Contains("resources/Script2.rftdef", names);
+				Assert.Contains("resources/Script2.rftxmap", names);
+			}
+			string seen = Dialogs.Answer(delegate { host.Rft.Export(datastore); }, "Cancel");
+			Assert.Contains(transfer, seen);
+		}
+
+		[Fact]
+		public void TheExportedFilesAreImportedIntoAnotherDatastore()
+		{
+			Export();
+			string other = Path.Combine(host.Folder, "ds2");
+			host.Rft.CreateDatastore(other, "ds2", true);
+			Dialogs.Answer(delegate { host.Rft.Import(other); }, Name("importNameField", transfer));
+			Assert.Equal(File.ReadAllText(Path.Combine(datastore, "Script1.vb")), File.ReadAllText(Path.Combine(other, "Script1.vb")));
+			Assert.True(File.Exists(Path.Combine(other, "resources", "Script2Helper.vb")));
+		}
+
+		[Fact]
+		public void AnInvalidFileIsRefusedAndOnlyTheChosenFilesAreOverwritten()
+		{
+			string invalid = Path.Combine(host.Folder, "plain.rftvdtr");
+			File.WriteAllText(invalid, "not a transfer file");
+			string seen = Dialogs.Answer(delegate { host.Rft.Import(datastore); }, Name("importNameField", invalid), "Cancel");
+			Assert.Contains("not a data transfer file", seen);
+
+			Export();
+			foreach (string name in new[] { "Script1", "Script2" })
+				File.WriteAllText(Path.Combine(datastore, name + ".vb"), "changed");
+			File.WriteAllText(Path.Combine(datastore, "resources", "Script1Helper.vb"), "changed");
+			Dialogs.Answer(delegate { host.Rft.Import(datastore); },
+				(Action<Form>)delegate (Form form)
+				{
+					Dialogs.Find<TextBox>(form, delegate (TextBox t) { return t.Name == "importNameField"; }).Text = transfer;
+					Dialogs.Press(form, "Next >");
+					ListView list = Dialogs.Find<ListView>(form, delegate (ListView l) { return true; });
+					foreach (ListViewItem item in list.Items)
+						item.Checked = item.Text.EndsWith("Script1");
+					Dialogs.Press(form, "Finish");
+				});
+			Assert.NotEqual("changed", File.ReadAllText(Path.Combine(datastore, "Script1.vb")));
+			Assert.NotEqual("changed", File.ReadAllText(Path.Combine(datastore, "resources", "Script1Helper.vb")));
+			Assert.Equal("changed", File.ReadAllText(Path.Combine(datastore, "Script2.vb")));
+		}
+	}
+}
