@@ -60,6 +60,8 @@ namespace Tests
 			Dialogs.Answer(delegate { host.Rft.Import(other); }, Name("importNameField", transfer));
 			Assert.Equal(File.ReadAllText(Path.Combine(datastore, "Script1.vb")), File.ReadAllText(Path.Combine(other, "Script1.vb")));
 			Assert.True(File.Exists(Path.Combine(other, "resources", "Script2Helper.vb")));
+			host.Rft.UpdateAssets(other, "Script2");
+			Assert.Equal(Path.Combine(other, "resources", "Script2.rftxdp"), host.Rft.GetDatapool().Replace('\\', '/'));
 		}
 
 		[Fact]
