@@ -44,6 +44,10 @@ namespace Tests
 			};
 			Dialogs.Answer(delegate { host.Rft.ExportDatapool(datastore, "people.rftdp"); }, export);
 			Assert.Equal("name;age\nAnn;31\n\"Bob; Jr\";42\n", File.ReadAllText(csv).Replace("\r\n", "\n"));
+			File.WriteAllText(datapool, "column=name|String\n");
+			string seen = Dialogs.Answer(delegate { host.Rft.ExportDatapool(datastore, "people.rftdp"); }, export, "No", "Cancel");
+			Assert.Contains("already exists", seen);
+			Assert.Contains("Bob", File.ReadAllText(csv));
 
 		}
 

@@ -25,8 +25,10 @@ namespace Tests
 			{
 				if (pending)
 					return;
-				foreach (Form form in Application.OpenForms)
+				// The newest dialog is answered first: one that a dialog's answer opens is on top.
+				for (int i = Application.OpenForms.Count - 1; i >= 0; i--)
 				{
+					Form form = Application.OpenForms[i];
 					// The progress window runs on a thread of its own and is not answered.
 					if (!form.Modal || !form.Visible || form.GetType().Name.StartsWith("UIFeedback"))
 						continue;
