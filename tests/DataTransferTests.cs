@@ -3,6 +3,7 @@ using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Windows.Forms;
+using Rational.Test.Ft.VisualStudio.DataTransfer;
 using Xunit;
 
 namespace Tests
@@ -37,15 +38,26 @@ namespace Tests
 		}
 
 		[Fact]
-		public void CheckedScriptsAreExportedWithTheirAssets()
+		public void CheckedScriptsAreExportedWithTheirAssetsAndLogs()
 		{
-			Export();
+			Directory.CreateDirectory(Path.Combine(datastore + "_logs", "Script1"));
+			File.WriteAllText(Path.Combine(datastore + "_logs", "Script1", "log.html"), "log");
+			Dialogs.Answer(delegate { host.Rft.Export(datastore); },
+				(Action<Form>)delegate (Form form)
+				{
+					TreeView tree = Dialogs.Find<TreeView>(form, delegate (TreeView t) { return true; });
+					foreach (TreeNode log in tree.Nodes[0].Nodes)
+						log.Checked = true;
+					((ExportPageControl)tree.Parent).AddToList();
+					Name("exportNameField", Path.Combine(host.Folder, "out"))(form);
+				});
 			using (ZipArchive zip = ZipFile.OpenRead(transfer))
 			{
 				string[] names = zip.Entries.Select(e => e.FullName).ToArray();
 				Assert.Contains("Script1.vb", names);
 				Assert.Contains("resources/Script2.rftdef", names);
 				Assert.Contains("resources/Script2.rftxmap", names);
+				Assert.Contains("_logs/Script1/log.html", names);
 			}
 			string seen = Dialogs.Answer(delegate { host.Rft.Export(datastore); }, "Cancel");
 			Assert.Contains(transfer, seen);
