@@ -166,5 +166,16 @@ namespace Tests
 			Assert.Equal("Rational.Test.Ft.Datapool.DatapoolIteratorRandom", host.Rft.GetIteratorClass());
 			Assert.Equal("RationalTestScript", host.Rft.GetDefaultScriptBaseClassName());
 		}
+
+		[Fact]
+		public void TheActiveScriptIsSelectedInTheSolutionExplorer()
+		{
+			Create(Path.Combine("pkg", "Script2.vb"), true);
+			host.Dte.Api.OpenFile(EnvDTE.Constants.vsViewKindPrimary, Path.Combine(datastore, "pkg", "Script2.vb"));
+			host.Rft.UpdateAssets(datastore, "pkg.Script2");
+			host.Rft.SelectCurrentItem();
+			EnvDTE.UIHierarchy explorer = (EnvDTE.UIHierarchy)host.Dte.Api.Windows.Item(EnvDTE.Constants.vsext_wk_SProjectWindow).Object;
+			Assert.True(explorer.GetItem(Path.GetFileName(host.Folder) + "\\ds1\\pkg\\Script2.vb").IsSelected);
+		}
 	}
 }
