@@ -70,7 +70,11 @@ namespace Rational.Test.Ft.Cm
 		{
 			return Entry(path) != null;
 		}
-		public bool IsDynamicView(string sPath) { throw new System.NotImplementedException(); }
+
+		/// <summary>
+		/// The stand-in's view is a snapshot view: plain files on disk.
+		/// </summary>
+		public bool IsDynamicView(string sPath) { return false; }
 		public ClearCaseState GetState(string path)
 		{
 			return new ClearCaseState(Entry(path));

@@ -4,9 +4,15 @@ namespace Rational.Test.Ft.Cm
 {
 	public class DiskObj
 	{
-		public DiskObj(object oldFilePath) { }
+		private readonly string path;
+
+		public DiskObj(object oldFilePath) { path = oldFilePath.ToString(); }
 		public bool IsDirectory() { throw new System.NotImplementedException(); }
-		public string GetName() { throw new System.NotImplementedException(); }
+
+		/// <summary>
+		/// The file or folder's own name, without its folder.
+		/// </summary>
+		public string GetName() { return System.IO.Path.GetFileName(path.TrimEnd('\\', '/')); }
 		public string GetDirectory() { throw new System.NotImplementedException(); }
 		public bool Exists() { throw new System.NotImplementedException(); }
 		public string GetPath() { throw new System.NotImplementedException(); }
