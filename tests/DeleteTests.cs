@@ -56,5 +56,19 @@ namespace Tests
 			Assert.True(deleted);
 			Assert.False(Directory.Exists(folder));
 		}
+
+		[Fact]
+		public void ADeletedSharedMapIsDroppedFromTheScriptsThatUseIt()
+		{
+			string map = Path.Combine(datastore, "Shared.rftmap");
+			File.WriteAllText(map, "");
+			string definition = Path.Combine(datastore, "resources", "Script1.rftdef");
+			File.WriteAllText(definition, System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(definition), "map=.*", "map=Shared.rftmap"));
+			bool deleted = false;
+			Dialogs.Answer(delegate { deleted = host.Rft.DeleteFile(map, DeleteHow.DELETE_FROM_FILE_SYSTEM); });
+			Assert.True(deleted);
+			Assert.False(File.Exists(map));
+			Assert.DoesNotContain("Shared.rftmap", File.ReadAllText(definition));
+		}
 	}
 }
