@@ -7,7 +7,25 @@ namespace Rational.Test.Ft.Cm
 		public CMFileTransaction(string oldFilePath) { files.Add(oldFilePath); }
 		public void RenameToAbsolute(string dest) { throw new System.NotImplementedException(); }
 		public CMFileTransaction(string oldFilePath, Rational.Test.Ft.Services.IActionMonitor uiFeedback) : this(oldFilePath) { }
-		public void RenameTo(string basename) { throw new System.NotImplementedException(); }
+
+		/// <summary>
+		/// Gives the file a new name in its folder, keeping its suffix; an element of source
+		/// control keeps its state under the new name.
+		/// </summary>
+		public void RenameTo(string basename)
+		{
+			foreach (string file in files)
+			{
+				string renamed = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(file), basename + System.IO.Path.GetExtension(file));
+				System.IO.File.Move(file, renamed);
+				string[] entry = ClearCase.Entry(file);
+				if (entry != null)
+				{
+					ClearCase.SetEntry(file, null);
+					ClearCase.SetEntry(renamed, entry);
+				}
+			}
+		}
 		public void CopyTo(string newFilePath) { throw new System.NotImplementedException(); }
 	}
 }

@@ -7,7 +7,7 @@ namespace Rational.Test.Ft.Cm
 		private readonly string path;
 
 		public DiskObj(object oldFilePath) { path = oldFilePath.ToString(); }
-		public bool IsDirectory() { throw new System.NotImplementedException(); }
+		public bool IsDirectory() { return System.IO.Directory.Exists(path); }
 
 		/// <summary>
 		/// The file or folder's own name, without its folder.

@@ -4,12 +4,12 @@ using Xunit;
 
 namespace Tests
 {
-	public class DeleteTests
+	public class FileOperationTests
 	{
 		private readonly Host host = new Host();
 		private readonly string datastore;
 
-		public DeleteTests()
+		public FileOperationTests()
 		{
 			datastore = Path.Combine(host.Folder, "ds1");
 			host.Rft.CreateDatastore(datastore, "ds1", true);
@@ -69,6 +69,25 @@ namespace Tests
 			Assert.True(deleted);
 			Assert.False(File.Exists(map));
 			Assert.DoesNotContain("Shared.rftmap", File.ReadAllText(definition));
+		}
+
+		[Fact]
+		public void ARenamedSharedMapIsRenamedInTheScriptsThatUseIt()
+		{
+			Dialogs.Answer(delegate { host.Rft.CreateScript(datastore, Path.Combine(datastore, "Script2.vb"), "vb", true, false); }, "Finish");
+			string map = Path.Combine(datastore, "Shared.rftmap");
+			File.WriteAllText(map, "");
+			foreach (string name in new[] { "Script1", "Script2" })
+			{
+				string definition = Path.Combine(datastore, "resources", name + ".rftdef");
+				File.WriteAllText(definition, System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(definition), "map=.*", "map=Shared.rftmap"));
+			}
+			bool renamed = false;
+			Dialogs.Answer(delegate { renamed = host.Rft.RenameFile(map, Path.Combine(datastore, "Common.rftmap")); });
+			Assert.True(renamed);
+			Assert.True(File.Exists(Path.Combine(datastore, "Common.rftmap")));
+			foreach (string name in new[] { "Script1", "Script2" })
+				Assert.Contains("map=Common.rftmap", File.ReadAllText(Path.Combine(datastore, "resources", name + ".rftdef")));
 		}
 	}
 }
