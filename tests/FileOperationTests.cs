@@ -89,5 +89,16 @@ namespace Tests
 			foreach (string name in new[] { "Script1", "Script2" })
 				Assert.Contains("map=Common.rftmap", File.ReadAllText(Path.Combine(datastore, "resources", name + ".rftdef")));
 		}
+
+		[Fact]
+		public void ARenamedProjectRenamesItsFileAndItsVbProject()
+		{
+			bool renamed = false;
+			Dialogs.Answer(delegate { renamed = host.Rft.RenameProject(Path.Combine(datastore, "ds1.rftvs"), Path.Combine(datastore, "tests.rftvs")); });
+			Assert.True(renamed);
+			Assert.True(File.Exists(Path.Combine(datastore, "tests.rftvs")));
+			Assert.True(File.Exists(Path.Combine(datastore, "tests - Test Tool.vbproj")));
+			Assert.False(File.Exists(Path.Combine(datastore, "ds1 - Test Tool.vbproj")));
+		}
 	}
 }
