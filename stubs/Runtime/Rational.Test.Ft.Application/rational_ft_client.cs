@@ -222,8 +222,11 @@ namespace Rational.Test.Ft.Application
 				return new string[0];
 			using (ZipArchive zip = ZipFile.OpenRead(importFile))
 				foreach (ZipArchiveEntry entry in zip.Entries)
-					if (entry.FullName != TRANSFER_MANIFEST && File.Exists(TransferTarget(datastore, entry.FullName)))
-						matches.Add(TransferTarget(datastore, entry.FullName));
+				{
+					string target = TransferTarget(datastore, entry.FullName);
+					if (entry.FullName != TRANSFER_MANIFEST && File.Exists(target))
+						matches.Add(target);
+				}
 			return (string[])matches.ToArray(typeof(string));
 		}
 		private const string TRANSFER_MANIFEST = "datatransfer.properties";

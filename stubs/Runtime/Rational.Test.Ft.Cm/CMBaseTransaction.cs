@@ -26,6 +26,20 @@ namespace Rational.Test.Ft.Cm
 		{
 			CheckoutIfNecessary(comment, reserved, preserveTime);
 		}
+		/// <summary>
+		/// Moves a file; an element of source control keeps its state under the new name.
+		/// </summary>
+		protected static void Move(string file, string renamed)
+		{
+			System.IO.File.Move(file, renamed);
+			string[] entry = ClearCase.Entry(file);
+			if (entry != null)
+			{
+				ClearCase.SetEntry(file, null);
+				ClearCase.SetEntry(renamed, entry);
+			}
+		}
+
 		public const int REMOVE_KEEP = 1;
 		public void SetFilteredList(FileLinkedList list) { throw new System.NotImplementedException(); }
 		public void MergeIfNecessary() { throw new System.NotImplementedException(); }

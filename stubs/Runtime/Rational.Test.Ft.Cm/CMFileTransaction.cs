@@ -17,13 +17,7 @@ namespace Rational.Test.Ft.Cm
 			foreach (string file in files)
 			{
 				string renamed = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(file), basename + System.IO.Path.GetExtension(file));
-				System.IO.File.Move(file, renamed);
-				string[] entry = ClearCase.Entry(file);
-				if (entry != null)
-				{
-					ClearCase.SetEntry(file, null);
-					ClearCase.SetEntry(renamed, entry);
-				}
+				Move(file, renamed);
 			}
 		}
 		public void CopyTo(string newFilePath) { throw new System.NotImplementedException(); }

@@ -30,13 +30,7 @@ namespace Rational.Test.Ft.Cm
 			{
 				names.MoveNext();
 				string renamed = Path.Combine(folder, (string)names.Current);
-				File.Move(file, renamed);
-				string[] entry = ClearCase.Entry(file);
-				if (entry != null)
-				{
-					ClearCase.SetEntry(file, null);
-					ClearCase.SetEntry(renamed, entry);
-				}
+				Move(file, renamed);
 			}
 		}
 
