@@ -18,7 +18,7 @@ namespace Tests
 			foreach (string name in new[] { "Script1", "Script2" })
 				Dialogs.Answer(delegate { host.Rft.CreateScript(datastore, Path.Combine(datastore, name + ".vb"), "vb", true, false); }, "Finish");
 			settings = Path.Combine(host.Folder, "engine.properties");
-			File.WriteAllText(settings, "pick.testobject=button1:Button\npick.vp=vp1:Data:text1\nrecord.lines=recorded1().Click()\nrecord.testobjects=recorded1:Button\n");
+			File.WriteAllText(settings, "pick.testobject=button1:Button\npick.vp=vp1:Data:text1\nrecord.lines=recorded1().Click()\nrecord.testobjects=recorded1:Button\npick.datadriven=name1:Text:Ann;age1:Text:31\n");
 			Environment.SetEnvironmentVariable("FT_ENGINE_SETTINGS", settings);
 		}
 
@@ -47,6 +47,17 @@ namespace Tests
 			return File.ReadAllText(Path.Combine(datastore, "Script1.vb"));
 		}
 
+		/// <summary>
+		/// Script1's lines once the action that closed it has opened it again.
+		/// </summary>
+		private string[] Reopened()
+		{
+			DateTime until = DateTime.Now.AddSeconds(10);
+			while (host.Dte.Api.ActiveDocument == null && DateTime.Now < until)
+				System.Threading.Thread.Sleep(20);
+			return File.ReadAllLines(Path.Combine(datastore, "Script1.vb"));
+		}
+
 		[Fact]
 		public void TestObjectsAndVerificationPointsGoToTheCaret()
 		{
@@ -71,13 +82,24 @@ namespace Tests
 		{
 			OpenAt("Enter the script here");
 			host.Rft.InsertRecording();
-			DateTime until = DateTime.Now.AddSeconds(10);
-			while (host.Dte.Api.ActiveDocument == null && DateTime.Now < until)
-				System.Threading.Thread.Sleep(20);
-			string[] lines = File.ReadAllLines(Path.Combine(datastore, "Script1.vb"));
+			string[] lines = Reopened();
 			int at = Array.FindIndex(lines, delegate (string l) { return l.Contains("Enter the script here"); });
 			Assert.Equal("recorded1().Click()", lines[at + 1].Trim());
 			Assert.Contains("recorded1", File.ReadAllText(Path.Combine(datastore, "resources", "Script1Helper.vb")));
+		}
+
+		[Fact]
+		public void ADataDrivenCommandGoesToTheCaretWithItsDatapoolColumns()
+		{
+			OpenAt("Enter the script here");
+			host.Rft.InsertDataDrivenCommand();
+			string[] lines = Reopened();
+			int at = Array.FindIndex(lines, delegate (string l) { return l.Contains("Enter the script here"); });
+			Assert.Equal("            name1().InputKeys(DpString(\"name1\"))", lines[at - 2]);
+			Assert.Equal("age1().InputKeys(DpString(\"age1\"))", lines[at - 1].Trim());
+			Assert.Contains("Protected Function age1()", File.ReadAllText(Path.Combine(datastore, "resources", "Script1Helper.vb")));
+			string datapool = Directory.GetFiles(datastore, "*.rftxdp", SearchOption.AllDirectories)[0];
+			Assert.Equal("column=name1|String\ncolumn=age1|String\nrow=Ann\t31\n", File.ReadAllText(datapool));
 		}
 
 		[Fact]

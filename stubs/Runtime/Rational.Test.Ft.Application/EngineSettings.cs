@@ -7,6 +7,8 @@
 //   record.testobjects the test objects that a recording meets, "name:role" separated by ";"
 //   pick.testobject   the test object that the user picks, "name:role"
 //   pick.vp           the verification point that the user creates, "name:type"
+//   pick.datadriven   the test objects that a data-driven command fills in,
+//                     "name:role:value" separated by ";"
 using System;
 using System.IO;
 using Rational.Test.Ft.Util;

@@ -9,11 +9,26 @@ namespace Rational.Test.Ft.Datapool
 			new IteratorClassName("Rational.Test.Ft.Datapool.DatapoolIteratorSequential", "Sequential"),
 			new IteratorClassName("Rational.Test.Ft.Datapool.DatapoolIteratorRandom", "Random") };
 
+		private readonly System.Collections.Hashtable cache = new System.Collections.Hashtable();
+
 		public static DatapoolFactory Get() { return instance; }
-		public bool IsDatapoolInCache(string datapoolFileName) { throw new System.NotImplementedException(); }
-		public object Load(System.IO.FileInfo dpFile, bool shared) { throw new System.NotImplementedException(); }
-		public void Unload(Eclipse.Hyades.Edit.Datapool.IDatapool ftData) { throw new System.NotImplementedException(); }
-		public void Save(Eclipse.Hyades.Edit.Datapool.IDatapool ftData) { throw new System.NotImplementedException(); }
+
+		private static string Key(string file) { return System.IO.Path.GetFullPath(file).ToLowerInvariant(); }
+
+		public bool IsDatapoolInCache(string datapoolFileName) { return cache.ContainsKey(Key(datapoolFileName)); }
+
+		/// <summary>
+		/// The datapool of a file, read once and then shared from the cache until it is unloaded.
+		/// </summary>
+		public object Load(System.IO.FileInfo dpFile, bool shared)
+		{
+			if (!cache.ContainsKey(Key(dpFile.FullName)))
+				cache[Key(dpFile.FullName)] = EditDatapool.Read(dpFile.FullName);
+			return cache[Key(dpFile.FullName)];
+		}
+
+		public void Unload(Eclipse.Hyades.Edit.Datapool.IDatapool ftData) { cache.Remove(Key(((EditDatapool)ftData).File)); }
+		public void Save(Eclipse.Hyades.Edit.Datapool.IDatapool ftData) { ((EditDatapool)ftData).Write(((EditDatapool)ftData).File); }
 		/// <summary>
 		/// The classes that can walk a script's datapool, sequential first.
 		/// </summary>

@@ -1,7 +1,9 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Text.RegularExpressions;
 using Rational.Test.Ft.Application;
+using Rational.Test.Ft.Datapool;
 using Rational.Test.Ft.Script.Impl;
 using Rational.Test.Ft.Util;
 
@@ -71,9 +73,48 @@ namespace Rational.Test.Ft.Services.Ide
 			return new string[] { "VP=" + vpName, "TestObjectName=" + testObject };
 		}
 
+		/// <summary>
+		/// The test objects that the user fills in, as data-driven commands: each is added to the
+		/// script's map and helper, its value becomes a column of the script's datapool (a private
+		/// one where it has none), and a line that enters the column's value into it goes into
+		/// the script before the start line.
+		/// </summary>
 		public void InsertDataDrivenCommand(ScriptDefinition definition, string datastore, string scriptName, int startLine)
 		{
-			throw new NotImplementedException();
+			string[] picked;
+			IdeModes.Call(modes, "SetToRecord");
+			try
+			{
+				picked = EngineSettings.GetList("pick.datadriven", ";");
+			}
+			finally
+			{
+				IdeModes.Call(modes, "SetToAfterRecord");
+			}
+			if (definition.GetDatasetName() == null)
+				definition.SetDatasetName(FileManager.GetPrivateDatasetName(scriptName));
+			EditDatapool datapool = EditDatapool.Read(Path.Combine(datastore, definition.GetDatasetName()));
+			string file = definition.GetScriptFile().FullName;
+			ArrayList lines = new ArrayList(File.ReadAllLines(file));
+			int at = Math.Max(0, Math.Min(startLine - 1, lines.Count));
+			string indent = at < lines.Count ? Regex.Match((string)lines[at], @"^\s*").Value : "";
+			foreach (string pick in picked)
+			{
+				string[] nameRoleValue = pick.Split(new char[] { ':' }, 3);
+				AddTestObject(definition, nameRoleValue[0], nameRoleValue[1]);
+				if (datapool.GetVariableIndex(nameRoleValue[0]) < 0)
+				{
+					datapool.AppendVariable(new EditVariable(nameRoleValue[0], "String", null));
+					if (datapool.Records.Count == 0)
+						datapool.Records.Add(new EditRecord(null));
+					foreach (EditRecord record in datapool.Records)
+						record.GetCell(datapool.Variables.Count - 1).SetCellValue(nameRoleValue[2]);
+				}
+				lines.Insert(at++, indent + nameRoleValue[0] + "().InputKeys(DpString(\"" + nameRoleValue[0] + "\"))");
+			}
+			datapool.Write(datapool.File);
+			File.WriteAllLines(file, (string[])lines.ToArray(typeof(string)));
+			Save(definition);
 		}
 
 		/// <summary>

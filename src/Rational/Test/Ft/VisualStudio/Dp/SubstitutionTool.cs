@@ -632,7 +632,7 @@ namespace Rational.Test.Ft.VisualStudio.Dp
 				fullString = fullString = "DpBoolean(\"" + dpColumnName + "\")";
 			}
                 // CAN ONLY ADD A DP ACCESS FOR REPLACEMENT TO Strings, Booleans, and Doubles/Longs
-			else if (text.IndexOf(".") > 0) 
+			else if (text.IndexOf(".") >= 0) 
 			{
 				fullString = "DpDouble(\"" + dpColumnName + "\")";
 			}
