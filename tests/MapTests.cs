@@ -54,7 +54,7 @@ namespace Tests
 			Dialogs.Answer(delegate { created = host.Rft.CreateMap(datastore, map); }, Pick(new string[0]));
 			Assert.True(created);
 			Assert.True(File.Exists(map));
-			Assert.Equal("", File.ReadAllText(map));
+			Assert.Equal("# test object map\n", File.ReadAllText(map).Replace("\r\n", "\n"));
 		}
 
 		[Fact]

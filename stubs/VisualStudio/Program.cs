@@ -1,8 +1,9 @@
 // The stand-in Visual Studio (not the real host) and the host's part: it opens the solution
 // folder named on the command line, creates the add-in's RftNet and calls Init, then reads
 // calls, one a line ("MethodName arg1 arg2 ...", quotes around an argument with spaces),
-// invokes each on that RftNet and prints its result and out parameters. At the end of input
-// it calls Terminate.
+// invokes each on that RftNet, or else on the source-control commands' SccProvider, and prints
+// its result and out parameters (a string[] argument is written with ";" between its items). At
+// the end of input it calls Terminate.
 using System;
 using System.Collections;
 using System.IO;
@@ -29,11 +30,15 @@ namespace VisualStudio
 			RftNet rft = new RftNet();
 			dte.Rft = rft;
 			rft.Init(dte.Api);
+			Rational.Test.Ft.VisualStudio.Cm.SCC.SccProvider scc = new Rational.Test.Ft.VisualStudio.Cm.SCC.SccProvider();
 			string line;
 			while ((line = Console.ReadLine()) != null)
 			{
 				if (line.Trim().Length > 0)
-					Console.WriteLine(Call(rft, line));
+				{
+					string result = Call(rft, line);
+					Console.WriteLine(result.StartsWith("error: no method") ? Call(scc, line) : result);
+				}
 			}
 			rft.Terminate();
 			return 0;
@@ -87,6 +92,8 @@ namespace VisualStudio
 				return null;
 			if (type.IsEnum)
 				return Enum.Parse(type, word, true);
+			if (type == typeof(string[]))
+				return word.Split(';');
 			return System.Convert.ChangeType(word, type, System.Globalization.CultureInfo.InvariantCulture);
 		}
 

@@ -266,6 +266,10 @@ namespace Rational.Test.Ft.Application
 		}
 		public int GetDatasetColumnCount(string datapool) { return Rational.Test.Ft.Datapool.DatapoolFile.Read(datapool).Names.Count; }
 		public string GetDatasetColumnName(string datapool, int column) { return (string)Rational.Test.Ft.Datapool.DatapoolFile.Read(datapool).Names[column]; }
-		public void SaveDisplays(string[] filename) { throw new System.NotImplementedException(); }
+		/// <summary>
+		/// Saves the engine's editors of the files; the stand-in's editors only report what they
+		/// open and hold nothing unsaved.
+		/// </summary>
+		public void SaveDisplays(string[] filename) { }
 	}
 }

@@ -1,12 +1,40 @@
 using System;
+using System.IO;
 
 namespace Rational.Test.Ft.Cm
 {
+	/// <summary>
+	/// A source-control operation on a whole datastore.
+	/// </summary>
 	public class CMDatastoreTransaction : CMBaseTransaction
 	{
-		public CMDatastoreTransaction(string sDatastoreLocation, string sProjectLocation) { }
-		public Rational.Test.Ft.Cm.FileLinkedList List() { throw new System.NotImplementedException(); }
-		public CMDatastoreTransaction(string sDatastoreLocation, string sProjectLocation, Rational.Test.Ft.Services.IActionMonitor feedback) { }
-		public void RegisterTypes() { throw new System.NotImplementedException(); }
+		private readonly string datastore;
+
+		public CMDatastoreTransaction(string sDatastoreLocation, string sProjectLocation)
+		{
+			datastore = sDatastoreLocation;
+			files.Add(sDatastoreLocation);
+		}
+
+		public CMDatastoreTransaction(string sDatastoreLocation, string sProjectLocation, Rational.Test.Ft.Services.IActionMonitor feedback) : this(sDatastoreLocation, sProjectLocation) { }
+
+		/// <summary>
+		/// The files and folders below the datastore, the stand-in's own files left out.
+		/// </summary>
+		public Rational.Test.Ft.Cm.FileLinkedList List()
+		{
+			FileLinkedList list = new FileLinkedList();
+			string[] paths = Directory.GetFileSystemEntries(datastore, "*", SearchOption.AllDirectories);
+			Array.Sort(paths);
+			foreach (string path in paths)
+				if (path.IndexOf(".cmstate") < 0 && path.IndexOf(".cmversions") < 0)
+					list.Add(new DiskObj(path));
+			return list;
+		}
+
+		/// <summary>
+		/// The stand-in keeps no element types, so there are none to register.
+		/// </summary>
+		public void RegisterTypes() { }
 	}
 }

@@ -4,6 +4,6 @@ namespace Rational.Test.Ft.Cm
 {
 	public class ClearCaseException : System.Exception
 	{
-		public ClearCaseException(string message) { }
+		public ClearCaseException(string message) : base(message) { }
 	}
 }

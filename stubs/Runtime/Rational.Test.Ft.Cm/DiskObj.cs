@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 
 namespace Rational.Test.Ft.Cm
 {
@@ -6,17 +7,22 @@ namespace Rational.Test.Ft.Cm
 	{
 		private readonly string path;
 
-		public DiskObj(object oldFilePath) { path = oldFilePath.ToString(); }
-		public bool IsDirectory() { return System.IO.Directory.Exists(path); }
+		public DiskObj(object oldFilePath) { path = oldFilePath == null ? null : oldFilePath.ToString(); }
+		public bool IsDirectory() { return Directory.Exists(path); }
 
 		/// <summary>
 		/// The file or folder's own name, without its folder.
 		/// </summary>
-		public string GetName() { return System.IO.Path.GetFileName(path.TrimEnd('\\', '/')); }
-		public string GetDirectory() { throw new System.NotImplementedException(); }
-		public bool Exists() { throw new System.NotImplementedException(); }
-		public string GetPath() { throw new System.NotImplementedException(); }
-		public int Length() { throw new System.NotImplementedException(); }
-		public bool IsFile() { throw new System.NotImplementedException(); }
+		public string GetName() { return Path.GetFileName(path.TrimEnd('\\', '/')); }
+
+		/// <summary>
+		/// The folder that holds it; null for a root.
+		/// </summary>
+		public string GetDirectory() { return Path.GetDirectoryName(path.TrimEnd('\\', '/')); }
+		public bool Exists() { return File.Exists(path) || Directory.Exists(path); }
+		public string GetPath() { return path; }
+		public int Length() { return File.Exists(path) ? (int)new FileInfo(path).Length : 0; }
+		public bool IsFile() { return File.Exists(path); }
+		public override string ToString() { return path; }
 	}
 }

@@ -112,7 +112,7 @@ namespace Rational.Test.Ft.Script.Impl
 
 		public string GetScriptSourceUID() { return properties.Get("scriptsource.uid"); }
 		public string GetVersion() { return properties.Get("version"); }
-		public bool IsLatestVersion() { return true; }
+		public bool IsLatestVersion() { return ClearCase.GetInstance().IsLatest(DefinitionFile(datastore)); }
 		public int CompareMajorVersion() { return String.Compare(VERSION.Split('.')[0], GetVersion().Split('.')[0]); }
 		public int CompareMinorVersion() { return String.Compare(VERSION, GetVersion()); }
 

@@ -6,8 +6,8 @@ using Rational.Test.Ft.Util;
 namespace Rational.Test.Ft.Script.Impl
 {
 	/// <summary>
-	/// A test object map file, shared (.rftmap) or private to a script (.rftxmap): one
-	/// "&lt;id&gt;=&lt;name&gt;|&lt;role&gt;" line a test object.
+	/// A test object map file, shared (.rftmap) or private to a script (.rftxmap): a first line
+	/// "# test object map", then one "&lt;id&gt;=&lt;name&gt;|&lt;role&gt;" line a test object.
 	/// </summary>
 	internal class MapFile
 	{
@@ -54,9 +54,14 @@ namespace Rational.Test.Ft.Script.Impl
 				objects.Set(id, null);
 		}
 
+		/// <summary>
+		/// Writes the map after a first line that names its kind, so that not even an empty map
+		/// is an empty file.
+		/// </summary>
 		public void Write()
 		{
 			objects.Write(file);
+			File.WriteAllText(file, "# test object map" + Environment.NewLine + File.ReadAllText(file));
 		}
 	}
 }

@@ -60,6 +60,14 @@ namespace Rational.Test.Ft.VisualStudio.Cm
 					Persist();
 				}
 			}
+			else if (eCommand == CShpSCCCOMMAND.SCC_COMMAND_CHECKIN)
+			{
+				m_checkinDialog.SetKeepCheckedOut(m_bKeepCheckedOut);
+				if (m_checkinDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+				{
+					m_bKeepCheckedOut = m_checkinDialog.GetKeepCheckedOut();
+				}
+			}
 
 		}
 		/// <summary>
