@@ -92,5 +92,64 @@ namespace Tests
 				Dialogs.Press(form, "OK");
 			});
 		}
+
+		[Fact]
+		public void FoldersFilesAndTheDatastoreFollowTheirCommands()
+		{
+			string folder = Path.Combine(datastore, "data");
+			string file = Path.Combine(folder, "a.txt");
+			Directory.CreateDirectory(folder);
+			File.WriteAllText(file, "a1");
+			string project = Path.Combine(datastore, "ds1.rftvs");
+			Assert.True(scc.RunCommand(CShpSCCCOMMAND.SCC_COMMAND_ADD, new[] { project }, ""));
+			Assert.True(State(folder).IsUnderCM());
+			Assert.True(State(file).IsUnderCM());
+
+			Assert.True(scc.RunCommand(CShpSCCCOMMAND.SCC_COMMAND_CHECKOUT, new[] { folder }, ""));
+			Assert.True(State(file).IsCheckedOutSelf());
+			File.WriteAllText(file, "a2");
+			Assert.True(scc.RunCommand(CShpSCCCOMMAND.SCC_COMMAND_CHECKIN, new[] { project }, ""));
+			Assert.False(State(file).IsCheckedOutSelf());
+
+			// Another view checks in version 3: an update loads it.
+			File.WriteAllText(Path.Combine(folder, ".cmversions", "a.txt@3"), "a3");
+			Elsewhere(file, "", "3", "");
+			Assert.True(scc.RunCommand(CShpSCCCOMMAND.SCC_COMMAND_GET, new[] { file }, ""));
+			Assert.Equal("a3", File.ReadAllText(file));
+			Assert.True(ClearCase.GetInstance().IsLatest(file));
+
+			Assert.True(scc.RunCommand(CShpSCCCOMMAND.SCC_COMMAND_REMOVE, new[] { file }, ""));
+			Assert.False(File.Exists(file));
+			Assert.False(State(file).IsUnderCM());
+		}
+
+		[Fact]
+		public void ProblemsShowTheDetailsWhereCancelStopsTheRun()
+		{
+			string notes = Path.Combine(datastore, "notes.txt");
+			string project = Path.Combine(datastore, "ds1.rftvs");
+			File.WriteAllText(notes, "n1");
+			Assert.True(scc.RunCommand(CShpSCCCOMMAND.SCC_COMMAND_ADD, new[] { project }, ""));
+			Elsewhere(notes, "view2", null, "");
+			bool ran = true;
+			string seen = Dialogs.Answer(delegate { ran = scc.RunCommand(CShpSCCCOMMAND.SCC_COMMAND_CHECKOUT, new[] { notes }, ""); }, "Cancel");
+			Assert.Contains("checked out reserved in: view2", seen);
+			Assert.False(ran);
+			Assert.False(State(notes).IsCheckedOutSelf());
+
+			Elsewhere(notes, "", null, "");
+			File.WriteAllText(notes, "hijacked");
+			string item = null;
+			seen = Dialogs.Answer(delegate { ran = scc.RunCommand(CShpSCCCOMMAND.SCC_COMMAND_CHECKOUT, new[] { project }, ""); }, (Action<Form>)delegate (Form form)
+			{
+				item = Dialogs.Find<ListView>(form, delegate (ListView list) { return list.Name == "SelectionListView"; }).Items[0].SubItems[1].Text;
+				Dialogs.Press(form, "OK");
+			});
+			Assert.Equal("ds1.rftvs", item);
+			Assert.Contains("The file is hijacked.", seen);
+			Assert.True(ran);
+			Assert.True(State(notes).IsCheckedOutSelf());
+			Assert.Equal("hijacked", File.ReadAllText(notes));
+		}
 	}
 }

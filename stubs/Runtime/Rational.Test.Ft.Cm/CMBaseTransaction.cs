@@ -6,7 +6,7 @@ namespace Rational.Test.Ft.Cm
 {
 	/// <summary>
 	/// A source-control operation on a set of files, or on the filtered list that replaces them;
-	/// a folder stands for itself and everything below it.
+	/// in a recursive one, a folder stands for itself and everything below it.
 	/// </summary>
 	public class CMBaseTransaction
 	{
@@ -45,8 +45,9 @@ namespace Rational.Test.Ft.Cm
 		}
 
 		/// <summary>
-		/// The paths that an operation acts on: the filtered list, or else the transaction's own
-		/// files, with everything below a folder, parents first, the stand-in's own files left out.
+		/// The paths that an operation acts on, parents first: the filtered list, or else the
+		/// transaction's own files, in a recursive one with everything below a folder but the
+		/// stand-in's own files.
 		/// </summary>
 		private ArrayList Selected(bool own)
 		{
@@ -55,7 +56,7 @@ namespace Rational.Test.Ft.Cm
 			{
 				string full = path is DiskObj ? ((DiskObj)path).GetPath() : (string)path;
 				paths.Add(full);
-				if (Directory.Exists(full))
+				if (Recursive && Directory.Exists(full))
 					foreach (string below in Directory.GetFileSystemEntries(full, "*", SearchOption.AllDirectories))
 						if (below.IndexOf(".cmstate") < 0 && below.IndexOf(".cmversions") < 0)
 							paths.Add(below);
@@ -63,6 +64,8 @@ namespace Rational.Test.Ft.Cm
 			paths.Sort();
 			return paths;
 		}
+
+		protected virtual bool Recursive { get { return false; } }
 
 		public const int REMOVE_KEEP = 1;
 

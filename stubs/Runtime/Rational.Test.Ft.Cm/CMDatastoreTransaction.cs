@@ -17,6 +17,7 @@ namespace Rational.Test.Ft.Cm
 		}
 
 		public CMDatastoreTransaction(string sDatastoreLocation, string sProjectLocation, Rational.Test.Ft.Services.IActionMonitor feedback) : this(sDatastoreLocation, sProjectLocation) { }
+		protected override bool Recursive { get { return true; } }
 
 		/// <summary>
 		/// The files and folders below the datastore, the stand-in's own files left out.

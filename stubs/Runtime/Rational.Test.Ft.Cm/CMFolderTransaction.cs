@@ -8,5 +8,6 @@ namespace Rational.Test.Ft.Cm
 	public class CMFolderTransaction : CMBaseTransaction
 	{
 		public CMFolderTransaction(string sPath, string sDatastoreLocation, Rational.Test.Ft.Services.IActionMonitor feedback) { files.Add(sPath); }
+		protected override bool Recursive { get { return true; } }
 	}
 }

@@ -303,7 +303,7 @@ namespace Rational.Test.Ft.VisualStudio.Cm
 
         //-----------------------------------------------------------------------------
 
-        public String GetErrorMessage()
+        public virtual String GetErrorMessage()
         {
             CMItemStatus worstPermission = CMItemStatus.ALLOWED;
             IEnumerator files = m_detailList.GetEnumerator();
@@ -382,7 +382,7 @@ namespace Rational.Test.Ft.VisualStudio.Cm
 
         //-----------------------------------------------------------------------------
 
-        public CMItemStatus GetPermission()
+        public virtual CMItemStatus GetPermission()
         {
             CMItemStatus worstPermission = CMItemStatus.ALLOWED;
             IEnumerator files = m_detailList.GetEnumerator();

@@ -86,7 +86,7 @@ namespace Rational.Test.Ft.VisualStudio.Cm
 		/// <summary>
 		/// Update builds no detail list, so there is nothing to show.
 		/// </summary>
-		public virtual bool GetDoesHaveDetails()
+		public override bool GetDoesHaveDetails()
 		{
 			///////////////////////////////////////////////////////////////////
 			// Since in an update, the list should have already been built, we return false
@@ -97,12 +97,12 @@ namespace Rational.Test.Ft.VisualStudio.Cm
 			return true;
 		}
 
-		public virtual string GetElementName()
+		public override string GetElementName()
 		{
 			return GetDatastore();
 		}
 		
-		public virtual string GetErrorMessage()
+		public override string GetErrorMessage()
 		{
 			
 			String sError = base.GetErrorMessage();
@@ -118,7 +118,7 @@ namespace Rational.Test.Ft.VisualStudio.Cm
 			return sError;
 		}
 
-		public virtual CMItemStatus GetPermission()
+		public override CMItemStatus GetPermission()
 		{
 			CMItemStatus ips = base.GetPermission();
 			// Mirrors GetErrorMessage: an update outside a view is refused whatever the base
@@ -154,7 +154,7 @@ namespace Rational.Test.Ft.VisualStudio.Cm
 			new CMDatastoreTransaction(m_sDatastoreLocation, m_sProjectLocation).RegisterTypes();
 		}
 
-		public virtual void Run()
+		public override void Run()
 		{
 			UIFeedback feedback = new UIFeedback();
 			ShowCancelIfAppropriate(feedback, m_eOperation);

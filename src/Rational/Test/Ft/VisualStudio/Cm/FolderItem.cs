@@ -21,7 +21,7 @@ namespace Rational.Test.Ft.VisualStudio.Cm
 			m_eType 	= CMItemType.FOLDER;
 		}
 		
-		public void Run()
+		public override void Run()
 		{
 			UIFeedback feedback = null;
 			try
