@@ -10,6 +10,11 @@ namespace Tests
 	internal static class Dialogs
 	{
 		/// <summary>
+		/// Set while an answer waits in the dialog's loop for the dialog to change.
+		/// </summary>
+		public static bool Busy;
+
+		/// <summary>
 		/// Runs the job, pressing the button of that text (or running press) on each dialog that
 		/// opens; gives the texts of the dialogs seen.
 		/// </summary>
@@ -23,7 +28,7 @@ namespace Tests
 			timer.Interval = 50;
 			timer.Tick += delegate
 			{
-				if (pending)
+				if (pending || Busy)
 					return;
 				// The newest dialog is answered first: one that a dialog's answer opens is on top.
 				for (int i = Application.OpenForms.Count - 1; i >= 0; i--)

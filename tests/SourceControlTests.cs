@@ -31,7 +31,8 @@ namespace Tests
 		}
 
 		/// <summary>
-		/// Checks the box or radio button of that text and presses OK.
+		/// Checks the boxes and radio buttons of those texts, or clears a box whose text follows
+		/// "!", and presses OK.
 		/// </summary>
 		private static Action<Form> Choose(params string[] texts)
 		{
@@ -39,8 +40,8 @@ namespace Tests
 			{
 				foreach (string text in texts)
 				{
-					ButtonBase box = Dialogs.Find<ButtonBase>(form, delegate (ButtonBase b) { return b.Text == text; });
-					if (box is CheckBox) ((CheckBox)box).Checked = true; else ((RadioButton)box).Checked = true;
+					ButtonBase box = Dialogs.Find<ButtonBase>(form, delegate (ButtonBase b) { return b.Text == text.TrimStart('!'); });
+					if (box is CheckBox) ((CheckBox)box).Checked = !text.StartsWith("!"); else ((RadioButton)box).Checked = true;
 				}
 				Dialogs.Press(form, "OK");
 			};
@@ -86,11 +87,7 @@ namespace Tests
 			Assert.Contains("edited", File.ReadAllText(script));
 			Assert.DoesNotContain("discarded", File.ReadAllText(script));
 			Assert.Contains("discarded", File.ReadAllText(script + ".keep"));
-			Dialogs.Answer(delegate { scc.GetCommandOptions(CShpSCCCOMMAND.SCC_COMMAND_UNCHECKOUT); }, (Action<Form>)delegate (Form form)
-			{
-				Dialogs.Find<CheckBox>(form, delegate (CheckBox b) { return true; }).Checked = false;
-				Dialogs.Press(form, "OK");
-			});
+			Dialogs.Answer(delegate { scc.GetCommandOptions(CShpSCCCOMMAND.SCC_COMMAND_UNCHECKOUT); }, Choose("!Keep a copy of the file"));
 		}
 
 		[Fact]
@@ -150,6 +147,149 @@ namespace Tests
 			Assert.True(ran);
 			Assert.True(State(notes).IsCheckedOutSelf());
 			Assert.Equal("hijacked", File.ReadAllText(notes));
+		}
+
+		/// <summary>
+		/// Requests mastership in the details dialog, waits for the answer and presses the button.
+		/// </summary>
+		private static Action<Form> RequestMastership(string button, StringWriter problem)
+		{
+			return delegate (Form form)
+			{
+				Dialogs.Press(form, "Request Mastership");
+				Button request = Dialogs.Find<Button>(form, delegate (Button b) { return b.Name == "RequestMastershipButton"; });
+				DateTime until = DateTime.Now.AddSeconds(10);
+				Dialogs.Busy = true;
+				while (!request.Enabled && DateTime.Now < until)
+				{
+					Application.DoEvents();
+					System.Threading.Thread.Sleep(20);
+				}
+				Dialogs.Busy = false;
+				problem.Write(Dialogs.Find<Label>(form, delegate (Label l) { return l.Name == "ProblemLabel"; }).Text);
+				Dialogs.Press(form, button);
+			};
+		}
+
+		[Fact]
+		public void MastershipIsGrantedOrRefusedByTheReplicaThatHoldsIt()
+		{
+			string notes = Path.Combine(datastore, "notes.txt");
+			File.WriteAllText(notes, "n1");
+			Assert.True(scc.RunCommand(CShpSCCCOMMAND.SCC_COMMAND_ADD, new[] { Path.Combine(datastore, "ds1.rftvs") }, ""));
+			Elsewhere(notes, "", null, "refusing");
+			bool ran = true;
+			StringWriter problem = new StringWriter();
+			string seen = Dialogs.Answer(delegate { ran = scc.RunCommand(CShpSCCCOMMAND.SCC_COMMAND_CHECKOUT, new[] { notes }, ""); }, RequestMastership("Cancel", problem));
+			Assert.Contains("does not master the branch", seen);
+			Assert.Contains("refused the request", problem.ToString());
+			Assert.False(ran);
+
+			Elsewhere(notes, "", null, "granting");
+			problem = new StringWriter();
+			Dialogs.Answer(delegate { ran = scc.RunCommand(CShpSCCCOMMAND.SCC_COMMAND_CHECKOUT, new[] { notes }, ""); }, RequestMastership("OK", problem));
+			Assert.Equal("", problem.ToString().Trim());
+			Assert.True(ran);
+			Assert.True(State(notes).IsCheckedOutSelf());
+		}
+
+		[Fact]
+		public void PreferencesChooseHowToCheckOutAndIn()
+		{
+			string notes = Path.Combine(datastore, "notes.txt");
+			File.WriteAllText(notes, "n1");
+			Assert.True(scc.RunCommand(CShpSCCCOMMAND.SCC_COMMAND_ADD, new[] { Path.Combine(datastore, "ds1.rftvs") }, ""));
+			ClearCasePreferencesMgr preferences = ClearCasePreferencesMgr.GetInstance();
+			try
+			{
+				Dialogs.Answer(delegate { scc.GetCommandOptions(CShpSCCCOMMAND.SCC_COMMAND_OPTIONS); }, Choose("Reserved", "Keep a copy of the file when undoing a checkout"));
+				Dialogs.Answer(delegate { scc.GetCommandOptions(CShpSCCCOMMAND.SCC_COMMAND_CHECKIN); }, Choose("Keep checked out"));
+				Assert.True(scc.RunCommand(CShpSCCCOMMAND.SCC_COMMAND_CHECKOUT, new[] { notes }, ""));
+				Assert.True(State(notes).IsCheckedOutSelfReserved());
+				Assert.True(scc.RunCommand(CShpSCCCOMMAND.SCC_COMMAND_CHECKIN, new[] { notes }, ""));
+				Assert.True(State(notes).IsCheckedOutSelf());
+
+				// The checkout dialog's choice lasts for the session; the options are kept.
+				Dialogs.Answer(delegate { scc.GetCommandOptions(CShpSCCCOMMAND.SCC_COMMAND_CHECKOUT); }, Choose("Unreserved"));
+				Assert.False(preferences.GetReserved());
+				preferences.Reset();
+				Assert.True(preferences.GetReserved());
+				Assert.True(preferences.GetCreateKeep());
+			}
+			finally
+			{
+				Dialogs.Answer(delegate { scc.GetCommandOptions(CShpSCCCOMMAND.SCC_COMMAND_OPTIONS); }, Choose("Unreserved", "!Keep a copy of the file when undoing a checkout"));
+				preferences.SetKeepCheckedOut(false);
+			}
+		}
+
+		[Fact]
+		public void TheAddInChecksOutOnDemandAndShowsThePendingCheckins()
+		{
+			string notes = Path.Combine(datastore, "notes.txt");
+			File.WriteAllText(notes, "n1");
+			Assert.True(scc.RunCommand(CShpSCCCOMMAND.SCC_COMMAND_ADD, new[] { Path.Combine(datastore, "ds1.rftvs") }, ""));
+			bool checkedOut = false;
+			string seen = Dialogs.Answer(delegate { checkedOut = host.Rft.CheckoutOnDemand(notes); }, "Yes");
+			Assert.Contains("notes.txt is not checked out", seen);
+			Assert.True(checkedOut);
+			Assert.True(State(notes).IsCheckedOutSelf());
+			Assert.Contains("command: File.RefreshStatus", host.Output.ToString());
+
+			host.Rft.ShowPendingCheckins(true);
+			Assert.True(host.Rft.IsPendingCheckinsVisible());
+			host.Rft.ShowPendingCheckins(false);
+			Assert.False(host.Rft.IsPendingCheckinsVisible());
+
+			Assert.True(host.Rft.IsClearCaseRunning());
+			try
+			{
+				host.Rft.DisableClearCaseIntegration();
+				Assert.False(host.Rft.IsClearCaseRunning());
+				Assert.False(State(notes).IsUnderCM());
+			}
+			finally
+			{
+				ClearCase.GetInstance().SetCMInterface(0);
+			}
+		}
+
+		private CMItemStatus Permission(CMOperation operation, string path)
+		{
+			ItemDetail detail = new FileItemDetail(operation, datastore, new DiskObj(path));
+			detail.Init();
+			return detail.GetPermission();
+		}
+
+		[Fact]
+		public void LookupsAllowRefuseOrAskAboutEachState()
+		{
+			string notes = Path.Combine(datastore, "notes.txt");
+			File.WriteAllText(notes, "n1");
+			Assert.True(scc.RunCommand(CShpSCCCOMMAND.SCC_COMMAND_ADD, new[] { Path.Combine(datastore, "ds1.rftvs") }, ""));
+			Assert.Equal(CMItemStatus.ALLOWED, Permission(CMOperation.CHECKOUT_RESERVED_OPERATION, notes));
+
+			Elsewhere(notes, "view2", null, "");
+			Assert.Equal(CMItemStatus.NOT_ALLOWED, Permission(CMOperation.CHECKOUT_RESERVED_OPERATION, notes));
+			Assert.Equal(CMItemStatus.MAYBE_ALLOWED, Permission(CMOperation.CHECKOUT_UNRESERVED_OPERATION, notes));
+			Assert.Equal(CMItemStatus.NOT_ALLOWED, Permission(CMOperation.CHECKIN_OPERATION, notes));
+			Elsewhere(notes, "", null, "");
+
+			File.WriteAllText(notes, "hijacked");
+			Assert.Equal(CMItemStatus.MAYBE_ALLOWED, Permission(CMOperation.CHECKOUT_RESERVED_OPERATION, notes));
+
+			string outside = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".txt");
+			File.WriteAllText(outside, "o");
+			Assert.Equal(CMItemStatus.NOT_ALLOWED, Permission(CMOperation.ADDTOCM_OPERATION, outside));
+			Assert.Equal(CMItemStatus.NOT_ALLOWED, Permission(CMOperation.UNCHECKOUT_OPERATION, outside));
+
+			string added = Path.Combine(datastore, "new.txt");
+			File.WriteAllText(added, "new");
+			Assert.Equal(CMItemStatus.ALLOWED, Permission(CMOperation.ADDTOCM_OPERATION, added));
+			Elsewhere(datastore, "", "2", "");
+			Assert.Equal(CMItemStatus.MAYBE_ALLOWED, Permission(CMOperation.ADDTOCM_OPERATION, added));
+			Elsewhere(Path.Combine(datastore, "resources", "datastore.rftds"), "", "2", "");
+			Assert.Equal(CMItemStatus.NOT_ALLOWED, Permission(CMOperation.CHECKOUT_UNRESERVED_OPERATION, Path.Combine(datastore, "ds1.rftvs")));
 		}
 	}
 }
