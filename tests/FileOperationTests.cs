@@ -100,5 +100,75 @@ namespace Tests
 			Assert.True(File.Exists(Path.Combine(datastore, "tests - Test Tool.vbproj")));
 			Assert.False(File.Exists(Path.Combine(datastore, "ds1 - Test Tool.vbproj")));
 		}
+
+		[Fact]
+		public void ACopiedScriptGetsItsOwnClassHelperAndAssetsAndARenamedOneFollows()
+		{
+			string copy = Path.Combine(datastore, "Copy1.vb");
+			bool done = false;
+			Dialogs.Answer(delegate { done = host.Rft.CopyScript(Path.Combine(datastore, "Script1.vb"), copy); });
+			Assert.True(done);
+			Assert.Contains("Public Class Copy1", File.ReadAllText(copy));
+			Assert.Contains("Inherits Copy1Helper", File.ReadAllText(copy));
+			Assert.Contains("Public Class Script1", File.ReadAllText(Path.Combine(datastore, "Script1.vb")));
+			Assert.Contains("Copy1Helper", File.ReadAllText(Path.Combine(datastore, "resources", "Copy1Helper.vb")));
+			Assert.Contains("Copy1.rftxmap", File.ReadAllText(Path.Combine(datastore, "resources", "Copy1.rftdef")));
+			Assert.True(File.Exists(Path.Combine(datastore, "resources", "Copy1.rftxmap")));
+
+			string renamed = Path.Combine(datastore, "Renamed.vb");
+			Dialogs.Answer(delegate { done = host.Rft.RenameScript(copy, renamed); });
+			Assert.True(done);
+			Assert.Contains("Public Class Renamed", File.ReadAllText(renamed));
+			Assert.Contains("RenamedHelper", File.ReadAllText(Path.Combine(datastore, "resources", "RenamedHelper.vb")));
+			Assert.False(File.Exists(copy));
+			Assert.Empty(Directory.GetFiles(Path.Combine(datastore, "resources"), "Copy1*"));
+
+			string notes = Path.Combine(datastore, "notes.txt");
+			File.WriteAllText(notes, "notes");
+			Dialogs.Answer(delegate { done = host.Rft.CopyFile(notes, Path.Combine(datastore, "notes2.txt")); });
+			Assert.True(done);
+			Assert.Equal("notes", File.ReadAllText(Path.Combine(datastore, "notes2.txt")));
+		}
+
+		[Fact]
+		public void ASharedDatapoolIsRenamedAndDeletedInTheScriptsThatUseIt()
+		{
+			string datapool = Path.Combine(datastore, "people.rftdp");
+			Assert.True(host.Rft.CreateDatapool(datastore, datapool));
+			string definition = Path.Combine(datastore, "resources", "Script1.rftdef");
+			File.WriteAllText(definition, System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(definition), "dataset=.*", "dataset=people.rftdp"));
+			bool done = false;
+			Dialogs.Answer(delegate { done = host.Rft.RenameFile(datapool, Path.Combine(datastore, "folks.rftdp")); });
+			Assert.True(done);
+			Assert.Contains("dataset=folks.rftdp", File.ReadAllText(definition));
+			Dialogs.Answer(delegate { done = host.Rft.DeleteFile(Path.Combine(datastore, "folks.rftdp"), DeleteHow.DELETE_FROM_FILE_SYSTEM); });
+			Assert.True(done);
+			Assert.False(File.Exists(Path.Combine(datastore, "folks.rftdp")));
+			Assert.DoesNotContain("folks.rftdp", File.ReadAllText(definition));
+		}
+
+		[Fact]
+		public void OnlyAnEmptyFolderOrALogIsRenamed()
+		{
+			string folder = Path.Combine(datastore, "data");
+			Directory.CreateDirectory(folder);
+			bool renamed = false;
+			Dialogs.Answer(delegate { renamed = host.Rft.RenameFile(folder, Path.Combine(datastore, "moved")); });
+			Assert.True(renamed);
+			Assert.True(Directory.Exists(Path.Combine(datastore, "moved")));
+
+			File.WriteAllText(Path.Combine(datastore, "moved", "a.txt"), "a");
+			string seen = Dialogs.Answer(delegate { renamed = host.Rft.RenameFile(Path.Combine(datastore, "moved"), Path.Combine(datastore, "other")); }, "OK");
+			Assert.Contains("could not be renamed", seen);
+			Assert.False(renamed);
+			Assert.True(Directory.Exists(Path.Combine(datastore, "moved")));
+
+			string log = Path.Combine(datastore, "_logs", "run1");
+			Directory.CreateDirectory(log);
+			File.WriteAllText(Path.Combine(log, "log.txt"), "passed");
+			Dialogs.Answer(delegate { renamed = host.Rft.RenameFile(log, Path.Combine(datastore, "_logs", "run2")); });
+			Assert.True(renamed);
+			Assert.Equal("passed", File.ReadAllText(Path.Combine(datastore, "_logs", "run2", "log.txt")));
+		}
 	}
 }

@@ -236,6 +236,14 @@ namespace Tests
 			Assert.True(State(notes).IsCheckedOutSelf());
 			Assert.Contains("command: File.RefreshStatus", host.Output.ToString());
 
+			// A private datapool is checked out with its script.
+			string datapool = Path.Combine(datastore, "resources", "Script1.rftxdp");
+			File.WriteAllText(datapool, "column=a|String\n");
+			Assert.True(scc.RunCommand(CShpSCCCOMMAND.SCC_COMMAND_ADD, new[] { script }, ""));
+			seen = Dialogs.Answer(delegate { checkedOut = host.Rft.CheckoutOnDemand(datapool); }, "Yes");
+			Assert.Contains("Script1.vb is not checked out", seen);
+			Assert.True(State(datapool).IsCheckedOutSelf());
+
 			host.Rft.ShowPendingCheckins(true);
 			Assert.True(host.Rft.IsPendingCheckinsVisible());
 			host.Rft.ShowPendingCheckins(false);

@@ -31,11 +31,14 @@ namespace Rational.Test.Ft.Cm
 			CheckoutIfNecessary(comment, reserved, preserveTime);
 		}
 		/// <summary>
-		/// Moves a file; an element of source control keeps its state under the new name.
+		/// Moves a file or folder; an element of source control keeps its state under the new name.
 		/// </summary>
 		protected static void Move(string file, string renamed)
 		{
-			System.IO.File.Move(file, renamed);
+			if (Directory.Exists(file))
+				Directory.Move(file, renamed);
+			else
+				File.Move(file, renamed);
 			string[] entry = ClearCase.Entry(file);
 			if (entry != null)
 			{

@@ -5,7 +5,14 @@ namespace Rational.Test.Ft.Cm
 	public class CMFileTransaction : CMBaseTransaction
 	{
 		public CMFileTransaction(string oldFilePath) { files.Add(oldFilePath); }
-		public void RenameToAbsolute(string dest) { throw new System.NotImplementedException(); }
+		/// <summary>
+		/// Moves the file or folder to a path; an element of source control keeps its state.
+		/// </summary>
+		public void RenameToAbsolute(string dest)
+		{
+			foreach (string file in files)
+				Move(file, dest);
+		}
 		public CMFileTransaction(string oldFilePath, Rational.Test.Ft.Services.IActionMonitor uiFeedback) : this(oldFilePath) { }
 
 		/// <summary>
@@ -20,6 +27,20 @@ namespace Rational.Test.Ft.Cm
 				Move(file, renamed);
 			}
 		}
-		public void CopyTo(string newFilePath) { throw new System.NotImplementedException(); }
+		/// <summary>
+		/// Copies the file; in a datastore, its content follows the copy's dotted name through
+		/// the file maker of its suffix.
+		/// </summary>
+		public void CopyTo(string newFilePath)
+		{
+			PathUtil util = new PathUtil();
+			foreach (string file in files)
+			{
+				System.IO.File.Copy(file, newFilePath, true);
+				string datastore = util.GetDatastoreFromFileName(newFilePath);
+				if (datastore != null)
+					FileFactory.GetInstance().Update(newFilePath, util.ConvertSlashToDot(util.StripExtension(util.GetDatastoreRelativeFileName(datastore, file))), util.ConvertSlashToDot(util.StripExtension(util.GetDatastoreRelativeFileName(datastore, newFilePath))));
+			}
+		}
 	}
 }

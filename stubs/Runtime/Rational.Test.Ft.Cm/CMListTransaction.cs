@@ -21,11 +21,12 @@ namespace Rational.Test.Ft.Cm
 
 		/// <summary>
 		/// Renames the listed files, one for one, to the names that the enumerator gives below
-		/// the same folder; an element of source control keeps its state under the new name.
+		/// the same folder, or a single one to a path; an element of source control keeps its
+		/// state under the new name.
 		/// </summary>
 		public void RenameTo(object newFilePath)
 		{
-			IEnumerator names = (IEnumerator)newFilePath;
+			IEnumerator names = newFilePath is string ? new string[] { (string)newFilePath }.GetEnumerator() : (IEnumerator)newFilePath;
 			foreach (string file in files)
 			{
 				names.MoveNext();

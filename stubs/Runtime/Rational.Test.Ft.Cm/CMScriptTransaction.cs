@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using System.IO;
 using Rational.Test.Ft.Script.Impl;
 using Rational.Test.Ft.Services;
 using Rational.Test.Ft.Util;
@@ -15,7 +17,11 @@ namespace Rational.Test.Ft.Cm
 		{
 			files.Add(FileManager.GetScriptFile(datastore, script, "vb"));
 		}
-		public void RenameTo(string newDatastoreRelativeName) { throw new System.NotImplementedException(); }
+		/// <summary>
+		/// Renames the script's files to a new dotted script name, keeping their source-control
+		/// state (see Transfer).
+		/// </summary>
+		public void RenameTo(string newDatastoreRelativeName) { Transfer(newDatastoreRelativeName, true); }
 		/// <summary>
 		/// The script's file and its own assets.
 		/// </summary>
@@ -26,7 +32,41 @@ namespace Rational.Test.Ft.Cm
 			foreach (string asset in definition.GetScriptAssets(true))
 				files.Add(System.IO.Path.Combine(definition.GetDatastore(), asset));
 		}
-		public void CopyTo(string oldUID, string newFilePath) { throw new System.NotImplementedException(); }
+		/// <summary>
+		/// Copies the script's files to a new script of a dotted name, whose file is given (see
+		/// Transfer).
+		/// </summary>
+		public void CopyTo(string oldUID, string newFilePath) { Transfer(oldUID, false); }
+
+		/// <summary>
+		/// Copies or moves the script, its helper, definition and own assets to the names of a new
+		/// script; the new definition names the new assets, the script's class follows the new
+		/// name and its helper is made again, through the file makers.
+		/// </summary>
+		private void Transfer(string newName, bool move)
+		{
+			string datastore = definition.GetDatastore();
+			ScriptDefinition copy = definition.CopyAs(newName);
+			ArrayList from = new ArrayList(definition.GetScriptAssets(true));
+			ArrayList to = new ArrayList(copy.GetScriptAssets(true));
+			from.Insert(0, definition.GetScriptFile().FullName);
+			to.Insert(0, copy.GetScriptFile().FullName);
+			for (int i = 0; i < from.Count; i++)
+			{
+				string source = Path.Combine(datastore, (string)from[i]);
+				string target = Path.Combine(datastore, (string)to[i]);
+				if (!File.Exists(source))
+					continue;
+				Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(target)));
+				if (move)
+					Move(source, target);
+				else
+					File.Copy(source, target, true);
+			}
+			copy.Store();
+			FileFactory.GetInstance().Update((string)to[0], definition.GetScriptName(), newName);
+			FileFactory.GetInstance().Update(Path.Combine(datastore, (string)to[2]), definition.GetScriptName(), newName);
+		}
 
 		/// <summary>
 		/// The shared map that the script uses, as a transaction of its own; null for a private map.

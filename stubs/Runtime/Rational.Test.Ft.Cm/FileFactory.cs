@@ -22,5 +22,17 @@ namespace Rational.Test.Ft.Cm
 		{
 			makers[suffix.ToLowerInvariant()] = maker;
 		}
+
+		/// <summary>
+		/// Lets a file's content follow a new dotted name, through the maker of its suffix; the
+		/// runtime changes files on disk, not in an editor.
+		/// </summary>
+		internal void Update(string file, string oldName, string newName)
+		{
+			IFileMaker maker = (IFileMaker)makers[Rational.Test.Ft.Util.FileManager.GetFileSuffix(file).ToLowerInvariant()];
+			IFileContent content = maker == null ? null : maker.Instantiate(file, false);
+			if (content != null)
+				content.Update(oldName, newName);
+		}
 	}
 }

@@ -211,7 +211,7 @@ namespace Rational.Test.Ft.Script.Impl
 		}
 
 		public bool IsMap(FileInfo file) { return FileManager.GetFileType(FileManager.GetFileSuffix(file.Name)) == 4; }
-		public bool IsDatapool(FileInfo file) { return FileManager.GetFileType(FileManager.GetFileSuffix(file.Name)) == 21; }
+		public bool IsDatapool(FileInfo file) { return FileManager.GetFileType(FileManager.GetFileSuffix(file.Name)) == 42; }
 		public bool IsLibrary(FileInfo file) { return String.Compare(file.Extension, ".dll", true) == 0; }
 	}
 }

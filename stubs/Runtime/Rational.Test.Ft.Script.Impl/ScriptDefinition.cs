@@ -71,6 +71,23 @@ namespace Rational.Test.Ft.Script.Impl
 			return GetFile(datastore, scriptName);
 		}
 
+		/// <summary>
+		/// The definition of the script under another dotted name: its private map and datapool
+		/// and its verification points take the new script's names.
+		/// </summary>
+		internal ScriptDefinition CopyAs(string newName)
+		{
+			ScriptDefinition copy = new ScriptDefinition(datastore, newName);
+			copy.properties = Properties.Read(GetScriptDefinitionFile().FullName);
+			if (IsPrivateMap())
+				copy.SetMapName(FileManager.GetDataStoreRelativeName(newName, 5));
+			if (IsPrivateDataset())
+				copy.SetDatasetName(FileManager.GetPrivateDatasetName(newName));
+			foreach (string vp in properties.Keys("vp."))
+				copy.SetVp(vp, DatastoreDefinition.GetDatastoreRelativeName(new FileInfo(Rational.Test.Ft.Vp.Impl.FtVerificationPoint.GetVPBaselineFileName(datastore, newName, vp))));
+			return copy;
+		}
+
 		public static void Store(ScriptDefinition definition, FileInfo file)
 		{
 			definition.properties.Write(file.FullName);

@@ -8,6 +8,8 @@ namespace Rational.Test.Ft.Util
 	/// the datastore folder that holds it ("" for anywhere in the datastore).
 	///  2 helper, 3 script definition, 4 shared map, 5 private map, 6 verification point,
 	///  10 data transfer file, 13 script, 21 shared datapool, 22 and 42 private datapool.
+	/// A suffix gives the first kind of it, but a shared datapool's gives 42, the kind of a
+	/// datapool that deleting and renaming look for.
 	/// </summary>
 	public class FileManager
 	{
@@ -20,6 +22,7 @@ namespace Rational.Test.Ft.Util
 		private const string HELPER_SUFFIX = "Helper";
 
 		private static readonly int[] kinds = { 13, 2, 3, 4, 5, 6, 10, 21, 22, 42 };
+		private static readonly int[] suffixKinds = { 13, 2, 3, 4, 5, 6, 10, 42, 22, 42 };
 		private static readonly string[] suffixes = { "vb", "vb", "rftdef", "rftmap", "rftxmap", "rftvp", "rftvdtr", "rftdp", "rftxdp", "rftxdp" };
 		private static readonly string[] locations = { "", RESOURCES, RESOURCES, "", RESOURCES, RESOURCES, "", "", RESOURCES, RESOURCES };
 
@@ -51,7 +54,7 @@ namespace Rational.Test.Ft.Util
 		public static int GetFileType(string suffix)
 		{
 			int i = Array.IndexOf(suffixes, suffix.ToLowerInvariant());
-			return i < 0 ? 0 : kinds[i];
+			return i < 0 ? 0 : suffixKinds[i];
 		}
 
 		public static string GetProjectSuffix() { return "rftvs"; }

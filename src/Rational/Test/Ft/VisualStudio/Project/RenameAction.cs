@@ -101,8 +101,8 @@ namespace Rational.Test.Ft.VisualStudio.Project
 							else  // if not a log then a folder
 							{
 								DirectoryInfo dir = new DirectoryInfo(oldFilePath);
-								// A folder with any entry in it is never renamed; the user only
-								// gets a message, and Run still returns true.
+								// A folder with any entry in it is never renamed; the user gets a
+								// message, and Run returns false.
 								String[] childFiles = Directory.GetFileSystemEntries( oldFilePath, "*.*" );
 
 								if (childFiles.Length > 0)
@@ -112,6 +112,7 @@ namespace Rational.Test.Ft.VisualStudio.Project
 									String title = Message.Fmt("ide.tool_title");
 
 									MessageBox.Show( msg, title );
+									return false;
 								}
 								else
 								{
