@@ -140,6 +140,8 @@ namespace Tests
 			seen = Dialogs.Answer(delegate { ran = scc.RunCommand(CShpSCCCOMMAND.SCC_COMMAND_CHECKOUT, new[] { project }, ""); }, (Action<Form>)delegate (Form form)
 			{
 				item = Dialogs.Find<ListView>(form, delegate (ListView list) { return list.Name == "SelectionListView"; }).Items[0].SubItems[1].Text;
+				Label heading = Dialogs.Find<Label>(form, delegate (Label l) { return l.Name == "SelectionElements"; });
+				typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(heading, new object[] { EventArgs.Empty });
 				Dialogs.Press(form, "OK");
 			});
 			Assert.Equal("ds1.rftvs", item);

@@ -195,7 +195,6 @@ namespace Rational.Test.Ft.VisualStudio.Dialogs
 			this.SelectionElements.Name = "SelectionElements";
 			this.SelectionElements.Size = new System.Drawing.Size(198, 16);
 			this.SelectionElements.TabIndex = 2;
-			this.SelectionElements.Click += new System.EventHandler(this.SelectedElements_Click);
 			// 
 			// DetailsLabel
 			// 
