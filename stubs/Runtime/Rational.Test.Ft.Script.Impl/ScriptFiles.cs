@@ -36,6 +36,20 @@ namespace Rational.Test.Ft.Script.Impl
 		/// <summary>
 		/// Writes the script's helper from its definition.
 		/// </summary>
+		/// <summary>
+		/// Puts lines into a script file before a 0-based line, indented as the line at another.
+		/// </summary>
+		public static void InsertLines(string file, int at, int indentOf, IList inserted)
+		{
+			ArrayList lines = new ArrayList(File.ReadAllLines(file));
+			string model = indentOf >= 0 && indentOf < lines.Count ? (string)lines[indentOf] : "";
+			string indent = model.Substring(0, model.Length - model.TrimStart().Length);
+			at = Math.Max(0, Math.Min(at, lines.Count));
+			foreach (string line in inserted)
+				lines.Insert(at++, indent + line);
+			File.WriteAllLines(file, (string[])lines.ToArray(typeof(string)));
+		}
+
 		public static void WriteHelper(ScriptDefinition definition, string language)
 		{
 			StringBuilder members = new StringBuilder();

@@ -13,5 +13,21 @@ namespace Rational.Test.Ft.Services.Ide
 			if (modes != null)
 				modes.GetType().GetMethod(method).Invoke(modes, null);
 		}
+
+		/// <summary>
+		/// What the engine gives while the IDE steps aside for a recording or a pick.
+		/// </summary>
+		public static T Recording<T>(object modes, Func<T> record)
+		{
+			Call(modes, "SetToRecord");
+			try
+			{
+				return record();
+			}
+			finally
+			{
+				Call(modes, "SetToAfterRecord");
+			}
+		}
 	}
 }

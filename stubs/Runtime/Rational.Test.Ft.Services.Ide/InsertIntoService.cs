@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.IO;
-using System.Text.RegularExpressions;
 using Rational.Test.Ft.Application;
 using Rational.Test.Ft.Datapool;
 using Rational.Test.Ft.Script.Impl;
@@ -81,23 +80,11 @@ namespace Rational.Test.Ft.Services.Ide
 		/// </summary>
 		public void InsertDataDrivenCommand(ScriptDefinition definition, string datastore, string scriptName, int startLine)
 		{
-			string[] picked;
-			IdeModes.Call(modes, "SetToRecord");
-			try
-			{
-				picked = EngineSettings.GetList("pick.datadriven", ";");
-			}
-			finally
-			{
-				IdeModes.Call(modes, "SetToAfterRecord");
-			}
+			string[] picked = IdeModes.Recording(modes, delegate { return EngineSettings.GetList("pick.datadriven", ";"); });
 			if (definition.GetDatasetName() == null)
 				definition.SetDatasetName(FileManager.GetPrivateDatasetName(scriptName));
 			EditDatapool datapool = EditDatapool.Read(Path.Combine(datastore, definition.GetDatasetName()));
-			string file = definition.GetScriptFile().FullName;
-			ArrayList lines = new ArrayList(File.ReadAllLines(file));
-			int at = Math.Max(0, Math.Min(startLine - 1, lines.Count));
-			string indent = at < lines.Count ? Regex.Match((string)lines[at], @"^\s*").Value : "";
+			ArrayList lines = new ArrayList();
 			foreach (string pick in picked)
 			{
 				string[] nameRoleValue = pick.Split(new char[] { ':' }, 3);
@@ -110,10 +97,10 @@ namespace Rational.Test.Ft.Services.Ide
 					foreach (EditRecord record in datapool.Records)
 						record.GetCell(datapool.Variables.Count - 1).SetCellValue(nameRoleValue[2]);
 				}
-				lines.Insert(at++, indent + nameRoleValue[0] + "().InputKeys(DpString(\"" + nameRoleValue[0] + "\"))");
+				lines.Add(nameRoleValue[0] + "().InputKeys(DpString(\"" + nameRoleValue[0] + "\"))");
 			}
 			datapool.Write(datapool.File);
-			File.WriteAllLines(file, (string[])lines.ToArray(typeof(string)));
+			ScriptFiles.InsertLines(definition.GetScriptFile().FullName, startLine - 1, startLine - 1, lines);
 			Save(definition);
 		}
 
@@ -123,16 +110,8 @@ namespace Rational.Test.Ft.Services.Ide
 		/// </summary>
 		private string[] Pick(string key)
 		{
-			IdeModes.Call(modes, "SetToRecord");
-			try
-			{
-				string picked = EngineSettings.Get(key);
-				return picked == null || picked.Trim().Length == 0 ? null : picked.Trim().Split(':');
-			}
-			finally
-			{
-				IdeModes.Call(modes, "SetToAfterRecord");
-			}
+			string picked = IdeModes.Recording(modes, delegate { return EngineSettings.Get(key); });
+			return picked == null || picked.Trim().Length == 0 ? null : picked.Trim().Split(':');
 		}
 
 		private static void AddTestObject(ScriptDefinition definition, string name, string role)

@@ -1,6 +1,4 @@
 using System;
-using System.Collections;
-using System.IO;
 using Rational.Test.Ft.Application;
 using Rational.Test.Ft.Script.Impl;
 using Rational.Test.Ft.Util;
@@ -28,22 +26,8 @@ namespace Rational.Test.Ft.Services.Ide
 		public void Run(string datastore, string script, int afterLine)
 		{
 			ScriptDefinition definition = ScriptDefinition.Load(datastore, script);
-			string[] recorded;
-			IdeModes.Call(modes, "SetToRecord");
-			try
-			{
-				recorded = FtClientManager.GetClient(datastore).Record(definition);
-			}
-			finally
-			{
-				IdeModes.Call(modes, "SetToAfterRecord");
-			}
-			string file = definition.GetScriptFile().FullName;
-			ArrayList lines = new ArrayList(File.ReadAllLines(file));
-			string indent = afterLine <= lines.Count ? ((string)lines[afterLine - 1]).Substring(0, ((string)lines[afterLine - 1]).Length - ((string)lines[afterLine - 1]).TrimStart().Length) : "";
-			for (int i = recorded.Length - 1; i >= 0; i--)
-				lines.Insert(Math.Min(afterLine, lines.Count), indent + recorded[i]);
-			File.WriteAllLines(file, (string[])lines.ToArray(typeof(string)));
+			string[] recorded = IdeModes.Recording(modes, delegate { return FtClientManager.GetClient(datastore).Record(definition); });
+			ScriptFiles.InsertLines(definition.GetScriptFile().FullName, afterLine, afterLine - 1, recorded);
 			definition.Store();
 			ScriptFiles.WriteHelper(definition, "vb");
 		}
