@@ -14,21 +14,17 @@ namespace Rational.Test.Ft.Cm
 		private ArrayList filtered;
 
 		/// <summary>
-		/// Checks out the files that are under source control and not checked out yet.
+		/// Checks out the files that are under source control and not checked out yet, a
+		/// hijacked one with its changes.
 		/// </summary>
 		public void CheckoutIfNecessary(string comment, bool reserved, bool preserveTime)
 		{
-			foreach (string file in files)
-			{
-				ClearCaseState state = ClearCase.GetInstance().GetState(file);
-				if (state.IsUnderCM() && !state.IsCheckedOutSelf())
-					ClearCase.SetCheckout(file, reserved ? "reserved" : "unreserved");
-			}
+			CheckOut(comment, true, reserved, preserveTime);
 		}
 
 		public void CheckoutIfNecessary(string comment, bool reserved, bool preserveTime, bool convertHijack)
 		{
-			CheckoutIfNecessary(comment, reserved, preserveTime);
+			CheckOut(comment, convertHijack, reserved, preserveTime);
 		}
 		/// <summary>
 		/// Moves a file or folder; an element of source control keeps its state under the new name.
@@ -60,9 +56,7 @@ namespace Rational.Test.Ft.Cm
 				string full = path is DiskObj ? ((DiskObj)path).GetPath() : (string)path;
 				paths.Add(full);
 				if (Recursive && Directory.Exists(full))
-					foreach (string below in Directory.GetFileSystemEntries(full, "*", SearchOption.AllDirectories))
-						if (below.IndexOf(".cmstate") < 0 && below.IndexOf(".cmversions") < 0)
-							paths.Add(below);
+					paths.AddRange(ClearCase.Below(full));
 			}
 			paths.Sort();
 			return paths;

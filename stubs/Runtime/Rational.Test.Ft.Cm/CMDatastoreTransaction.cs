@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 
 namespace Rational.Test.Ft.Cm
 {
@@ -25,11 +24,8 @@ namespace Rational.Test.Ft.Cm
 		public Rational.Test.Ft.Cm.FileLinkedList List()
 		{
 			FileLinkedList list = new FileLinkedList();
-			string[] paths = Directory.GetFileSystemEntries(datastore, "*", SearchOption.AllDirectories);
-			Array.Sort(paths);
-			foreach (string path in paths)
-				if (path.IndexOf(".cmstate") < 0 && path.IndexOf(".cmversions") < 0)
-					list.Add(new DiskObj(path));
+			foreach (string path in ClearCase.Below(datastore))
+				list.Add(new DiskObj(path));
 			return list;
 		}
 

@@ -69,23 +69,25 @@ namespace Rational.Test.Ft.Cm
 		}
 
 		/// <summary>
-		/// The shared map that the script uses, as a transaction of its own; null for a private map.
+		/// The file of the shared map that the script uses; null for a private map.
 		/// </summary>
-		private CMFileTransaction SharedMap()
+		private string SharedMapFile()
 		{
-			return definition == null || definition.IsPrivateMap() || definition.GetMapName() == null ? null : new CMFileTransaction(System.IO.Path.Combine(definition.GetDatastore(), definition.GetMapName()));
+			return definition == null || definition.IsPrivateMap() || definition.GetMapName() == null ? null : Path.Combine(definition.GetDatastore(), definition.GetMapName());
 		}
 
 		public void MergeSharedMap()
 		{
-			if (SharedMap() != null)
-				SharedMap().MergeIfNecessary();
+			string map = SharedMapFile();
+			if (map != null)
+				new CMFileTransaction(map).MergeIfNecessary();
 		}
 
 		public void CheckinSharedMap(string sComment, bool bKeepCheckedOut)
 		{
-			if (SharedMap() != null)
-				SharedMap().CheckIn(sComment, bKeepCheckedOut);
+			string map = SharedMapFile();
+			if (map != null)
+				new CMFileTransaction(map).CheckIn(sComment, bKeepCheckedOut);
 		}
 
 		/// <summary>
@@ -96,10 +98,11 @@ namespace Rational.Test.Ft.Cm
 		{
 			FileLinkedList list = new FileLinkedList();
 			foreach (string file in files)
-				if (System.IO.File.Exists(file))
+				if (File.Exists(file))
 					list.Add(new DiskObj(file));
-			if (SharedMap() != null)
-				list.Add(new DiskObj(System.IO.Path.Combine(definition.GetDatastore(), definition.GetMapName())));
+			string map = SharedMapFile();
+			if (map != null)
+				list.Add(new DiskObj(map));
 			return list;
 		}
 	}

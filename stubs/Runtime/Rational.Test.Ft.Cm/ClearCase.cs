@@ -118,6 +118,19 @@ namespace Rational.Test.Ft.Cm
 		}
 
 		/// <summary>
+		/// The files and folders below a folder, sorted, the stand-in's own files left out.
+		/// </summary>
+		internal static ArrayList Below(string folder)
+		{
+			ArrayList paths = new ArrayList();
+			foreach (string path in Directory.GetFileSystemEntries(folder, "*", SearchOption.AllDirectories))
+				if (path.IndexOf(".cmstate") < 0 && path.IndexOf(".cmversions") < 0)
+					paths.Add(path);
+			paths.Sort();
+			return paths;
+		}
+
+		/// <summary>
 		/// Whether a path lies in the view: a folder at or above it holds a state file.
 		/// </summary>
 		internal static bool InView(string path)

@@ -60,8 +60,7 @@ namespace Rational.Test.Ft.Script.Impl
 		/// </summary>
 		public void Write()
 		{
-			objects.Write(file);
-			File.WriteAllText(file, "# test object map" + Environment.NewLine + File.ReadAllText(file));
+			objects.Write(file, "# test object map");
 		}
 	}
 }

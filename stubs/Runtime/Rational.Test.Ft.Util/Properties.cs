@@ -27,8 +27,18 @@ namespace Rational.Test.Ft.Util
 
 		public void Write(string file)
 		{
+			Write(file, null);
+		}
+
+		/// <summary>
+		/// Writes the lines after a first line that names the file's kind, where one is given.
+		/// </summary>
+		public void Write(string file, string firstLine)
+		{
 			Directory.CreateDirectory(Path.GetDirectoryName(file));
 			StringWriter text = new StringWriter();
+			if (firstLine != null)
+				text.WriteLine(firstLine);
 			foreach (string key in keys)
 				text.WriteLine(key + "=" + values[key]);
 			System.IO.File.WriteAllText(file, text.ToString());
