@@ -64,6 +64,17 @@ namespace Tests
 			File.WriteAllLines(state, lines);
 		}
 
+		/// <summary>
+		/// Adds the datastore, with a plain file of notes in it, to source control; the notes' path.
+		/// </summary>
+		private string AddDatastoreWithNotes()
+		{
+			string notes = Path.Combine(datastore, "notes.txt");
+			File.WriteAllText(notes, "n1");
+			Assert.True(scc.RunCommand(CShpSCCCOMMAND.SCC_COMMAND_ADD, new[] { Path.Combine(datastore, "ds1.rftvs") }, ""));
+			return notes;
+		}
+
 		[Fact]
 		public void AScriptIsAddedCheckedOutInAndItsCheckoutUndone()
 		{
@@ -123,10 +134,8 @@ namespace Tests
 		[Fact]
 		public void ProblemsShowTheDetailsWhereCancelStopsTheRun()
 		{
-			string notes = Path.Combine(datastore, "notes.txt");
+			string notes = AddDatastoreWithNotes();
 			string project = Path.Combine(datastore, "ds1.rftvs");
-			File.WriteAllText(notes, "n1");
-			Assert.True(scc.RunCommand(CShpSCCCOMMAND.SCC_COMMAND_ADD, new[] { project }, ""));
 			Elsewhere(notes, "view2", null, "");
 			bool ran = true;
 			string seen = Dialogs.Answer(delegate { ran = scc.RunCommand(CShpSCCCOMMAND.SCC_COMMAND_CHECKOUT, new[] { notes }, ""); }, "Cancel");
@@ -176,9 +185,7 @@ namespace Tests
 		[Fact]
 		public void MastershipIsGrantedOrRefusedByTheReplicaThatHoldsIt()
 		{
-			string notes = Path.Combine(datastore, "notes.txt");
-			File.WriteAllText(notes, "n1");
-			Assert.True(scc.RunCommand(CShpSCCCOMMAND.SCC_COMMAND_ADD, new[] { Path.Combine(datastore, "ds1.rftvs") }, ""));
+			string notes = AddDatastoreWithNotes();
 			Elsewhere(notes, "", null, "refusing");
 			bool ran = true;
 			StringWriter problem = new StringWriter();
@@ -198,9 +205,7 @@ namespace Tests
 		[Fact]
 		public void PreferencesChooseHowToCheckOutAndIn()
 		{
-			string notes = Path.Combine(datastore, "notes.txt");
-			File.WriteAllText(notes, "n1");
-			Assert.True(scc.RunCommand(CShpSCCCOMMAND.SCC_COMMAND_ADD, new[] { Path.Combine(datastore, "ds1.rftvs") }, ""));
+			string notes = AddDatastoreWithNotes();
 			ClearCasePreferencesMgr preferences = ClearCasePreferencesMgr.GetInstance();
 			try
 			{
@@ -228,9 +233,7 @@ namespace Tests
 		[Fact]
 		public void TheAddInChecksOutOnDemandAndShowsThePendingCheckins()
 		{
-			string notes = Path.Combine(datastore, "notes.txt");
-			File.WriteAllText(notes, "n1");
-			Assert.True(scc.RunCommand(CShpSCCCOMMAND.SCC_COMMAND_ADD, new[] { Path.Combine(datastore, "ds1.rftvs") }, ""));
+			string notes = AddDatastoreWithNotes();
 			bool checkedOut = false;
 			string seen = Dialogs.Answer(delegate { checkedOut = host.Rft.CheckoutOnDemand(notes); }, "Yes");
 			Assert.Contains("notes.txt is not checked out", seen);
@@ -274,9 +277,7 @@ namespace Tests
 		[Fact]
 		public void LookupsAllowRefuseOrAskAboutEachState()
 		{
-			string notes = Path.Combine(datastore, "notes.txt");
-			File.WriteAllText(notes, "n1");
-			Assert.True(scc.RunCommand(CShpSCCCOMMAND.SCC_COMMAND_ADD, new[] { Path.Combine(datastore, "ds1.rftvs") }, ""));
+			string notes = AddDatastoreWithNotes();
 			Assert.Equal(CMItemStatus.ALLOWED, Permission(CMOperation.CHECKOUT_RESERVED_OPERATION, notes));
 
 			Elsewhere(notes, "view2", null, "");
