@@ -1,4 +1,5 @@
 using System;
+using Rational.Test.Ft.Script.Impl;
 
 namespace Rational.Test.Ft.Cm
 {
@@ -39,7 +40,7 @@ namespace Rational.Test.Ft.Cm
 				System.IO.File.Copy(file, newFilePath, true);
 				string datastore = util.GetDatastoreFromFileName(newFilePath);
 				if (datastore != null)
-					FileFactory.GetInstance().Update(newFilePath, util.ConvertSlashToDot(util.StripExtension(util.GetDatastoreRelativeFileName(datastore, file))), util.ConvertSlashToDot(util.StripExtension(util.GetDatastoreRelativeFileName(datastore, newFilePath))));
+					FileFactory.GetInstance().Update(newFilePath, ScriptDefinition.Dotted(util.GetDatastoreRelativeFileName(datastore, file)), ScriptDefinition.Dotted(util.GetDatastoreRelativeFileName(datastore, newFilePath)));
 			}
 		}
 	}
