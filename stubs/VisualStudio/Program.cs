@@ -1,15 +1,19 @@
 // The stand-in Visual Studio (not the real host) and the host's part: it opens the solution
 // folder named on the command line, creates the add-in's RftNet and calls Init, then reads
-// calls, one a line ("MethodName arg1 arg2 ...", quotes around an argument with spaces),
-// invokes each on that RftNet, or else on the source-control commands' SccProvider, and prints
-// its result and out parameters (a string[] argument is written with ";" between its items). At
-// the end of input it calls Terminate.
+// calls, one a line ("MethodName arg1 arg2 ...", quotes around an argument with spaces, \" for a
+// quote inside one), invokes each on that RftNet, or else on the source-control commands'
+// SccProvider, or else on the IDE bridge that the engine calls back, and prints its result and
+// out parameters (a string[] argument is written with ";" between its items). At the end of
+// input it calls Terminate. As a real host's, its main thread runs a Windows Forms message loop
+// and carries out the calls, one at a time, between the messages.
 using System;
 using System.Collections;
 using System.IO;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
+using System.Threading;
+using System.Windows.Forms;
 using Rational.Test.Ft.VisualStudio;
 
 [assembly: InternalsVisibleTo("Tests")]
@@ -31,16 +35,26 @@ namespace VisualStudio
 			dte.Rft = rft;
 			rft.Init(dte.Api);
 			Rational.Test.Ft.VisualStudio.Cm.SCC.SccProvider scc = new Rational.Test.Ft.VisualStudio.Cm.SCC.SccProvider();
-			string line;
-			while ((line = Console.ReadLine()) != null)
+			Thread reader = new Thread(delegate()
 			{
-				if (line.Trim().Length > 0)
+				string line;
+				while ((line = Console.ReadLine()) != null)
 				{
-					string result = Call(rft, line);
-					Console.WriteLine(result.StartsWith("error: no method") ? Call(scc, line) : result);
+					if (line.Trim().Length > 0)
+						dte.MainForm.Invoke((MethodInvoker)delegate
+						{
+							string result = Call(rft, line);
+							if (result.StartsWith("error: no method"))
+								result = Call(scc, line);
+							Console.WriteLine(result.StartsWith("error: no method") ? Call(rational_ide.GetIDE(), line) : result);
+						});
 				}
-			}
-			rft.Terminate();
+				dte.MainForm.Invoke((MethodInvoker)delegate { rft.Terminate(); Application.ExitThread(); });
+			});
+			reader.IsBackground = true;
+			reader.Start();
+			dte.MainForm.Show();
+			Application.Run();
 			return 0;
 		}
 
@@ -50,8 +64,8 @@ namespace VisualStudio
 		public static string Call(object target, string line)
 		{
 			ArrayList words = new ArrayList();
-			foreach (Match m in Regex.Matches(line, "\"([^\"]*)\"|(\\S+)"))
-				words.Add(m.Groups[1].Success ? m.Groups[1].Value : m.Groups[2].Value);
+			foreach (Match m in Regex.Matches(line, @"""((?:\\""|[^""])*)""|(\S+)"))
+				words.Add(m.Groups[1].Success ? m.Groups[1].Value.Replace("\\\"", "\"") : m.Groups[2].Value);
 			string name = (string)words[0];
 			words.RemoveAt(0);
 			foreach (MethodInfo method in target.GetType().GetMethods())
@@ -64,11 +78,11 @@ namespace VisualStudio
 					continue;
 				object[] values = new object[parameters.Length];
 				int next = 0;
-				for (int i = 0; i < parameters.Length; i++)
-					if (!parameters[i].IsOut)
-						values[i] = Convert((string)words[next++], parameters[i].ParameterType);
 				try
 				{
+					for (int i = 0; i < parameters.Length; i++)
+						if (!parameters[i].IsOut)
+							values[i] = Convert((string)words[next++], parameters[i].ParameterType);
 					object result = method.Invoke(target, values);
 					string text = method.ReturnType == typeof(void) ? "ok" : "=> " + Show(result);
 					for (int i = 0; i < parameters.Length; i++)
@@ -79,6 +93,10 @@ namespace VisualStudio
 				catch (TargetInvocationException e)
 				{
 					return "error: " + e.InnerException.GetType().Name + ": " + e.InnerException.Message;
+				}
+				catch (Exception e)
+				{
+					return "error: " + e.GetType().Name + ": " + e.Message;
 				}
 			}
 			return "error: no method " + name + " with " + words.Count + " arguments";

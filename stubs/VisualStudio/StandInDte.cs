@@ -36,6 +36,11 @@ namespace VisualStudio
 		/// </summary>
 		public DTE Api { get; private set; }
 
+		/// <summary>
+		/// The host's main window, whose thread carries out the host's calls.
+		/// </summary>
+		public Form MainForm { get { return mainWindow; } }
+
 		public StandInSolution SolutionModel { get { return solution; } }
 		public StandInDocuments DocumentModel { get { return documents; } }
 
