@@ -60,10 +60,12 @@ namespace Tests
 		[Fact]
 		public void AssetsOpenInTheEnginesEditor()
 		{
+			int waiting = Dialogs.ProgressWindows();
 			host.Rft.OpenTestObject("text1");
 			host.Rft.OpenVP("vp2");
 			host.Rft.OpenMap();
 			host.Rft.EditFile(datastore, "other.rftmap", "obj9", "Script1");
+			Assert.Equal(waiting, Dialogs.ProgressWindows());
 			string opened = engine.ToString();
 			Assert.Contains("Script1.rftxmap at obj2 for Script1", opened);
 			Assert.Contains("Script1.vp2.base.rftvp for Script1", opened);

@@ -135,6 +135,8 @@ namespace Tests
 			Assert.Equal("script", host.Rft.GetFirstTemplateType());
 			Assert.Equal("helper", host.Rft.GetNextTemplateType());
 			Assert.Contains("Public Class %class%", host.Rft.GetDefaultTemplateText("script"));
+			host.Rft.OpenTemplateInEditor("helper");
+			Assert.Equal(host.Rft.GetDefaultTemplateText("helper"), host.Dte.DocumentModel.Active.Text);
 			host.Rft.SetTemplateText("script", "Public Class %class%\nEnd Class");
 			Assert.Equal("Public Class %class%\nEnd Class", host.Rft.GetTemplateText("script"));
 			host.Rft.OpenTemplateInEditor("script");

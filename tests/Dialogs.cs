@@ -71,6 +71,18 @@ namespace Tests
 			return seen;
 		}
 
+		/// <summary>
+		/// The "Please wait..." windows that are open.
+		/// </summary>
+		public static int ProgressWindows()
+		{
+			int count = 0;
+			foreach (Form form in Application.OpenForms)
+				if (form.Visible && form.GetType().Name.StartsWith("UIFeedback"))
+					count++;
+			return count;
+		}
+
 		public static void Press(Control parent, string text)
 		{
 			Button button = Find<Button>(parent, delegate (Button b) { return b.Text.Replace("&", "") == text.Replace("&", ""); });

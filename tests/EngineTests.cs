@@ -15,6 +15,7 @@ namespace Tests
 		[Fact]
 		public void ToolsOpenAfterTheOthersAreClosed()
 		{
+			int waiting = Dialogs.ProgressWindows();
 			host.Rft.EditApplications();
 			string seen = Dialogs.Answer(delegate { host.Rft.EnableEnvironment(); }, "No");
 			Assert.Contains("application configuration tool is open", seen);
@@ -28,6 +29,8 @@ namespace Tests
 			Assert.Contains("object library tool is open", seen);
 			Dialogs.Answer(delegate { Assert.True(host.Rft.EnsureAppToolClosed()); }, "Yes");
 			Assert.EndsWith("rational_ft.dll", host.Rft.GetFtNetReference());
+			// Each tool told the IDE that it was up.
+			Assert.Equal(waiting, Dialogs.ProgressWindows());
 		}
 
 		[Fact]
@@ -64,6 +67,19 @@ namespace Tests
 
 			ide.RefreshFolder(datastore);
 			ide.OpenHelp("topic.htm");
+			TextWriter console = Console.Out;
+			StringWriter shell = new StringWriter();
+			Console.SetOut(shell);
+			try
+			{
+				ide.OpenHelpInBrowser("topic.htm");
+			}
+			finally
+			{
+				Console.SetOut(console);
+			}
+			Assert.Contains("mshta ms-help://", shell.ToString());
+			Assert.Contains("/topics/topic.html", shell.ToString());
 			Assert.Contains("command: File.RefreshStatus", host.Output.ToString());
 			Assert.Contains("command: Help.F1Help RFT.topic.htm", host.Output.ToString());
 

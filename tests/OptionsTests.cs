@@ -99,6 +99,13 @@ namespace Tests
 			host.Rft.GetDefaultRecorderMonitorValues(out toolbar, out stamp, out help, out re, out ge, out be, out rw, out gw, out bw, out ri, out gi, out bi, out level);
 			Assert.Equal(new[] { false, false, true }, new[] { toolbar, stamp, help });
 			Assert.Equal(2, level);
+
+			// Set again, each value sticks: the monitor's save keeps to its own.
+			host.Rft.SetMonitorVisibleDuringPlayback(true);
+			host.Rft.SetRecorderMonitorValues(false, true, false, 1, 2, 3, 4, 5, 6, 7, 8, 9, 1);
+			Assert.True(host.Rft.IsMonitorVisibleDuringPlayback(out visibleDefault));
+			host.Rft.GetRecorderMonitorValues(out toolbar, out stamp, out help, out re, out ge, out be, out rw, out gw, out bw, out ri, out gi, out bi, out level);
+			Assert.False(toolbar);
 		}
 
 		[Fact]
@@ -156,6 +163,16 @@ namespace Tests
 			Assert.Contains("dialog=Arial,0,9", fonts);
 			Assert.Contains("banner=Arial,1,10", fonts);
 			Assert.Contains("ome=Courier,0,11", fonts);
+		}
+
+		[Fact]
+		public void FontsSetBeforeTheEngineStartsReachIt()
+		{
+			host.Rft.SetDialogFont("Verdana", 8);
+			host.Rft.EditApplications();
+			Dialogs.Answer(delegate { host.Rft.EnsureAppToolClosed(); }, "Yes");
+			string fonts = File.ReadAllText(Path.Combine(Environment.GetEnvironmentVariable("FT_PREFERENCES_DIR"), "fonts.properties"));
+			Assert.Contains("dialog=Verdana,0,8", fonts);
 		}
 	}
 }

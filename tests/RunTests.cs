@@ -16,7 +16,7 @@ namespace Tests
 			datastore = Path.Combine(host.Folder, "ds1");
 			host.Rft.CreateDatastore(datastore, "ds1", true);
 			Dialogs.Answer(delegate { host.Rft.CreateScript(datastore, Path.Combine(datastore, "Script1.vb"), "vb", true, false); }, "Finish");
-			log = Path.Combine(datastore, "logs", "Script1");
+			log = Path.Combine(datastore + "_logs", "Script1");
 			Directory.CreateDirectory(log);
 			File.WriteAllText(Path.Combine(log, "log.txt"), "passed");
 			File.WriteAllText(Path.Combine(log, "vp1.actual.rftvp"), "");
@@ -26,22 +26,29 @@ namespace Tests
 		public void TheRunArgumentsComeFromTheWizard()
 		{
 			string arguments = null;
+			string logs = "";
 			string seen = Dialogs.Answer(delegate { arguments = host.Rft.GetRationalFtArguments(datastore, "Script1"); },
 				(Action<Form>)delegate (Form form)
 				{
+					foreach (ListViewItem item in Dialogs.Find<ListView>(form, delegate (ListView l) { return l.Name == "listViewLogs"; }).Items)
+						logs += item.Text;
 					Dialogs.Find<TextBox>(form, delegate (TextBox t) { return t.Name == "textBoxLogName"; }).Text = "run1";
 					Dialogs.Press(form, "Next >");
 				},
 				(Action<Form>)delegate (Form form)
 				{
 					Dialogs.Find<ComboBox>(form, delegate (ComboBox c) { return c.Name == "comboProgramArgs"; }).Text = "a b";
+					Dialogs.Find<ComboBox>(form, delegate (ComboBox c) { return c.Name == "comboBoxIterationCount"; }).Text = "x3";
 					Dialogs.Find<ComboBox>(form, delegate (ComboBox c) { return c.Name == "comboBoxIterationCount"; }).Text = "3";
 					Dialogs.Press(form, "< Back");
 					Dialogs.Press(form, "Next >");
 					Assert.Equal(1, Dialogs.Find<ComboBox>(form, delegate (ComboBox c) { return c.Name == "comboBoxIterationCount"; }).FindStringExact("3") >= 0 ? 1 : 0);
 					Dialogs.Press(form, "Finish");
-				});
+				}, "OK");
 			Assert.Contains("Script1", seen);
+			Assert.Contains("\"x3\" is not a whole number.", seen);
+			// The log store is the one beside the datastore.
+			Assert.Equal("Script1", logs);
 			Assert.Contains("-log \"run1\"", arguments);
 			Assert.Contains("-nointeractive", arguments);
 			Assert.EndsWith("-playback Script1 -args a b", arguments);
@@ -71,6 +78,8 @@ namespace Tests
 				Assert.Equal(Path.Combine(log, "rational_ft_screensnapshot.jpg"), host.Rft.GetScreenSnapshot(log));
 				host.Rft.OpenScreenSnapshot(log);
 				host.Rft.OpenComparator(log);
+				// A file is opened from its folder, with no warning.
+				Dialogs.Answer(delegate { host.Rft.OpenComparator(Path.Combine(log, "vp1.actual.rftvp")); });
 				File.WriteAllText(Path.Combine(log, "vp2.actual.rftvp"), "");
 				string seen = Dialogs.Answer(delegate { host.Rft.OpenComparator(log); }, "OK");
 				Assert.Contains("Open Comparator", seen);

@@ -35,6 +35,7 @@ namespace Tests
 			Assert.Contains("Inherits Script2Helper", script);
 			string helper = File.ReadAllText(Path.Combine(datastore, "resources", "pkg", "Script2Helper.vb"));
 			Assert.Contains("Public MustInherit Class Script2Helper", helper);
+			Assert.Contains("Helper of script pkg.Script2:", helper);
 			Assert.Contains("Inherits RationalTestScript", helper);
 			string definition = File.ReadAllText(Path.Combine(datastore, "resources", "pkg", "Script2.rftdef"));
 			Assert.Contains("map=resources\\pkg\\Script2.rftxmap", definition);

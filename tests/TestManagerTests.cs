@@ -41,6 +41,8 @@ namespace Tests
 			Assert.Equal("Logical", host.Rft.GetScriptSourceName(uid));
 			Assert.Equal(datastore, host.Rft.GetScriptSourcePath(uid));
 			Assert.Equal("TestProject", host.Rft.GetProjectName(datastore));
+			host.Rft.RefreshDatastore(datastore, 0);
+			Assert.Equal("ds1", host.Rft.GetScriptSourceName(uid));
 
 			seen = Dialogs.Answer(delegate { host.Rft.RegisterDatastore(datastore, "Logical", true); }, "OK");
 			Assert.Contains("registered already", seen);

@@ -1,6 +1,7 @@
 // Part of the stand-in for the test engine (not the real engine): its tool windows, the
 // application configuration, environment enabler and object library tools, and the test
-// object inspector. A tool that the engine opened stays open until the IDE asks it to close.
+// object inspector. A tool that the engine opened stays open until the IDE asks it to close;
+// once it is up, the engine tells the IDE that the operation is completed.
 using System;
 using System.Collections;
 using Rational.Test.Ft.Services.Ide;
@@ -20,6 +21,7 @@ namespace Rational.Test.Ft.Application
 		{
 			if (!open.Contains(tool))
 				open.Add(tool);
+			Rational.Test.Ft.Services.RegisteredIde.Get().SetOperationCompleted();
 		}
 
 		public static bool IsOpen(string tool)

@@ -5,7 +5,7 @@ namespace Rational.Test.Ft.Application
 {
 	/// <summary>
 	/// The clients of the test engine, one a datastore ("" for none), made on first use once
-	/// the manager is created.
+	/// the manager is created; a new client's engine reads the IDE's fonts as it starts.
 	/// </summary>
 	public class FtClientManager
 	{
@@ -34,6 +34,7 @@ namespace Rational.Test.Ft.Application
 			{
 				client = new rational_ft_client(key);
 				clients[key] = client;
+				client.FontChange();
 			}
 			return client;
 		}

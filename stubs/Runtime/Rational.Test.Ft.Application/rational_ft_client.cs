@@ -47,11 +47,13 @@ namespace Rational.Test.Ft.Application
 
 		/// <summary>
 		/// Opens a map or a verification point in the engine's editor, at a test object's map
-		/// id where one is given; the stand-in's editor reports what it opened.
+		/// id where one is given; the stand-in's editor reports what it opened. Once it is up,
+		/// the engine tells the IDE that the operation is completed.
 		/// </summary>
 		public void EditFile(string filename, string mapId, string script)
 		{
 			System.Console.WriteLine("engine editor: opened " + filename + (mapId == null ? "" : " at " + mapId) + (script == null ? "" : " for " + script));
+			RegisteredIde.Get().SetOperationCompleted();
 		}
 		/// <summary>
 		/// Takes the fonts of the IDE registered in the test context for the engine's tools and

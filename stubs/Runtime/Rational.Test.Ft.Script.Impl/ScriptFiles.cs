@@ -67,7 +67,7 @@ namespace Rational.Test.Ft.Script.Impl
 			}
 			string script = definition.GetScriptName();
 			string superclass = definition.GetHelperSuperClass();
-			string text = new TemplateManager(definition.GetDatastore(), language).Expand(TemplateManager.HELPER, script + FileManager.GetHelperClassNameSuffix(), "",
+			string text = new TemplateManager(definition.GetDatastore(), language).Expand(TemplateManager.HELPER, script, script.Substring(script.LastIndexOf('.') + 1) + FileManager.GetHelperClassNameSuffix(),
 				superclass == null || superclass.Length == 0 ? "RationalTestScript" : superclass, members.ToString());
 			Write(HelperFile(definition.GetDatastore(), script), text);
 		}

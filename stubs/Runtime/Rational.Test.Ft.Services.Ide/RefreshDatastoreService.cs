@@ -17,14 +17,17 @@ namespace Rational.Test.Ft.Services.Ide
 		}
 
 		/// <summary>
-		/// A datastore registered with test management is registered again under the
-		/// project's name, when logged in.
+		/// A datastore registered with test management has its registration updated to the
+		/// project's name and the datastore's definition, when logged in.
 		/// </summary>
 		public void RefreshTMRegistration()
 		{
 			TestManager testManager = TestManager.GetInstance();
 			if (testManager != null && testManager.IsLoggedIn() && TestManager.Registration(datastore, 0) != null)
+			{
+				testManager.UnregisterDatastore(datastore, true);
 				testManager.RegisterDatastore(datastore, projectName);
+			}
 		}
 	}
 }

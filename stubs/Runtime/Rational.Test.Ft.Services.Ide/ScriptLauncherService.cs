@@ -10,7 +10,7 @@ namespace Rational.Test.Ft.Services.Ide
 	/// </summary>
 	public class ScriptLauncherService
 	{
-		public const string LOGS = "logs";
+		public const string LOGS = "_logs";
 		private readonly IMessageDialog messages;
 		private readonly ILogDialog dialog;
 
@@ -28,7 +28,7 @@ namespace Rational.Test.Ft.Services.Ide
 			bool chooseLog = !OptionManager.GetBoolean("rt.use_default_log_info");
 			dialog.SetChooseLog(chooseLog);
 			dialog.SetSpecifyArguments(true);
-			string logstore = Path.Combine(datastore, LOGS);
+			string logstore = datastore.TrimEnd('\\', '/') + LOGS;
 			if (!dialog.Show(datastore, logstore, script))
 				return null;
 			string log = chooseLog ? dialog.GetLogName() : script.Replace('.', '_');

@@ -11,6 +11,8 @@ namespace Rational.Test.Ft.Services.Ide
 	{
 		public static void OpenComparator(string datastore, string logFolder, string actualFile, IMessageDialog messages, ide ide)
 		{
+			// The file is in the log folder; a full path stays as it is.
+			actualFile = Path.Combine(logFolder, actualFile);
 			if (!File.Exists(actualFile))
 				messages.ShowWarning(Rational.Test.Ft.Util.Message.Fmt("vs.opencomparatorpage.open_error"));
 			else

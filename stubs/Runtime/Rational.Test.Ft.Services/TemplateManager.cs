@@ -41,14 +41,26 @@ namespace Rational.Test.Ft.Services
 			return next < types.Length ? types[next++] : null;
 		}
 
+		/// <summary>
+		/// The datastore's template file; one that was never edited starts with the default's
+		/// text, so that an editor opened on it shows the text to edit.
+		/// </summary>
 		public FileInfo GetTemplateFile(string type)
+		{
+			FileInfo file = FileOf(type);
+			if (!file.Exists)
+				StoreTemplate(file, GetDefaultTemplateText(type));
+			return file;
+		}
+
+		private FileInfo FileOf(string type)
 		{
 			return new FileInfo(Path.Combine(datastore, "resources\\templates\\" + language + "\\" + type + ".template"));
 		}
 
 		public string GetTemplateText(string type)
 		{
-			FileInfo file = GetTemplateFile(type);
+			FileInfo file = FileOf(type);
 			return file.Exists ? File.ReadAllText(file.FullName) : GetDefaultTemplateText(type);
 		}
 

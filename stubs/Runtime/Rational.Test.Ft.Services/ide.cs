@@ -15,5 +15,6 @@ namespace Rational.Test.Ft.Services
 		FontInfo GetOMEFont();
 		FontInfo GetVPCFont();
 		FontInfo GetVPEFont();
+		void SetOperationCompleted();
 	}
 }

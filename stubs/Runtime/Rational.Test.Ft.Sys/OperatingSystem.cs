@@ -24,15 +24,12 @@ namespace Rational.Test.Ft.Sys
 			return System.IO.Path.Combine(GetIvoryInstall(), "rational_ft.jar");
 		}
 		/// <summary>
-		/// Runs a command line in a folder.
+		/// Runs a command line in a folder. The Windows programs that the add-in runs are not
+		/// on this system: as with ShellExecute, the stand-in reports what it would run.
 		/// </summary>
 		public static void Exec(string commandLine, string folder)
 		{
-			int space = commandLine.IndexOf(' ');
-			System.Diagnostics.ProcessStartInfo start = new System.Diagnostics.ProcessStartInfo(space < 0 ? commandLine : commandLine.Substring(0, space), space < 0 ? "" : commandLine.Substring(space + 1));
-			start.WorkingDirectory = folder;
-			start.UseShellExecute = false;
-			System.Diagnostics.Process.Start(start);
+			System.Console.WriteLine("shell: ran " + commandLine + " in " + folder);
 		}
 		private static int foregroundLockTimeout = 200000;
 

@@ -41,8 +41,10 @@ namespace Rational.Test.Ft.Ui
 		public void Save()
 		{
 			Hashtable stored = file.Load();
+			// Only the monitor's own keys: the file holds the toolbar's and the playback monitor's too.
 			foreach (DictionaryEntry entry in values)
-				stored[entry.Key] = entry.Value;
+				if (((string)entry.Key).StartsWith("monitor."))
+					stored[entry.Key] = entry.Value;
 			file.Save(stored);
 		}
 
