@@ -123,6 +123,8 @@ namespace Tests
 			host.Rft.SetStoreDatapool("people.rftdp");
 			Assert.True(host.Rft.IsDatapool(datapool));
 			Assert.Equal("people.rftdp", host.Rft.GetDatapoolCaption());
+			Dialogs.Answer(delegate { host.Rft.AskToDeletePrivateDatapool(); }, "Yes");
+			Assert.False(File.Exists(privateDatapool));
 			Dialogs.Answer(delegate { host.Rft.RemoveDatapoolAssociation(); }, "Yes");
 			Assert.DoesNotContain("dataset=", File.ReadAllText(Path.Combine(datastore, "resources", "Script1.rftdef")));
 		}

@@ -123,6 +123,12 @@ namespace Tests
 			Assert.False(File.Exists(copy));
 			Assert.Empty(Directory.GetFiles(Path.Combine(datastore, "resources"), "Copy1*"));
 
+			// Into another folder, the script's namespace follows its place as its helper's does.
+			string moved = Path.Combine(datastore, "pkg", "Copy3.vb");
+			Dialogs.Answer(delegate { done = host.Rft.CopyScript(Path.Combine(datastore, "Script1.vb"), moved); });
+			Assert.Contains("Namespace pkg", File.ReadAllText(moved));
+			Assert.Contains("Namespace pkg", File.ReadAllText(Path.Combine(datastore, "resources", "pkg", "Copy3Helper.vb")));
+
 			string notes = Path.Combine(datastore, "notes.txt");
 			File.WriteAllText(notes, "notes");
 			Dialogs.Answer(delegate { done = host.Rft.CopyFile(notes, Path.Combine(datastore, "notes2.txt")); });

@@ -90,5 +90,15 @@ namespace Tests
 			Assert.Contains("text1|Text", text);
 			Assert.Contains("command: File.RefreshStatus", host.Output.ToString());
 		}
+
+		[Fact]
+		public void AScriptWithoutAMapGivesNoTestObjects()
+		{
+			string definition = Path.Combine(datastore, "resources", "Script2.rftdef");
+			File.WriteAllText(definition, System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(definition), "map=.*\n", ""));
+			string map = Path.Combine(datastore, "FromNone.rftmap");
+			Dialogs.Answer(delegate { host.Rft.CreateMap(datastore, map); }, Pick(new[] { "Script2" }));
+			Assert.Equal("# test object map\n", File.ReadAllText(map).Replace("\r\n", "\n"));
+		}
 	}
 }

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 using Rational.Test.Ft.Cm;
+using Rational.Test.Ft.VisualStudio;
 using Rational.Test.Ft.VisualStudio.Cm;
 using Rational.Test.Ft.VisualStudio.Cm.SCC;
 using Xunit;
@@ -129,6 +130,37 @@ namespace Tests
 			Assert.True(scc.RunCommand(CShpSCCCOMMAND.SCC_COMMAND_REMOVE, new[] { file }, ""));
 			Assert.False(File.Exists(file));
 			Assert.False(State(file).IsUnderCM());
+		}
+
+		[Fact]
+		public void RemovalsAndDeletionsKeepWhatOthersUseAndCheckOutWhatTheyRewrite()
+		{
+			Dialogs.Answer(delegate { host.Rft.CreateScript(datastore, Path.Combine(datastore, "Script2.vb"), "vb", true, false); }, "Finish");
+			string map = Path.Combine(datastore, "Shared.rftmap");
+			File.WriteAllText(map, "# test object map\n");
+			foreach (string name in new[] { "Script1", "Script2" })
+			{
+				string definition = Path.Combine(datastore, "resources", name + ".rftdef");
+				File.WriteAllText(definition, System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(definition), "map=.*", "map=Shared.rftmap"));
+			}
+			string folder = Path.Combine(datastore, "data");
+			Directory.CreateDirectory(folder);
+			File.WriteAllText(Path.Combine(folder, "a.txt"), "a");
+			AddDatastoreWithNotes();
+
+			Assert.True(scc.RunCommand(CShpSCCCOMMAND.SCC_COMMAND_REMOVE, new[] { Path.Combine(datastore, "Script2.vb") }, ""));
+			Assert.True(File.Exists(map));
+			Assert.True(State(map).IsUnderCM());
+
+			string script1 = Path.Combine(datastore, "resources", "Script1.rftdef");
+			Dialogs.Answer(delegate { host.Rft.DeleteFile(map, DeleteHow.DELETE_FROM_CM); });
+			Assert.DoesNotContain("Shared.rftmap", File.ReadAllText(script1));
+			Assert.True(State(script1).IsCheckedOutSelf());
+			Assert.False(State(script1).IsHijacked());
+
+			Dialogs.Answer(delegate { host.Rft.DeleteFile(folder, DeleteHow.DELETE_FROM_CM); });
+			Assert.False(Directory.Exists(folder));
+			Assert.DoesNotContain("data=", File.ReadAllText(Path.Combine(datastore, ".cmstate")));
 		}
 
 		[Fact]

@@ -25,6 +25,9 @@ namespace Rational.Test.Ft.Application
 		/// </summary>
 		internal string[] Record(ScriptDefinition definition)
 		{
+			// A script whose definition names no map records into its private map.
+			if (definition.GetMapName() == null)
+				definition.SetMapName(FileManager.GetDataStoreRelativeName(definition.GetScriptName(), 5));
 			MapFile map = new MapFile(System.IO.Path.Combine(definition.GetDatastore(), definition.GetMapName()));
 			foreach (string testObject in EngineSettings.GetList("record.testobjects", ";"))
 			{
@@ -143,7 +146,8 @@ namespace Rational.Test.Ft.Application
 					script = ScriptDefinition.Load(datastore, FileManager.StripFileSuffix(relative.Substring(FileManager.RESOURCES.Length + 1)));
 					relative = script.GetMapName();
 				}
-				MapFile map = new MapFile(System.IO.Path.Combine(datastore, relative));
+				// A script whose definition names no map has no test objects to copy.
+				MapFile map = new MapFile(relative == null ? "" : System.IO.Path.Combine(datastore, relative));
 				foreach (string id in map.GetIds())
 				{
 					string newId = combined.Add(map.GetName(id), map.GetRole(id));

@@ -11,7 +11,7 @@ namespace Rational.Test.Ft.Cm
 	public class CMBaseTransaction
 	{
 		protected readonly ArrayList files = new ArrayList();
-		private ArrayList filtered;
+		protected ArrayList filtered;
 
 		/// <summary>
 		/// Checks out the files that are under source control and not checked out yet, a
@@ -185,7 +185,7 @@ namespace Rational.Test.Ft.Cm
 		/// Takes the files out of source control, the ones below a folder first; REMOVE_NOKEEP
 		/// also deletes them.
 		/// </summary>
-		public void Remove(int how)
+		public virtual void Remove(int how)
 		{
 			ArrayList paths = Selected(false);
 			paths.Reverse();

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Text.RegularExpressions;
 using Rational.Test.Ft.Script.Impl;
 using Rational.Test.Ft.Services;
 using Rational.Test.Ft.Util;
@@ -65,6 +66,9 @@ namespace Rational.Test.Ft.Cm
 			}
 			copy.Store();
 			FileFactory.GetInstance().Update((string)to[0], definition.GetScriptName(), newName);
+			// The script's namespace follows its new place, as the templates name it.
+			string script = (string)to[0];
+			File.WriteAllText(script, Regex.Replace(File.ReadAllText(script), @"^(\s*Namespace )" + Regex.Escape(TemplateManager.NamespaceOf(definition.GetScriptName())) + @"\b", "${1}" + TemplateManager.NamespaceOf(newName), RegexOptions.Multiline));
 			FileFactory.GetInstance().Update(Path.Combine(datastore, (string)to[2]), definition.GetScriptName(), newName);
 		}
 
@@ -74,6 +78,28 @@ namespace Rational.Test.Ft.Cm
 		private string SharedMapFile()
 		{
 			return definition == null || definition.IsPrivateMap() || definition.GetMapName() == null ? null : Path.Combine(definition.GetDatastore(), definition.GetMapName());
+		}
+
+		/// <summary>
+		/// Takes the script's files out of source control; a shared map that another script uses
+		/// stays.
+		/// </summary>
+		public override void Remove(int how)
+		{
+			string map = SharedMapFile();
+			int users = 0;
+			IEnumerator scripts = map == null ? new ArrayList().GetEnumerator() : DatastoreDefinition.Get(definition.GetDatastore()).GetObjectMapScripts(definition.GetMapName());
+			while (scripts.MoveNext())
+				users++;
+			if (users > 1 && filtered != null)
+			{
+				ArrayList kept = new ArrayList();
+				foreach (DiskObj file in filtered)
+					if (Path.GetFullPath(file.GetPath()) != Path.GetFullPath(map))
+						kept.Add(file);
+				filtered = kept;
+			}
+			base.Remove(how);
 		}
 
 		public void MergeSharedMap()

@@ -126,14 +126,14 @@ namespace Rational.Test.Ft.Script.Impl
 		public bool IsPrivateDataset() { return FileManager.IsPrivateDataset(datastore, GetDatasetName()); }
 
 		/// <summary>
-		/// Deletes the private datapool's file and drops it from the definition.
+		/// Deletes the script's private datapool file, and drops it from the definition while it
+		/// is the script's datapool.
 		/// </summary>
 		public void RemovePrivateDatapool()
 		{
-			if (!IsPrivateDataset())
-				return;
-			File.Delete(Path.Combine(datastore, GetDatasetName()));
-			SetDatasetName(null);
+			File.Delete(Path.Combine(datastore, FileManager.GetPrivateDatasetName(scriptName)));
+			if (IsPrivateDataset())
+				SetDatasetName(null);
 		}
 
 		/// <summary>

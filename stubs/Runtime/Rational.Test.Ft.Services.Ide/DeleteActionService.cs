@@ -25,7 +25,8 @@ namespace Rational.Test.Ft.Services.Ide
 		}
 
 		/// <summary>
-		/// Deletes a shared map; the scripts that used it are left without a map.
+		/// Deletes a shared map; the scripts that used it are left without a map, each checked
+		/// out first where it is under source control.
 		/// </summary>
 		public static void DeleteMap(object datastoreRelativeFileName, string sPath, string fileDS, bool deleteUnderCM, Rational.Test.Ft.Services.IActionMonitor uiFeedback, Rational.Test.Ft.Services.Ide.IMessageDialog uiMessage)
 		{
@@ -48,6 +49,7 @@ namespace Rational.Test.Ft.Services.Ide
 			foreach (string name in names)
 			{
 				ScriptDefinition definition = ScriptDefinition.Load(fileDS, name);
+				new CMScriptTransaction(definition).CheckoutIfNecessary("", true, false);
 				if (map)
 					definition.SetMapName(null);
 				else
@@ -76,6 +78,8 @@ namespace Rational.Test.Ft.Services.Ide
 		{
 			foreach (string file in Directory.GetFiles(sPath, "*", SearchOption.AllDirectories))
 				DeleteFile(file, folderDS, deleteUnderCM, uiFeedback);
+			if (deleteUnderCM)
+				new CMFileTransaction(sPath).Remove(CMBaseTransaction.REMOVE_KEEP);
 			Directory.Delete(sPath, true);
 		}
 	}

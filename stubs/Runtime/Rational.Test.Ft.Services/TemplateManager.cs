@@ -80,6 +80,15 @@ namespace Rational.Test.Ft.Services
 		}
 
 		/// <summary>
+		/// The namespace of a dotted class name: its folders, or "Scripts" at the datastore's top.
+		/// </summary>
+		internal static string NamespaceOf(string dottedName)
+		{
+			int dot = dottedName.LastIndexOf('.');
+			return dot < 0 ? "Scripts" : dottedName.Substring(0, dot);
+		}
+
+		/// <summary>
 		/// The class that a template gives for a dotted class name.
 		/// </summary>
 		internal string Expand(string type, string dottedName, string helper, string superclass, string members)
@@ -87,7 +96,7 @@ namespace Rational.Test.Ft.Services
 			int dot = dottedName.LastIndexOf('.');
 			return GetTemplateText(type)
 				.Replace("%script%", dottedName)
-				.Replace("%namespace%", dot < 0 ? "Scripts" : dottedName.Substring(0, dot))
+				.Replace("%namespace%", NamespaceOf(dottedName))
 				.Replace("%class%", dottedName.Substring(dot + 1))
 				.Replace("%helper%", helper)
 				.Replace("%superclass%", superclass)
