@@ -42,7 +42,8 @@ namespace Tests
 		{
 			Directory.CreateDirectory(Path.Combine(datastore + "_logs", "Script1"));
 			File.WriteAllText(Path.Combine(datastore + "_logs", "Script1", "log.html"), "log");
-			Dialogs.Answer(delegate { host.Rft.Export(datastore); },
+			// A datastore given with a trailing separator has its logs all the same.
+			Dialogs.Answer(delegate { host.Rft.Export(datastore + "\\"); },
 				(Action<Form>)delegate (Form form)
 				{
 					TreeView tree = Dialogs.Find<TreeView>(form, delegate (TreeView t) { return true; });

@@ -127,6 +127,12 @@ namespace Tests
 			string file = Script("Dim s As String = \"abc\"\n            Dim n As Long = 12");
 			Assert.Equal("\"abc\"", host.Rft.FindLiteral(true, true, true, false));
 			host.Rft.ReplaceLiteral(datapool, "\"abc\"", "text", true);
+			// The grid adds a column in between: the next replacement keeps it.
+			host.Rft.InitDatapoolAccess();
+			host.Rft.LoadDatapool(datapool);
+			host.Rft.InsertColumn("extra", "String", -1);
+			host.Rft.SaveData();
+			host.Rft.UnloadDatapool(datapool);
 			Assert.Equal("12", host.Rft.FindLiteral(true, true, true, false));
 			int line;
 			bool changed;
@@ -136,7 +142,17 @@ namespace Tests
 			host.Dte.Api.ActiveDocument.Save("");
 			Assert.Contains("Dim s As String = DpString(\"text\")", File.ReadAllText(file));
 			Assert.Contains("Dim n As Long = DpLong(\"count\")", File.ReadAllText(file));
-			Assert.Equal("column=text|String\ncolumn=count|String\nrow=abc\t12\n", File.ReadAllText(datapool));
+			Assert.Contains("column=extra|String\ncolumn=count|String\n", File.ReadAllText(datapool));
+		}
+
+		[Fact]
+		public void ANumberStartingWithAPointIsFoundWholeAndReplacedWithoutADatapool()
+		{
+			string file = Script("Dim r As Double = .5");
+			Assert.Equal(".5", host.Rft.FindLiteral(false, true, false, false));
+			host.Rft.ReplaceLiteral(null, ".5", "ratio", false);
+			host.Dte.Api.ActiveDocument.Save("");
+			Assert.Contains("Dim r As Double = DpDouble(\"ratio\")", File.ReadAllText(file));
 		}
 
 		[Fact]

@@ -45,6 +45,21 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ADatastoreIsTheProjectOfItsOwnFolder()
+		{
+			string x10 = Path.Combine(host.Folder, "x10"), x1 = Path.Combine(host.Folder, "x1");
+			Assert.True(host.Rft.CreateDatastore(x10, "x10", true));
+			Assert.True(host.Rft.CreateDatastore(x1, "x1", true));
+			host.Rft.SetDatastoreProperties(x1, "Suite1");
+			Assert.Contains("<RootNamespace>Suite1<", File.ReadAllText(Path.Combine(x1, "x1 - Test Tool.vbproj")));
+			Assert.DoesNotContain("Suite1", File.ReadAllText(Path.Combine(x10, "x10 - Test Tool.vbproj")));
+			File.Delete(Path.Combine(x1, "x1.rftvs"));
+			string seen = Dialogs.Answer(delegate { host.Rft.RefreshDatastore(x1, 0); }, "OK");
+			Assert.Contains("cannot be found", seen);
+			Assert.False(rational_ide.GetIDE().HasDatastore(x1));
+		}
+
+		[Fact]
 		public void OpeningAFolderWithoutADatastoreGivesAnError()
 		{
 			string folder = Path.Combine(host.Folder, "plain");

@@ -89,6 +89,47 @@ namespace Tests
 		}
 
 		[Fact]
+		public void OnlyALargeSharedMapIsOpenedAfterARecording()
+		{
+			string map = Path.Combine(datastore, "resources", "Script1.rftxmap");
+			for (int i = 0; i < 40; i++)
+				File.AppendAllText(map, "obj" + (i + 10) + "=object" + i + "|Button\n");
+			TextWriter console = Console.Out;
+			StringWriter engine = new StringWriter();
+			Console.SetOut(engine);
+			try
+			{
+				OpenAt("Enter the script here");
+				host.Rft.InsertRecording();
+				Reopened();
+				Assert.DoesNotContain("engine editor: opened", engine.ToString());
+				File.Copy(map, Path.Combine(datastore, "Shared.rftmap"));
+				string definition = Path.Combine(datastore, "resources", "Script1.rftdef");
+				File.WriteAllText(definition, System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(definition), "map=.*", "map=Shared.rftmap"));
+				OpenAt("Enter the script here");
+				host.Rft.InsertRecording();
+				Reopened();
+			}
+			finally
+			{
+				Console.SetOut(console);
+			}
+			Assert.Contains("engine editor: opened " + Path.Combine(datastore, "Shared.rftmap"), engine.ToString());
+		}
+
+		[Fact]
+		public void AScriptWithoutAMapRecordsIntoItsPrivateMap()
+		{
+			string definition = Path.Combine(datastore, "resources", "Script1.rftdef");
+			File.WriteAllText(definition, System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(definition), "map=.*\n", ""));
+			OpenAt("Enter the script here");
+			host.Rft.InsertRecording();
+			Reopened();
+			Assert.Contains("map=resources\\Script1.rftxmap", File.ReadAllText(definition));
+			Assert.Contains("recorded1|Button", File.ReadAllText(Path.Combine(datastore, "resources", "Script1.rftxmap")));
+		}
+
+		[Fact]
 		public void ADataDrivenCommandGoesToTheCaretWithItsDatapoolColumns()
 		{
 			OpenAt("Enter the script here");

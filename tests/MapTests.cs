@@ -92,6 +92,20 @@ namespace Tests
 		}
 
 		[Fact]
+		public void AnEmptyMapTakesNoTestObjectsOfAScriptSelectedBefore()
+		{
+			string map = Path.Combine(datastore, "Empty.rftmap");
+			Dialogs.Answer(delegate { host.Rft.CreateMap(datastore, map); }, (Action<Form>)delegate (Form form)
+			{
+				Dialogs.Find<RadioButton>(form, delegate (RadioButton r) { return r.Text.StartsWith("Copy"); }).Checked = true;
+				Dialogs.Find<ListView>(form, delegate (ListView l) { return true; }).Items[0].Selected = true;
+				Dialogs.Find<RadioButton>(form, delegate (RadioButton r) { return r.Text.StartsWith("Create an empty"); }).Checked = true;
+				Dialogs.Press(form, "Finish");
+			});
+			Assert.Equal("# test object map\n", File.ReadAllText(map).Replace("\r\n", "\n"));
+		}
+
+		[Fact]
 		public void AScriptWithoutAMapGivesNoTestObjects()
 		{
 			string definition = Path.Combine(datastore, "resources", "Script2.rftdef");

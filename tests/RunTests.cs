@@ -27,6 +27,7 @@ namespace Tests
 		{
 			string arguments = null;
 			string logs = "";
+			string description = null;
 			string seen = Dialogs.Answer(delegate { arguments = host.Rft.GetRationalFtArguments(datastore, "Script1"); },
 				(Action<Form>)delegate (Form form)
 				{
@@ -37,6 +38,7 @@ namespace Tests
 				},
 				(Action<Form>)delegate (Form form)
 				{
+					description = Dialogs.Find<Label>(form, delegate (Label l) { return l.Name == "chkInteractiveDesc"; }).Text;
 					Dialogs.Find<ComboBox>(form, delegate (ComboBox c) { return c.Name == "comboProgramArgs"; }).Text = "a b";
 					Dialogs.Find<ComboBox>(form, delegate (ComboBox c) { return c.Name == "comboBoxIterationCount"; }).Text = "x3";
 					Dialogs.Find<ComboBox>(form, delegate (ComboBox c) { return c.Name == "comboBoxIterationCount"; }).Text = "3";
@@ -51,6 +53,7 @@ namespace Tests
 			Assert.Equal("Script1", logs);
 			Assert.Contains("-log \"run1\"", arguments);
 			Assert.Contains("-nointeractive", arguments);
+			Assert.Equal("Play back without asking.", description);
 			Assert.EndsWith("-playback Script1 -args a b", arguments);
 
 			host.Rft.Run();

@@ -1059,10 +1059,8 @@ namespace Rational.Test.Ft.VisualStudio
             Projects projects = (Projects) dte.GetObject( "VBProjects" );
             foreach ( EnvDTE.Project project in projects )
             {
-                // Matching is a case-insensitive prefix test on the project's full path, so the
-                // first project whose path starts with the datastore location is the one changed;
-                // a location that is a prefix of another folder's name can match that folder too.
-                if ( project.FullName.ToLower().StartsWith( datastoreLocation.ToLower() ) )
+                // The project of the datastore's folder, compared without regard to case.
+                if ( String.Compare( Path.GetDirectoryName( project.FullName ), datastoreLocation.TrimEnd( '\\', '/' ), true ) == 0 )
                 {
                     try
                     {
@@ -1104,7 +1102,7 @@ namespace Rational.Test.Ft.VisualStudio
             Projects projects = (Projects) dte.GetObject( "VBProjects" );
             foreach ( EnvDTE.Project project in projects )
             {
-                if ( project.FullName.ToLower().StartsWith( datastoreLocation.ToLower() ) )
+                if ( String.Compare( Path.GetDirectoryName( project.FullName ), datastoreLocation.TrimEnd( '\\', '/' ), true ) == 0 )
                 {
                     VSProject vsProject = (VSProject) project.Object;
                     // References is indexed from 1 here. Removing an item shifts later items down,

@@ -268,10 +268,8 @@ namespace Rational.Test.Ft.VisualStudio
                 // in the solution are skipped.
                 if (project.Kind==prjKindRftVsProject) 
                 {
-                    // The match is a case-insensitive prefix test on the full project path, and
-                    // the first matching project wins. For example, a location of "c:\ws" would
-                    // also match a project under "c:\ws2".
-                    if (project.FullName.ToLower().StartsWith(location.ToLower())) 
+                    // The project of the location's folder, compared without regard to case.
+                    if (String.Compare(Path.GetDirectoryName(project.FullName), location.TrimEnd('\\', '/'), true) == 0) 
                     {
                         if (FtDebug.DEBUG) debug.debug("Found data store returning bakc the same");
                         return project;

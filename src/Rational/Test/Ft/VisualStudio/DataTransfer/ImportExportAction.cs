@@ -126,7 +126,7 @@ namespace Rational.Test.Ft.VisualStudio.DataTransfer
 			// Strip the datastore of the trailing slashes
 			this.datastore = datastore.TrimEnd(new char[] {'\\'});
 			// Generate the default logstore name
-			this.logstore  = datastore + "_logs";
+			this.logstore  = this.datastore + "_logs";
 
 			// Create page control
 			pageControl	= new ExportPageControl(this);

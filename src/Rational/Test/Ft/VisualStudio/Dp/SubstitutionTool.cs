@@ -262,7 +262,7 @@ namespace Rational.Test.Ft.VisualStudio.Dp
 
 
 					string stringOnly = "(\\\".+?\\\")|('.+?')";     // used quotes
-					string numberOnly = @"\b[0-9]*\.*[0-9]+\b";		// picks up numbers like 1.0 and .3
+					string numberOnly = @"(?:\b|\B(?=\.))[0-9]*\.*[0-9]+\b";		// picks up numbers like 1.0 and .3
 					string boolOnly = "True|False";
 					string regEx = "";
 
@@ -491,16 +491,13 @@ namespace Rational.Test.Ft.VisualStudio.Dp
 		{
 			DatapoolFactory dm = DatapoolFactory.Get();
 
-			// The datapool is reloaded only when the path changes, so edits made by earlier
-			// Replace calls stay in memory.
-			if ((this.datapool == null && datapoolFile != null) || (!datapool.Equals(datapoolFile)))
+			// The datapool is loaded on each call, so a copy saved since (by the datapool grid or an
+			// earlier Replace) is the one changed; with no datapool file there is none.
+			this.datapool = datapoolFile;
+			this.dpFile = datapoolFile == null ? null : new FileInfo(datapoolFile);
+			if (dm != null)
 			{
-				this.datapool = datapoolFile;
-				this.dpFile = new FileInfo(datapoolFile);
-				if (dm != null)
-				{
-						this.ftData = (Eclipse.Hyades.Edit.Datapool.IDatapool)dm.Load(this.dpFile, true);
-				}
+				this.ftData = this.dpFile == null ? null : (Eclipse.Hyades.Edit.Datapool.IDatapool)dm.Load(this.dpFile, true);
 			}
 	
 			TextDocument text1 = (TextDocument) this.dte.ActiveDocument.Object("TextDocument");
@@ -522,7 +519,7 @@ namespace Rational.Test.Ft.VisualStudio.Dp
 			if (text.StartsWith("\"") && text.EndsWith("\""))
 				text = text.Trim(new char[] {'"'});
 			// -1 means no column has that name yet.
-			int iDefValueColumn = this.ftData.GetVariableIndex(columnName);
+			int iDefValueColumn = this.ftData == null ? -1 : this.ftData.GetVariableIndex(columnName);
 
 			if (addToDatapool)
 			{

@@ -83,7 +83,7 @@ namespace Rational.Test.Ft.VisualStudio.Launcher
 				pageControl.comboBoxIterationCount.SelectedIndex = 0;
 
 				pageControl.chkInteractive.Text = Message.Fmt("vs.specifyrunarguments.interactive_label");
-				pageControl.chkInteractiveDesc.Text = Message.Fmt("vs.runmode.interactivedesc");
+				pageControl.chkInteractiveDesc.Text = Message.Fmt(pageControl.chkInteractive.Checked ? "vs.runmode.interactivedesc" : "vs.runmode.non_interactivedesc");
 				Boolean dsExist = false;
 				String dsName = ScriptDefinition.Load(this.datastore, this.scriptName).GetDatasetName();
 				// The iteration count can be edited only when the script names a dataset whose

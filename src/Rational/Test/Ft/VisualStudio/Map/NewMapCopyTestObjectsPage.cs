@@ -68,6 +68,9 @@ namespace Rational.Test.Ft.VisualStudio.Map
 		public ArrayList GetFromFilesArray(IActionMonitor monitor)
 		{
 			ArrayList array=new ArrayList(32);
+			// An empty map takes no test objects, whatever the list still has selected.
+			if (this.pageControl.radioCreateEmptyMap.Checked)
+				return array;
 			System.Windows.Forms.ListView.SelectedListViewItemCollection items  = this.pageControl.listAssets.SelectedItems;
 
 			this.monitorWorkSize = items!=null?items.Count:0;

@@ -82,12 +82,12 @@ namespace Rational.Test.Ft.VisualStudio.Script
                 FileInfo mapFile = null;
                 long mapLength = -1;
 
-                FileManager.GetFileType(FileManager.GetFileSuffix(map));
-                if (map != null && !map.Equals(""))
+                // Only a shared map (file type 4) is measured, as NewScriptWizard does.
+                if (map != null && !map.Equals("") && FileManager.GetFileType(FileManager.GetFileSuffix(map)) == 4)
                 {
                     mapFile = new FileInfo(project + "\\" + map);
                 }
-                // With no map name the length is 0, so the map is not opened after recording.
+                // With no shared map the length is 0, so the map is not opened after recording.
                 mapLength = mapFile != null ? mapFile.Length : 0;
 
                 UIMessage dlg = new UIMessage();
