@@ -41,12 +41,24 @@ namespace Tests
 		public void CheckedScriptsAreExportedWithTheirAssetsAndLogs()
 		{
 			Directory.CreateDirectory(Path.Combine(datastore + "_logs", "Script1"));
-			File.WriteAllText(Path.Combine(datastore + "_logs", "Script1", "log.html"), "log");
+			string logFile = Path.Combine(datastore + "_logs", "Script1", "log.txt");
+			File.WriteAllText(logFile, "log");
+			// Script1 uses a shared map, and Script2 a shared datapool.
+			File.WriteAllText(Path.Combine(datastore, "Shared.rftmap"), "# test object map\n");
+			File.WriteAllText(Path.Combine(datastore, "people.rftdp"), "column=name|String\n");
+			foreach (string name in new[] { "Script1", "Script2" })
+			{
+				string definition = Path.Combine(datastore, "resources", name + ".rftdef");
+				File.WriteAllText(definition, System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(definition), name == "Script1" ? "map=.*" : "dataset=.*", name == "Script1" ? "map=Shared.rftmap" : "dataset=people.rftdp"));
+			}
+			string listed = "";
 			// A datastore given with a trailing separator has its logs all the same.
 			Dialogs.Answer(delegate { host.Rft.Export(datastore + "\\"); },
 				(Action<Form>)delegate (Form form)
 				{
 					TreeView tree = Dialogs.Find<TreeView>(form, delegate (TreeView t) { return true; });
+					foreach (TreeNode node in tree.Nodes)
+						listed += node.Text + ";";
 					foreach (TreeNode log in tree.Nodes[0].Nodes)
 						log.Checked = true;
 					((ExportPageControl)tree.Parent).AddToList();
@@ -58,8 +70,27 @@ namespace Tests
 				Assert.Contains("Script1.vb", names);
 				Assert.Contains("resources/Script2.rftdef", names);
 				Assert.Contains("resources/Script2.rftxmap", names);
-				Assert.Contains("_logs/Script1/log.html", names);
+				Assert.Contains("_logs/Script1/log.txt", names);
+				// Each file once, with either separator in its path.
+				Assert.Single(names, "Shared.rftmap");
+				Assert.Single(names, "people.rftdp");
 			}
+			Assert.DoesNotContain("resources;", listed);
+
+			// Imported back, the log is offered for overwriting with the rest.
+			File.WriteAllText(logFile, "changed");
+			string[] labels = null;
+			Dialogs.Answer(delegate { host.Rft.Import(datastore); },
+				(Action<Form>)delegate (Form form)
+				{
+					Dialogs.Find<TextBox>(form, delegate (TextBox t) { return t.Name == "importNameField"; }).Text = transfer;
+					Dialogs.Press(form, "Next >");
+					labels = Dialogs.Find<ListView>(form, delegate (ListView l) { return true; }).Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
+					Dialogs.Press(form, "Select All");
+					Dialogs.Press(form, "Finish");
+				});
+			Assert.Equal("log", File.ReadAllText(logFile));
+			Assert.DoesNotContain(labels, l => l.StartsWith("/"));
 			string seen = Dialogs.Answer(delegate { host.Rft.Export(datastore); }, "Cancel");
 			Assert.Contains(transfer, seen);
 		}

@@ -55,17 +55,27 @@ namespace Tests
 		public void CheckedScriptsAreAssociatedAfterTheQuestion()
 		{
 			bool associated = false;
-			string seen = Dialogs.Answer(delegate { associated = host.Rft.DpAssociateScript(datastore, datapool); },
-				(Action<Form>)delegate (Form form)
+			string listed = "";
+			Action<Form> checkAll = delegate (Form form)
+			{
+				TreeView tree = Dialogs.Find<TreeView>(form, delegate (TreeView t) { return true; });
+				listed += tree.Nodes[0].Text + ":";
+				foreach (TreeNode node in tree.Nodes[0].Nodes)
 				{
-					TreeView tree = Dialogs.Find<TreeView>(form, delegate (TreeView t) { return true; });
-					foreach (TreeNode node in tree.Nodes[0].Nodes)
-						node.Checked = true;
-					((DpAssociateScriptPageControl)tree.Parent).AddToList();
-					Dialogs.Press(form, "Finish");
-				}, "Yes");
+					node.Checked = true;
+					listed += node.Text + ";";
+				}
+				((DpAssociateScriptPageControl)tree.Parent).AddToList();
+				Dialogs.Press(form, "Finish");
+			};
+			string seen = Dialogs.Answer(delegate { associated = host.Rft.DpAssociateScript(datastore, datapool); }, checkAll, "Yes");
 			Assert.True(associated);
 			Assert.Contains("already use another datapool", seen);
+			Assert.StartsWith("ds1:", listed);
+			Assert.DoesNotContain("resources;", listed);
+			// Scripts that use this datapool already are not asked about.
+			Dialogs.Answer(delegate { associated = host.Rft.DpAssociateScript(datastore, datapool); }, checkAll);
+			Assert.True(associated);
 			Assert.Contains("dataset=people.rftdp", File.ReadAllText(Path.Combine(datastore, "resources", "Script2.rftdef")));
 
 			host.Rft.UpdateAssets(datastore, "Script1");

@@ -217,7 +217,7 @@ namespace Rational.Test.Ft.VisualStudio.DataTransfer
 			foreach (DirectoryInfo subDir in subDirs)
 			{
 				// Create a node for this sub-dir
-				if (FileManager.CheckForSpecialFolders(subDir.FullName.Substring(datastore.Length).Trim(new char[]{'\\'})).Equals(""))
+				if (FileManager.CheckForSpecialFolders(subDir.FullName.Substring(datastore.Length).Trim(new char[]{'\\', '/'})).Equals(""))
 				{
 					// Only folders for which CheckForSpecialFolders returns an empty string get a
 					// node; any other result hides the folder and everything below it. The check
@@ -411,8 +411,8 @@ namespace Rational.Test.Ft.VisualStudio.DataTransfer
 		/// <param name="filename">The name of a file to add</param>
 		private void Add(string datastore, string filename)
 		{
-			// Remove all control chars (at the left side)
-			filename = filename.TrimStart(new char[] {'\\'});
+			// Remove all control chars (at the left side); either separator gives the same name
+			filename = filename.Replace('/', '\\').TrimStart(new char[] {'\\'});
 			// Check if the file is already in the list, no duplicates allowed
 			if (!fileNameList.Contains(filename))
 			{

@@ -100,7 +100,7 @@ namespace Rational.Test.Ft.VisualStudio.DataTransfer
 						FileInfo fi = new FileInfo(matches[i]);
 						// Example: with datastore "C:\proj", "C:\proj\sub\x" gives "sub\x". Each
 						// match must start with the datastore path.
-						string relative = matches[i].Substring(datastore.Length).TrimStart(new char[] { '\\' });
+						string relative = matches[i].Substring(datastore.Length).Replace('/', '\\').TrimStart(new char[] { '\\' });
 						// Ignore files from local resources dir -- they are never imported
 						if (relative.StartsWith(FileManager.GetFileDataStoreLocation(3) + "\\"))
 						{
@@ -111,7 +111,7 @@ namespace Rational.Test.Ft.VisualStudio.DataTransfer
 						{
 							// Scripts are listed by dotted name without extension, e.g.
 							// "C:\proj\sub\a.vb" becomes "sub.a".
-							string rel_no_ext = fi.FullName.Substring(datastore.Length);
+							string rel_no_ext = fi.FullName.Substring(datastore.Length).Replace('/', '\\');
 							item.Text = rel_no_ext.Substring(0, rel_no_ext.Length - fi.Extension.Length).Replace("\\", ".").Trim(new char[]{'.'});
 							item.ImageIndex = SCRIPT;
 						}
@@ -135,7 +135,7 @@ namespace Rational.Test.Ft.VisualStudio.DataTransfer
 							// Under the "_logs" folder, only the file LogManager.GetLogFile names
 							// for its own folder gets an item, shown under the folder's name.
 							// Other files there, and any file of no known kind, are skipped.
-							if (matches[i].StartsWith(datastore + "_logs\\")
+							if (matches[i].Replace('/', '\\').StartsWith((datastore + "_logs\\").Replace('/', '\\'))
 								&& matches[i].Equals(LogManager.GetLogFile(fi.Directory.FullName)))
 							{
 								item.ImageIndex = LOG;
@@ -191,7 +191,7 @@ namespace Rational.Test.Ft.VisualStudio.DataTransfer
 						selectedFiles.Add(assets[i]);
 					}
 				}
-				else if (fi.FullName.StartsWith(datastore + "_logs\\"))
+				else if (fi.FullName.Replace('/', '\\').StartsWith((datastore + "_logs\\").Replace('/', '\\')))
 				{
 					FileInfo[] logFiles = fi.Directory.GetFiles();
 					for (int i = 0; i < logFiles.Length; i++)

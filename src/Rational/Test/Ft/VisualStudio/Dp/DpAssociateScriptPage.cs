@@ -57,7 +57,7 @@ namespace Rational.Test.Ft.VisualStudio.Dp
 				base.SetDescription(Message.Fmt("vs.dpassociatescriptpage.desc"));
 				pageControl.labelScripts.Text = Message.Fmt("vs.dpselectscripts.label");
 				// Add tree view nodes
-				int lastIndex = datastore.LastIndexOf('\\');
+				int lastIndex = datastore.LastIndexOfAny(new char[]{'\\', '/'});
 				string displayName;
 				if (lastIndex != -1)
 				{
@@ -84,7 +84,7 @@ namespace Rational.Test.Ft.VisualStudio.Dp
 			{
 				// Only folders that CheckForSpecialFolders maps to an empty string are listed; any
 				// other result hides the folder and everything beneath it.
-				if (FileManager.CheckForSpecialFolders(directory.FullName.Substring(datastore.Length).Trim(new Char[]{'\\'})).Equals(""))
+				if (FileManager.CheckForSpecialFolders(directory.FullName.Substring(datastore.Length).Trim(new Char[]{'\\', '/'})).Equals(""))
 				{
 					TreeNode node = new TreeNode(directory.Name, FOLDER, FOLDER);
 					node.Checked = false;
@@ -249,7 +249,7 @@ namespace Rational.Test.Ft.VisualStudio.Dp
 								// A shared datapool triggers a warning only when it differs from
 								// the one being associated, so re-associating the same pool stays
 								// silent.
-								if (!scriptDpFullFilename.Equals(testDatapoolFullFilename))
+								if (!new FileInfo(scriptDpFullFilename).FullName.Equals(testDatapoolFullFilename))
 								{
 									string warning = testScript + "--" + scriptDpFile;
 									dpInUseList.Add(warning);
