@@ -43,10 +43,11 @@ namespace VisualStudio
 					if (line.Trim().Length > 0)
 						dte.MainForm.Invoke((MethodInvoker)delegate
 						{
-							string result = Call(rft, line);
-							if (result.StartsWith("error: no method"))
-								result = Call(scc, line);
-							Console.WriteLine(result.StartsWith("error: no method") ? Call(rational_ide.GetIDE(), line) : result);
+							string result = null;
+							foreach (object target in new object[] { rft, scc, rational_ide.GetIDE() })
+								if (result == null || result.StartsWith("error: no method"))
+									result = Call(target, line);
+							Console.WriteLine(result);
 						});
 				}
 				dte.MainForm.Invoke((MethodInvoker)delegate { rft.Terminate(); Application.ExitThread(); });

@@ -88,9 +88,9 @@ namespace Rational.Test.Ft.Cm
 		{
 			string map = SharedMapFile();
 			int users = 0;
-			IEnumerator scripts = map == null ? new ArrayList().GetEnumerator() : DatastoreDefinition.Get(definition.GetDatastore()).GetObjectMapScripts(definition.GetMapName());
-			while (scripts.MoveNext())
-				users++;
+			if (map != null)
+				for (IEnumerator scripts = DatastoreDefinition.Get(definition.GetDatastore()).GetObjectMapScripts(definition.GetMapName()); scripts.MoveNext(); )
+					users++;
 			if (users > 1 && filtered != null)
 			{
 				ArrayList kept = new ArrayList();

@@ -1059,8 +1059,7 @@ namespace Rational.Test.Ft.VisualStudio
             Projects projects = (Projects) dte.GetObject( "VBProjects" );
             foreach ( EnvDTE.Project project in projects )
             {
-                // The project of the datastore's folder, compared without regard to case.
-                if ( String.Compare( Path.GetDirectoryName( project.FullName ), datastoreLocation.TrimEnd( '\\', '/' ), true ) == 0 )
+                if ( rational_ide.IsProjectOf( project.FullName, datastoreLocation ) )
                 {
                     try
                     {
@@ -1102,7 +1101,7 @@ namespace Rational.Test.Ft.VisualStudio
             Projects projects = (Projects) dte.GetObject( "VBProjects" );
             foreach ( EnvDTE.Project project in projects )
             {
-                if ( String.Compare( Path.GetDirectoryName( project.FullName ), datastoreLocation.TrimEnd( '\\', '/' ), true ) == 0 )
+                if ( rational_ide.IsProjectOf( project.FullName, datastoreLocation ) )
                 {
                     VSProject vsProject = (VSProject) project.Object;
                     // References is indexed from 1 here. Removing an item shifts later items down,

@@ -258,6 +258,15 @@ namespace Rational.Test.Ft.VisualStudio
         /// Returns null otherwise.</returns>
         /// 
 
+        /// <summary>
+        /// Whether a project file is the project of a datastore folder: the folder it lies in,
+        /// compared without regard to case or a trailing separator.
+        /// </summary>
+        internal static bool IsProjectOf(string projectFile, string location)
+        {
+            return String.Compare(Path.GetDirectoryName(projectFile), location.TrimEnd('\\', '/'), true) == 0;
+        }
+
         private EnvDTE.Project GetDatastore(string location)
         {
             // check every project.
@@ -268,8 +277,7 @@ namespace Rational.Test.Ft.VisualStudio
                 // in the solution are skipped.
                 if (project.Kind==prjKindRftVsProject) 
                 {
-                    // The project of the location's folder, compared without regard to case.
-                    if (String.Compare(Path.GetDirectoryName(project.FullName), location.TrimEnd('\\', '/'), true) == 0) 
+                    if (IsProjectOf(project.FullName, location)) 
                     {
                         if (FtDebug.DEBUG) debug.debug("Found data store returning bakc the same");
                         return project;

@@ -32,7 +32,7 @@ namespace Rational.Test.Ft.VisualStudio.Project
 		public RefreshDatastoreAction(DTE dte, string project, int optionValue)
 		{
 			this.dte = dte;
-			// Lowercased so the folder match in Run is case-insensitive.
+			// The folder match in Run ignores case.
 			projectToRefresh = project.ToLower();
 
 			// By default only the TM association is updated.
@@ -106,7 +106,7 @@ namespace Rational.Test.Ft.VisualStudio.Project
 						if (projectToRefresh != null && !projectToRefresh.Equals(""))
 						{
 							// If refreshing a project other than a DS
-							if (Path.GetDirectoryName(projFile).ToLower() == projectToRefresh.TrimEnd('\\', '/'))
+							if (rational_ide.IsProjectOf(projFile, projectToRefresh))
 							{
 								InvokeOperation(project, uiMessage, uiFeedback);
 								break; // only need to do this once.
