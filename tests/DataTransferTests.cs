@@ -46,11 +46,8 @@ namespace Tests
 			// Script1 uses a shared map, and Script2 a shared datapool.
 			File.WriteAllText(Path.Combine(datastore, "Shared.rftmap"), "# test object map\n");
 			File.WriteAllText(Path.Combine(datastore, "people.rftdp"), "column=name|String\n");
-			foreach (string name in new[] { "Script1", "Script2" })
-			{
-				string definition = Path.Combine(datastore, "resources", name + ".rftdef");
-				File.WriteAllText(definition, System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(definition), name == "Script1" ? "map=.*" : "dataset=.*", name == "Script1" ? "map=Shared.rftmap" : "dataset=people.rftdp"));
-			}
+			Host.Define(datastore, "Script1", "map", "Shared.rftmap");
+			Host.Define(datastore, "Script2", "dataset", "people.rftdp");
 			string listed = "";
 			// A datastore given with a trailing separator has its logs all the same.
 			Dialogs.Answer(delegate { host.Rft.Export(datastore + "\\"); },

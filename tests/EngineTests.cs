@@ -67,19 +67,9 @@ namespace Tests
 
 			ide.RefreshFolder(datastore);
 			ide.OpenHelp("topic.htm");
-			TextWriter console = Console.Out;
-			StringWriter shell = new StringWriter();
-			Console.SetOut(shell);
-			try
-			{
-				ide.OpenHelpInBrowser("topic.htm");
-			}
-			finally
-			{
-				Console.SetOut(console);
-			}
-			Assert.Contains("mshta ms-help://", shell.ToString());
-			Assert.Contains("/topics/topic.html", shell.ToString());
+			string shell = Host.Printed(delegate { ide.OpenHelpInBrowser("topic.htm"); });
+			Assert.Contains("mshta ms-help://", shell);
+			Assert.Contains("/topics/topic.html", shell);
 			Assert.Contains("command: File.RefreshStatus", host.Output.ToString());
 			Assert.Contains("command: Help.F1Help RFT.topic.htm", host.Output.ToString());
 

@@ -63,7 +63,7 @@ namespace Tests
 			string map = Path.Combine(datastore, "Shared.rftmap");
 			File.WriteAllText(map, "");
 			string definition = Path.Combine(datastore, "resources", "Script1.rftdef");
-			File.WriteAllText(definition, System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(definition), "map=.*", "map=Shared.rftmap"));
+			Host.Define(datastore, "Script1", "map", "Shared.rftmap");
 			bool deleted = false;
 			Dialogs.Answer(delegate { deleted = host.Rft.DeleteFile(map, DeleteHow.DELETE_FROM_FILE_SYSTEM); });
 			Assert.True(deleted);
@@ -78,10 +78,7 @@ namespace Tests
 			string map = Path.Combine(datastore, "Shared.rftmap");
 			File.WriteAllText(map, "");
 			foreach (string name in new[] { "Script1", "Script2" })
-			{
-				string definition = Path.Combine(datastore, "resources", name + ".rftdef");
-				File.WriteAllText(definition, System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(definition), "map=.*", "map=Shared.rftmap"));
-			}
+				Host.Define(datastore, name, "map", "Shared.rftmap");
 			bool renamed = false;
 			Dialogs.Answer(delegate { renamed = host.Rft.RenameFile(map, Path.Combine(datastore, "Common.rftmap")); });
 			Assert.True(renamed);
@@ -142,7 +139,7 @@ namespace Tests
 			string datapool = Path.Combine(datastore, "people.rftdp");
 			Assert.True(host.Rft.CreateDatapool(datastore, datapool));
 			string definition = Path.Combine(datastore, "resources", "Script1.rftdef");
-			File.WriteAllText(definition, System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(definition), "dataset=.*", "dataset=people.rftdp"));
+			Host.Define(datastore, "Script1", "dataset", "people.rftdp");
 			bool done = false;
 			Dialogs.Answer(delegate { done = host.Rft.RenameFile(datapool, Path.Combine(datastore, "folks.rftdp")); });
 			Assert.True(done);

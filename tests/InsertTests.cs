@@ -94,34 +94,23 @@ namespace Tests
 			string map = Path.Combine(datastore, "resources", "Script1.rftxmap");
 			for (int i = 0; i < 40; i++)
 				File.AppendAllText(map, "obj" + (i + 10) + "=object" + i + "|Button\n");
-			TextWriter console = Console.Out;
-			StringWriter engine = new StringWriter();
-			Console.SetOut(engine);
-			try
+			Action record = delegate
 			{
 				OpenAt("Enter the script here");
 				host.Rft.InsertRecording();
 				Reopened();
-				Assert.DoesNotContain("engine editor: opened", engine.ToString());
-				File.Copy(map, Path.Combine(datastore, "Shared.rftmap"));
-				string definition = Path.Combine(datastore, "resources", "Script1.rftdef");
-				File.WriteAllText(definition, System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(definition), "map=.*", "map=Shared.rftmap"));
-				OpenAt("Enter the script here");
-				host.Rft.InsertRecording();
-				Reopened();
-			}
-			finally
-			{
-				Console.SetOut(console);
-			}
-			Assert.Contains("engine editor: opened " + Path.Combine(datastore, "Shared.rftmap"), engine.ToString());
+			};
+			Assert.DoesNotContain("engine editor: opened", Host.Printed(record));
+			File.Copy(map, Path.Combine(datastore, "Shared.rftmap"));
+			Host.Define(datastore, "Script1", "map", "Shared.rftmap");
+			Assert.Contains("engine editor: opened " + Path.Combine(datastore, "Shared.rftmap"), Host.Printed(record));
 		}
 
 		[Fact]
 		public void AScriptWithoutAMapRecordsIntoItsPrivateMap()
 		{
 			string definition = Path.Combine(datastore, "resources", "Script1.rftdef");
-			File.WriteAllText(definition, System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(definition), "map=.*\n", ""));
+			Host.Define(datastore, "Script1", "map", null);
 			OpenAt("Enter the script here");
 			host.Rft.InsertRecording();
 			Reopened();

@@ -108,8 +108,7 @@ namespace Tests
 		[Fact]
 		public void AScriptWithoutAMapGivesNoTestObjects()
 		{
-			string definition = Path.Combine(datastore, "resources", "Script2.rftdef");
-			File.WriteAllText(definition, System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(definition), "map=.*\n", ""));
+			Host.Define(datastore, "Script2", "map", null);
 			string map = Path.Combine(datastore, "FromNone.rftmap");
 			Dialogs.Answer(delegate { host.Rft.CreateMap(datastore, map); }, Pick(new[] { "Script2" }));
 			Assert.Equal("# test object map\n", File.ReadAllText(map).Replace("\r\n", "\n"));

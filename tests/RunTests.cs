@@ -71,10 +71,8 @@ namespace Tests
 			Assert.Null(host.Rft.GetNextActualVP());
 			Assert.Null(host.Rft.GetScreenSnapshot(log));
 
-			TextWriter console = Console.Out;
-			StringWriter engine = new StringWriter();
-			Console.SetOut(engine);
-			try
+			string seen = null;
+			string engine = Host.Printed(delegate
 			{
 				host.Rft.OpenLog(log);
 				File.WriteAllText(Path.Combine(log, "rational_ft_screensnapshot.jpg"), "");
@@ -84,16 +82,12 @@ namespace Tests
 				// A file is opened from its folder, with no warning.
 				Dialogs.Answer(delegate { host.Rft.OpenComparator(Path.Combine(log, "vp1.actual.rftvp")); });
 				File.WriteAllText(Path.Combine(log, "vp2.actual.rftvp"), "");
-				string seen = Dialogs.Answer(delegate { host.Rft.OpenComparator(log); }, "OK");
-				Assert.Contains("Open Comparator", seen);
-			}
-			finally
-			{
-				Console.SetOut(console);
-			}
-			Assert.Contains("engine log viewer: opened " + Path.Combine(log, "log.txt"), engine.ToString());
-			Assert.Contains("vp1.actual.rftvp", engine.ToString());
-			Assert.Contains("shell: opened " + Path.Combine(log, "rational_ft_screensnapshot.jpg"), engine.ToString());
+				seen = Dialogs.Answer(delegate { host.Rft.OpenComparator(log); }, "OK");
+			});
+			Assert.Contains("Open Comparator", seen);
+			Assert.Contains("engine log viewer: opened " + Path.Combine(log, "log.txt"), engine);
+			Assert.Contains("vp1.actual.rftvp", engine);
+			Assert.Contains("shell: opened " + Path.Combine(log, "rational_ft_screensnapshot.jpg"), engine);
 
 			Assert.True(host.Rft.DeleteLog(log));
 			Assert.False(Directory.Exists(log));

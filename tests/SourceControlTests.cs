@@ -139,10 +139,7 @@ namespace Tests
 			string map = Path.Combine(datastore, "Shared.rftmap");
 			File.WriteAllText(map, "# test object map\n");
 			foreach (string name in new[] { "Script1", "Script2" })
-			{
-				string definition = Path.Combine(datastore, "resources", name + ".rftdef");
-				File.WriteAllText(definition, System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(definition), "map=.*", "map=Shared.rftmap"));
-			}
+				Host.Define(datastore, name, "map", "Shared.rftmap");
 			string folder = Path.Combine(datastore, "data");
 			Directory.CreateDirectory(folder);
 			File.WriteAllText(Path.Combine(folder, "a.txt"), "a");
