@@ -99,9 +99,17 @@ namespace Tests
 		[Fact]
 		public void RenamingATestObjectRenamesItsCalls()
 		{
+			// Another document is active: the script's calls are renamed, not that document's.
+			string notes = Path.Combine(datastore, "notes.txt");
+			File.WriteAllText(notes, "button1(");
+			host.Dte.Api.ItemOperations.OpenFile(notes, Constants.vsViewKindTextView);
 			host.Rft.RenameAsset("button1", "okButton", true);
 			Assert.Contains("okButton().Click()", File.ReadAllText(Path.Combine(datastore, "Script1.vb")));
+			Assert.Equal("button1(", File.ReadAllText(notes));
 			Assert.Contains("Protected Function okButton()", File.ReadAllText(Path.Combine(datastore, "resources", "Script1Helper.vb")));
+			// No document is open.
+			while (host.Dte.Api.ActiveDocument != null)
+				host.Dte.Api.ActiveDocument.Close(vsSaveChanges.vsSaveChangesYes);
 			host.Rft.RenameAsset("vp2", "vpLast", false);
 			Assert.True(File.Exists(Path.Combine(datastore, "resources", "Script1.vpLast.base.rftvp")));
 			Assert.Contains("vpLastVP().PerformTest()", File.ReadAllText(Path.Combine(datastore, "Script1.vb")));

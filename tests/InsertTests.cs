@@ -104,6 +104,13 @@ namespace Tests
 			File.Copy(map, Path.Combine(datastore, "Shared.rftmap"));
 			Host.Define(datastore, "Script1", "map", "Shared.rftmap");
 			Assert.Contains("engine editor: opened " + Path.Combine(datastore, "Shared.rftmap"), Host.Printed(record));
+
+			// A shared map missing on disk is not measured, and the recording still goes in.
+			Host.Define(datastore, "Script1", "map", "Missing.rftmap");
+			Func<int> recordings = delegate { return Array.FindAll(File.ReadAllLines(Path.Combine(datastore, "Script1.vb")), delegate (string l) { return l.Contains("recorded1().Click()"); }).Length; };
+			int before = recordings();
+			Assert.DoesNotContain("engine editor: opened", Host.Printed(record));
+			Assert.Equal(before + 1, recordings());
 		}
 
 		[Fact]

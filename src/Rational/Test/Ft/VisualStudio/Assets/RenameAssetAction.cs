@@ -1,6 +1,7 @@
 using System;
 
 using Rational.Test.Ft.Services.Ide;
+using Rational.Test.Ft.Util;
 using Rational.Test.Ft.VisualStudio.Cm;
 using Rational.Test.Ft.VisualStudio.Dialogs;
 
@@ -13,12 +14,14 @@ namespace Rational.Test.Ft.VisualStudio.Assets
 		private DTE dte;
 		private RenameAssetService 	renameAssetService;
 		private bool					isTestObject;
+		private string					scriptFile;
 		
 
 		public RenameAssetAction(DTE dte, string datastore, string script, bool isTestObject)
 		{
 			this.dte = dte;
 			this.isTestObject = isTestObject;
+			this.scriptFile = FileManager.GetScriptFile(datastore, script, "vb");
 			this.renameAssetService = new RenameAssetService(datastore, script, isTestObject);
 		}
 
@@ -26,7 +29,7 @@ namespace Rational.Test.Ft.VisualStudio.Assets
 		/// Rename the asset from assetOldName to assetNewName. Makes sure that the new asset
 		/// doesn't exist, that characters are valid.
 		/// 
-		/// Updates the script if it's the current one and finally updates the assets view.
+		/// Updates the script, opening it in the editor, and finally updates the assets view.
 		/// </summary>
 		/// <param name="assetOldName">The old asset name.</param>
 		/// <param name="assetNewName">The new asset name.</param>
@@ -66,6 +69,9 @@ namespace Rational.Test.Ft.VisualStudio.Assets
 
 		private void Replace(string searchString, string newString)
 		{
+			// The script is opened, or activated where it is open already, so that its own calls
+			// are the ones renamed whichever document was active.
+			this.dte.ItemOperations.OpenFile(this.scriptFile, Constants.vsViewKindTextView);
 			Document document = this.dte.ActiveDocument;
 			TextDocument textDocument = (TextDocument)document.Object("TextDocument");
 			if (textDocument != null)

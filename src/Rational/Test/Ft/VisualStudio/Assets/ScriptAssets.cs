@@ -267,11 +267,11 @@ namespace Rational.Test.Ft.VisualStudio.Assets
 			string caption = scriptDef.GetScriptName();
 			try
 			{			
-				Font font = new Font(fontName, size);
-				Bitmap bm = new Bitmap(1, 1);
-	
-                SizeF sz = Graphics.FromImage(bm).MeasureString(caption, font);
-				bm.Dispose();
+				SizeF sz;
+				using (Font font = new Font(fontName, size))
+				using (Bitmap bm = new Bitmap(1, 1))
+				using (Graphics graphics = Graphics.FromImage(bm))
+					sz = graphics.MeasureString(caption, font);
 
 				// When the name is wider than the label, only the part from the last dot on is
 				// shown, prefixed with "...".
@@ -688,14 +688,15 @@ namespace Rational.Test.Ft.VisualStudio.Assets
 					AskToDeletePrivateDatapool();
 
 				// An empty dataset name marks the script as having no datapool; a store failure is
-				// ignored.
+				// shown.
 				scriptDef.SetDatasetName("");
 				try
 				{
 					ScriptDefinition.Store(scriptDef, scriptDef.GetScriptDefinitionFile());
 				}
-				catch (Exception)
+				catch (Exception e)
 				{
+					msgUI.ShowThrowableAsError(e);
 				}
 			}
 		}

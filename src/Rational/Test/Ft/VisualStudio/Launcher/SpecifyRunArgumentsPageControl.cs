@@ -251,12 +251,12 @@ namespace Rational.Test.Ft.VisualStudio.Launcher
 				if(!Char.IsNumber(iCount,i))
 				{
 					// While the user is still typing, a partial prefix of the "all" word passes,
-					// so entering "Al" raises no error before the word is complete.
+					// so entering "Al" raises no error, but it is not kept as the count.
 					if(string.Compare(dpAll, 0, iCount, 0, length, true) == 0) // input has same prefix as of Message.Fmt("dpiterationcount.dp_all") 
 					{
 						if(dpAll.Length != length)
 						{
-							continue;
+							return;
 						}
 						// both input and Message.Fmt("dpiterationcount.dp_all") has same length
 						// overwrite iCount with Message.Fmt("dpiterationcount.dp_all")

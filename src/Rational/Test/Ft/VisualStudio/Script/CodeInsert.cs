@@ -98,9 +98,9 @@ namespace Rational.Test.Ft.VisualStudio.Script {
 			  }
 			}
 		} catch(Exception e) {
-      	 	// Exceptions are only written to the console, and whatever retVal holds at that point
-      	 	// is returned.
-      	 	System.Console.WriteLine(e.ToString());
+      	 	// Exceptions are shown to the user, and whatever retVal holds at that point is
+      	 	// returned.
+      	 	new UIMessage().ShowThrowableAsError(e);
       	}
       	
         // Non-recorded VPs are prefixed with a test object call. For example, "Button1" gives
@@ -149,9 +149,9 @@ namespace Rational.Test.Ft.VisualStudio.Script {
       while ((objP.Line <= lineNumber) && (!objP.AtEndOfDocument)) { 
         string line = GetLineText(ref objP);
 
-        // IndexOf, not StartsWith, so "Public Function X" counts, as does any other line
-        // containing "Function ".
-        if (!line.StartsWith(END_FUNCTION_SYNTAX) && (line.IndexOf(START_FUNCTION_SYNTAX) != -1)) {
+        // Not StartsWith, so "Public Function X" counts, as does any other line containing
+        // "Function " before a comment or a string starts.
+        if (!line.StartsWith(END_FUNCTION_SYNTAX) && HasKeyword(line, START_FUNCTION_SYNTAX)) {
           startFunctionFlag = objP.Line;
 
         } else if (line.StartsWith(END_FUNCTION_SYNTAX)) {
@@ -169,7 +169,7 @@ namespace Rational.Test.Ft.VisualStudio.Script {
             endFunctionFlag   = -1;
           }
 
-        } else if (!line.StartsWith(END_SUB_SYNTAX) && (line.IndexOf(START_SUB_SYNTAX) != -1) ) {
+        } else if (!line.StartsWith(END_SUB_SYNTAX) && HasKeyword(line, START_SUB_SYNTAX) ) {
           startSubFlag = objP.Line;
 
         } else if (line.StartsWith(END_SUB_SYNTAX)) {
@@ -211,6 +211,14 @@ namespace Rational.Test.Ft.VisualStudio.Script {
       }
 
       return lineNumber;
+    }
+
+    /// <summary>
+    /// Whether the keyword stands in the line's code, before any comment or string starts.
+    /// </summary>
+    private static bool HasKeyword(string line, string keyword) {
+      int at = line.IndexOf(keyword);
+      return at != -1 && line.IndexOfAny(new char[] { '\'', '"' }, 0, at) == -1;
     }
 
     public void AddVpToCurrentScript(String vpName, String testObjectName){

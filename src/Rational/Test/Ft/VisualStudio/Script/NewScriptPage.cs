@@ -119,9 +119,12 @@ namespace Rational.Test.Ft.VisualStudio.Script
 					datastore = null;
 				}
 
-				// With no datastore found, it returns without setting an error message.
+				// With no datastore found, the location is refused.
 				if (datastore == null)
+				{
+					SetErrorMessage(Message.Fmt("datastore.invalid", location));
 					return;
+				}
 			}
 			catch(Exception exc)
 			{

@@ -87,8 +87,9 @@ namespace Rational.Test.Ft.VisualStudio.Script
                 {
                     mapFile = new FileInfo(project + "\\" + map);
                 }
-                // With no shared map the length is 0, so the map is not opened after recording.
-                mapLength = mapFile != null ? mapFile.Length : 0;
+                // With no shared map, or none on disk, the length is 0, so the map is not opened
+                // after recording.
+                mapLength = mapFile != null && mapFile.Exists ? mapFile.Length : 0;
 
                 UIMessage dlg = new UIMessage();
                 new RecordIntoService(IDEModes.GetInstance(), dlg, ide).Run(project, script, startLine);
@@ -104,16 +105,14 @@ namespace Rational.Test.Ft.VisualStudio.Script
         {
             try
             {
-                // Opening failures are ignored, but the caret move below still runs on the active
-                // document.
+                // The caret moves only in the reopened script; a failure to reopen is shown.
                 dte.OpenFile(EnvDTE.Constants.vsViewKindPrimary, file.FullName).Visible = true;
+                ((TextDocument)dte.ActiveDocument.Object("TextDocument")).Selection.GotoLine(startLine, false);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                new UIMessage().ShowThrowableAsError(ex);
             }
-
-            ((TextDocument)dte.ActiveDocument.Object("TextDocument")).Selection.GotoLine(startLine, false);
         }
     }
 }

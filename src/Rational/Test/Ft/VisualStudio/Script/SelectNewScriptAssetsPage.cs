@@ -71,6 +71,7 @@ namespace Rational.Test.Ft.VisualStudio.Script
 				pageControl.browseForDatapoolButton.Text = Message.Fmt("vs.selectnewscriptassetspage.browsedatapoollabel");
 				pageControl.labelIteratorClass.Text = Message.Fmt("vs.selectnewscriptassetspage.selectiteratorlabel");
 				iteratorClasses = GetIteratorDescriptions();
+				pageControl.comboBoxIteratorClass.Items.Clear();
 				pageControl.comboBoxIteratorClass.Items.AddRange(iteratorClasses);
 				// Assumes at least one iterator exists; an empty list makes the first-item access
 				// throw.
@@ -183,7 +184,7 @@ namespace Rational.Test.Ft.VisualStudio.Script
 				}
 				return map;
 			}
-			return Rational.Test.Ft.VisualStudio.Project.Datastore.GetDefaultMapName(datastore);
+			return Rational.Test.Ft.VisualStudio.Project.Datastore.GetDefaultMapName(((NewScriptWizard)GetWizard()).GetDatastore());
 		}
 		public string GetHelperName()
 		{
@@ -196,7 +197,7 @@ namespace Rational.Test.Ft.VisualStudio.Script
 				}
 				return helperName;
 			}
-			return ScriptPreferences.GetScriptPreferences().GetHelperSuperclass(datastore);
+			return ScriptPreferences.GetScriptPreferences().GetHelperSuperclass(((NewScriptWizard)GetWizard()).GetDatastore());
 		}
 		public string GetDatapool()
 		{
