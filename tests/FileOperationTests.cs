@@ -131,6 +131,13 @@ namespace Tests
 			Dialogs.Answer(delegate { done = host.Rft.CopyFile(notes, Path.Combine(datastore, "notes2.txt")); });
 			Assert.True(done);
 			Assert.Equal("notes", File.ReadAllText(Path.Combine(datastore, "notes2.txt")));
+
+			// A VB file with no script definition is plain VB: only its class follows the copy.
+			string util = Path.Combine(datastore, "Util.vb");
+			File.WriteAllText(util, "Public Class Util\n\tDim helper As UtilHelper\nEnd Class\n");
+			Dialogs.Answer(delegate { done = host.Rft.CopyFile(util, Path.Combine(datastore, "Tools.vb")); });
+			Assert.True(done);
+			Assert.Equal("Public Class Tools\n\tDim helper As UtilHelper\nEnd Class\n", File.ReadAllText(Path.Combine(datastore, "Tools.vb")));
 		}
 
 		[Fact]

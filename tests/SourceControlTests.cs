@@ -190,23 +190,26 @@ namespace Tests
 		}
 
 		/// <summary>
-		/// Requests mastership in the details dialog, waits for the answer and presses the button.
+		/// Requests mastership in the details dialog, waits for the answer to change the problem
+		/// shown, notes it and whether the request button is grayed, and presses the button.
 		/// </summary>
 		private static Action<Form> RequestMastership(string button, StringWriter problem)
 		{
 			return delegate (Form form)
 			{
+				Label label = Dialogs.Find<Label>(form, delegate (Label l) { return l.Name == "ProblemLabel"; });
+				string asked = label.Text;
 				Dialogs.Press(form, "Request Mastership");
 				Button request = Dialogs.Find<Button>(form, delegate (Button b) { return b.Name == "RequestMastershipButton"; });
 				DateTime until = DateTime.Now.AddSeconds(10);
 				Dialogs.Busy = true;
-				while (!request.Enabled && DateTime.Now < until)
+				while (label.Text == asked && DateTime.Now < until)
 				{
 					Application.DoEvents();
 					System.Threading.Thread.Sleep(20);
 				}
 				Dialogs.Busy = false;
-				problem.Write(Dialogs.Find<Label>(form, delegate (Label l) { return l.Name == "ProblemLabel"; }).Text);
+				problem.Write(label.Text + (request.Enabled ? "" : " (request grayed)"));
 				Dialogs.Press(form, button);
 			};
 		}
@@ -221,12 +224,13 @@ namespace Tests
 			string seen = Dialogs.Answer(delegate { ran = scc.RunCommand(CShpSCCCOMMAND.SCC_COMMAND_CHECKOUT, new[] { notes }, ""); }, RequestMastership("Cancel", problem));
 			Assert.Contains("does not master the branch", seen);
 			Assert.Contains("refused the request", problem.ToString());
+			Assert.DoesNotContain("(request grayed)", problem.ToString());
 			Assert.False(ran);
 
 			Elsewhere(notes, "", null, "granting");
 			problem = new StringWriter();
 			Dialogs.Answer(delegate { ran = scc.RunCommand(CShpSCCCOMMAND.SCC_COMMAND_CHECKOUT, new[] { notes }, ""); }, RequestMastership("OK", problem));
-			Assert.Equal("", problem.ToString().Trim());
+			Assert.Equal("(request grayed)", problem.ToString().Trim());
 			Assert.True(ran);
 			Assert.True(State(notes).IsCheckedOutSelf());
 		}
@@ -328,6 +332,7 @@ namespace Tests
 			Assert.Equal(CMItemStatus.ALLOWED, Permission(CMOperation.ADDTOCM_OPERATION, added));
 			Elsewhere(datastore, "", "2", "");
 			Assert.Equal(CMItemStatus.MAYBE_ALLOWED, Permission(CMOperation.ADDTOCM_OPERATION, added));
+			Assert.Equal(CMItemStatus.NOT_ALLOWED, Permission(CMOperation.ADDTOCM_OPERATION, Path.Combine(datastore, "missing.txt")));
 			Elsewhere(Path.Combine(datastore, "resources", "datastore.rftds"), "", "2", "");
 			Assert.Equal(CMItemStatus.NOT_ALLOWED, Permission(CMOperation.CHECKOUT_UNRESERVED_OPERATION, Path.Combine(datastore, "ds1.rftvs")));
 		}

@@ -244,11 +244,10 @@ namespace Rational.Test.Ft.VisualStudio.Cm
                     detail.Refresh(m_eOperation);
                     detail.AddToViewer(detailViewer);
                 }
-            }
-            // Runs even when detailViewer is null, so a null viewer throws here.
-            detailViewer.Refresh();
+                detailViewer.Refresh();
 
-            SelectDetailItemWithWorstProblem(detailViewer, labelError);
+                SelectDetailItemWithWorstProblem(detailViewer, labelError);
+            }
         }
 
         //-----------------------------------------------------------------------------

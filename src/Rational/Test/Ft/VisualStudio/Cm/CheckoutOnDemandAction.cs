@@ -16,9 +16,9 @@ namespace Rational.Test.Ft.VisualStudio.Cm
   public class CheckoutOnDemandAction
   {
     /// <summary>
-    /// Static, so each new instance replaces the path used by every other instance.
+    /// The file that this action checks out.
     /// </summary>
-    private static String m_sPath; 
+    private String m_sPath; 
     public CheckoutOnDemandAction(String sPath)
     {
       m_sPath = sPath;

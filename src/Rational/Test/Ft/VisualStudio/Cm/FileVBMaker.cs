@@ -34,7 +34,7 @@ namespace Rational.Test.Ft.VisualStudio.Cm
 		/// </summary>
 		private string GetScriptDefinitionFromScript(string sDatastore, string sScriptLocation)
 		{
-			string sDef = sDatastore + FileManager.GetFileDataStoreLocation(3);
+			string sDef = sDatastore + Path.DirectorySeparatorChar + FileManager.GetFileDataStoreLocation(3);
 			int iLength = sScriptLocation.Length - sDatastore.Length;
 			// Returns null when the script path is shorter than the datastore path.
 			if (iLength < 0)
@@ -48,7 +48,7 @@ namespace Rational.Test.Ft.VisualStudio.Cm
 			int iPos = sDef.LastIndexOf('.');
 			// Assumes the path has a dot; with none, iPos is -1 and Substring throws.
 			sDef = sDef.Substring(0, iPos);
-			sDef += FileManager.GetFileSuffix(3);
+			sDef += "." + FileManager.GetFileSuffix(3);
 			return sDef;
 		}
 
@@ -76,9 +76,9 @@ namespace Rational.Test.Ft.VisualStudio.Cm
 				{
 					// see if a datastore project file exists
 					string sScriptDef = GetScriptDefinitionFromScript(dl, sLocation);
-					// The choice between script and plain VB depends on whether the file itself
-					// exists.
-					if (dobj.Exists())
+					// The choice between script and plain VB depends on whether the script's
+					// definition exists.
+					if (new DiskObj(sScriptDef).Exists())
 					{
 						// yes, it is a script
 						// if we are not using an editor, don't use FileScript.

@@ -58,9 +58,9 @@ namespace Rational.Test.Ft.VisualStudio.Cm
 			{
 				ips = CMItemStatus.NOT_ALLOWED;
 			}
-			// A directory that is not latest gives maybe-allowed even when an earlier check gave
+			// A directory that is not latest gives maybe-allowed, unless an earlier check gave
 			// not-allowed.
-			if (m_bIsLatestDirectory == false)
+			if (m_bIsLatestDirectory == false && ips != CMItemStatus.NOT_ALLOWED)
 			{
 				ips = CMItemStatus.MAYBE_ALLOWED;
 			}

@@ -33,7 +33,7 @@ namespace Rational.Test.Ft.VisualStudio.Cm
         protected bool IsRightType()
         {
             // The finally block marks the type as checked even when ClearCase throws. The error is
-            // then kept in m_sWrongTypeError, and later calls return true without trying again.
+            // then kept in m_sWrongTypeError, and later calls return false without trying again.
             try
             {
                 if( !m_bCheckedType )
@@ -67,7 +67,7 @@ namespace Rational.Test.Ft.VisualStudio.Cm
             {
                 m_bCheckedType = true;
             }
-            return true;
+            return m_sWrongTypeError.Length == 0;
         }
         /// <summary>
         /// Gets the permission of the checkin.

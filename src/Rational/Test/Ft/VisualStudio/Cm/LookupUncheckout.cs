@@ -64,8 +64,9 @@ namespace Rational.Test.Ft.VisualStudio.Cm
             else if ( !m_file.Exists() || (!m_state.IsCheckedOutSelf() && !IsSharedMap()) )
                 iRet = CMItemStatus.MAYBE_ALLOWED;
                 
-            // This runs after the checks above. It can lower even NOT_ALLOWED to MAYBE_ALLOWED.
-            if( SharedMapStats.IsSharedMap( m_file ) &&
+            // This runs after the checks above. It lowers ALLOWED, never NOT_ALLOWED, to MAYBE_ALLOWED.
+            if( iRet != CMItemStatus.NOT_ALLOWED &&
+                SharedMapStats.IsSharedMap( m_file ) &&
 				m_stats!=null		&&
 				m_stats.GetSharedScriptCount()>0)
             {

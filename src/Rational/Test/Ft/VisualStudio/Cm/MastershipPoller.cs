@@ -39,9 +39,12 @@ namespace Rational.Test.Ft.VisualStudio.Cm
 
         public void Watch ( MastershipItem item )
         {
-            if( m_list != null )
+            lock( this )
             {
-                m_list.Add( item );
+                if( m_list != null )
+                {
+                    m_list.Add( item );
+                }
             }
         }
 
@@ -58,12 +61,16 @@ namespace Rational.Test.Ft.VisualStudio.Cm
                 while( bDisabled )
                 {
                     bDisabled = false;
-                    IEnumerator myEnumerator = m_list.GetEnumerator();
-                    while ( myEnumerator.MoveNext()  )
+                    // Watch waits while the list is walked, so the walk sees no change.
+                    lock( this )
                     {
-                        if( ( (MastershipItem) myEnumerator.Current).IsPending() )
+                        IEnumerator myEnumerator = m_list.GetEnumerator();
+                        while ( myEnumerator.MoveNext()  )
                         {
-                            bDisabled = true;
+                            if( ( (MastershipItem) myEnumerator.Current).IsPending() )
+                            {
+                                bDisabled = true;
+                            }
                         }
                     }
                     Thread.Sleep(250);

@@ -76,7 +76,7 @@ namespace Rational.Test.Ft.VisualStudio.Cm
 				}
 
 				// update information
-				m_selectedItem.RefreshViewer(detailViewer, labelError);
+				item.RefreshViewer(detailViewer, labelError);
 				ListViewItem lvi = new ListViewItem();
 				item.AddToScriptViewer(scriptViewer, lvi);
 			}
@@ -87,6 +87,9 @@ namespace Rational.Test.Ft.VisualStudio.Cm
 			{
 				m_selectedItem = selectedItem;
 			}
+			// The details shown are those of the selected item.
+			if (m_selectedItem != null)
+				m_selectedItem.RefreshViewer(detailViewer, labelError);
 		}
 
 

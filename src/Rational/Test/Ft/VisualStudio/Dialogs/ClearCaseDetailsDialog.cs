@@ -345,7 +345,7 @@ namespace Rational.Test.Ft.VisualStudio.Dialogs
 		public void MastershipStateChangedEventHandler (Object sender, EventArgs e)
 		{
 			m_selectionItemMgr.RefreshViewer(this.SelectionListView, this.DetailsListView, this.ProblemLabel);
-			EnableRequestMastershipButton();
+			RequestMastershipButton.Enabled = m_bShouldEnableRequestMastership;
 		}
 
 		/// <summary>
@@ -354,16 +354,16 @@ namespace Rational.Test.Ft.VisualStudio.Dialogs
 		/// </summary>
 		public void MastershipStateChanged(bool bShouldEnableRequestMastership)
 		{
+			m_bShouldEnableRequestMastership = bShouldEnableRequestMastership;
 			if(InvokeRequired)
 			{
 				EventHandler method = new EventHandler(MastershipStateChangedEventHandler);
-				m_bShouldEnableRequestMastership = bShouldEnableRequestMastership;
 				this.Invoke(method);
 			}
 			else
 			{
-				m_selectionItemMgr.RefreshViewer(this.DetailsListView, this.SelectionListView, this.ProblemLabel);
-				EnableRequestMastershipButton();
+				m_selectionItemMgr.RefreshViewer(this.SelectionListView, this.DetailsListView, this.ProblemLabel);
+				RequestMastershipButton.Enabled = m_bShouldEnableRequestMastership;
 			}
 		}
 

@@ -144,6 +144,7 @@ namespace Rational.Test.Ft.VisualStudio.Dialogs
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
 			this.MaximizeBox = false;
 			this.MinimizeBox = false;
+			this.KeyPreview = true;
 			this.Name = "ClearCasePreferencesDialog";
 			this.ShowInTaskbar = false;
 			this.KeyUp += new System.Windows.Forms.KeyEventHandler(this.ClearCasePreferencesDialog_KeyUp);

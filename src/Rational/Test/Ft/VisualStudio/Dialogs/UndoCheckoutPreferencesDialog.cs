@@ -111,6 +111,7 @@ namespace Rational.Test.Ft.VisualStudio.Dialogs
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
 			this.MaximizeBox = false;
 			this.MinimizeBox = false;
+			this.KeyPreview = true;
 			this.Name = "UndoCheckoutPreferencesDialog";
 			this.ShowInTaskbar = false;
 			this.Load += new System.EventHandler(this.UndoCheckoutPreferencesDialog_Load);
