@@ -66,8 +66,8 @@ namespace Rational.Test.Ft.VisualStudio.Project
 				switch (m_nType)
 				{
 					case PROJECT:
-						// The project path is passed as its own parent directory.
-						string parentDir = m_sPath;
+						// The folder that holds the project is its parent directory.
+						string parentDir = Path.GetDirectoryName(m_sPath);
 						DeleteActionService.DeleteProject(m_sPath, parentDir, ccItem.IsUnderCM(), deleteUnderCM, uiMessage);
 						break;
 					case SCRIPT:

@@ -347,8 +347,8 @@ namespace Rational.Test.Ft.VisualStudio
                 if (String.Compare(localeIds[i], localeId) == 0)
                 {
                     // The leading dot is added here. For example, a LocaleID of 1031 gives ".de",
-                    // so OpenHelp asks for "RFT.de." + topicURL.
-                    languageCode = "." + languageCodes[i];
+                    // so OpenHelp asks for "RFT.de." + topicURL; an empty code stays empty.
+                    languageCode = languageCodes[i].Length == 0 ? "" : "." + languageCodes[i];
                     return;
                 }
             }
@@ -897,7 +897,7 @@ namespace Rational.Test.Ft.VisualStudio
             // The field is then checked a second time inside the lock, so Done() runs at most once
             // even if two callers race.
             UIFeedback tmp = progress;
-            if (progress!=null) 
+            if (tmp!=null) 
             {
                 lock(tmp) 
                 {

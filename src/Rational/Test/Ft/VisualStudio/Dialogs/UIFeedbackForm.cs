@@ -299,11 +299,11 @@ namespace Rational.Test.Ft.VisualStudio.Dialogs
 		public void WorkedEventHandler( object sender, System.EventArgs e )
 		{
 			UIFeedbackForm dlg = (UIFeedbackForm)sender;
-			// Protect for values greater than 100, this may happen for activation 
+			// Protect for values greater than 100, or than a smaller maximum, this may happen for activation 
 			// In rare cases activation counter may counter more than 100 messages.
 			// In this case we do nothing. We will finish the activation successfully even without the right progress bar indication.
 
-			if (dlg.progressBar.Value + m_nSize < 100)
+			if (dlg.progressBar.Value + m_nSize < 100 && dlg.progressBar.Value + m_nSize <= dlg.progressBar.Maximum)
 			{
 				dlg.progressBar.Value = dlg.progressBar.Value + this.m_nSize;
 			}

@@ -164,6 +164,7 @@ namespace Rational.Test.Ft.VisualStudio.Dialogs
 				{
 					m_fIncrementBy += 1;
 				}
+				m_fTotalProgress += m_fIncrementBy;
 			}
 			if( m_form != null )
 			{

@@ -57,7 +57,8 @@ namespace Rational.Test.Ft.VisualStudio.Dialogs
 			dlg.listDetails.Items.AddRange(details);
 			dlg.labelMessage.Text = message;
 			// Only the Yes button yields true. Escape and No give No through CancelButton.
-			return ( System.Windows.Forms.DialogResult.Yes == dlg.ShowDialog() );
+			using (dlg)
+				return ( System.Windows.Forms.DialogResult.Yes == dlg.ShowDialog() );
 		}
 
 		public void ShowCheckWarning(string message, string checkMessage, string setting)

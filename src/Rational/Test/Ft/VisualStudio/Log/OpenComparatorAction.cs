@@ -73,9 +73,9 @@ namespace Rational.Test.Ft.VisualStudio.Log
 				}
 				else 
 				{
-					OpenComparatorDialog dlg = new OpenComparatorDialog(
-						fileSystemItem);
-					dlg.ShowDialog();
+					using (OpenComparatorDialog dlg = new OpenComparatorDialog(
+						fileSystemItem))
+						dlg.ShowDialog();
 				}
 			}
 			else 

@@ -60,8 +60,8 @@ namespace Rational.Test.Ft.VisualStudio.Map
 
 				pageControl.checkReconnect.Text = Message.Fmt("vs.mergemapselectpage.checkreconnect");
 
-				// The list is loaded again on every show without being cleared first, so showing
-				// the page twice adds duplicate entries.
+				// The list is loaded again, from empty, on every show.
+				pageControl.listAssets.Items.Clear();
 				LoadListView();
 			}
 		}

@@ -58,6 +58,7 @@ namespace Rational.Test.Ft.VisualStudio.Map
 			this.datastore = datastore;
 			this.mapFile = mapFile;
 			this.dte = dte;
+			SetWizardOpenFlag();
 		}
 
 		public override void AddPages()

@@ -121,6 +121,7 @@ namespace Rational.Test.Ft.VisualStudio.Map
 		private void LoadListView()
 		{
 			//DatastoreDefinition Load
+			this.pageControl.listAssets.Items.Clear();
 			DatastoreDefinition dfnDatastore= DatastoreDefinition.Get(this.datastore);
 			DatastoreDefinition.Refresh(this.datastore);
 			IEnumerator array = dfnDatastore.GetScripts();

@@ -166,7 +166,7 @@ namespace Rational.Test.Ft.VisualStudio.Map
 			if (this.listAssets.Enabled && this.listAssets.Items.Count>0)
 			{
 				this.listAssets.Items[0].Selected=true;
-				this.checkReconnect.Enabled = true;
+				listAssets_SelectedIndexChanged(this.listAssets, e);
 			}
 			else
 			{

@@ -70,9 +70,9 @@ namespace Rational.Test.Ft.VisualStudio.Project
 					string firstProjName = (string)ssUIDs[ssUID];
 					uiMessage.ShowWarning(Message.Fmt("vs.refreshdatastoresaction.dup.ds.connections", firstProjName, projName));
 				}
-				// Hashtable.Add throws on a duplicate key after the warning; in Run that exception
-				// is swallowed for this project.
-				ssUIDs.Add(ssUID, projName);
+				// The first project keeps the uid; a later one is warned of and still refreshed.
+				else
+					ssUIDs.Add(ssUID, projName);
 			}
 
 			// calls into action for each like type we want to reset.
@@ -113,7 +113,9 @@ namespace Rational.Test.Ft.VisualStudio.Project
 							}
 						} else 
 							InvokeOperation(project, uiMessage, uiFeedback);
-					} catch (System.Exception ) {}
+					} catch (System.Exception e) {
+						uiMessage.ShowThrowableAsError(e);
+					}
 					if (uiFeedback.IsCanceled()) {
 						uiFeedback.Done();
 						break;
