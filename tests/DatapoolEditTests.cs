@@ -156,6 +156,19 @@ namespace Tests
 		}
 
 		[Fact]
+		public void TheSearchKeepsWithinItsLineAndTheDocument()
+		{
+			// A one-character string at a line's end, a call at a line's first column, and a
+			// comment as the document's last line.
+			File.AppendAllText(Path.Combine(datastore, "Script1.vb"), "' the end");
+			string file = Script("c = \"a\"\nx(\"abc\")");
+			Assert.Equal("\"a\"", host.Rft.FindLiteral(true, false, false, false));
+			Assert.Equal("\"abc\"", host.Rft.FindLiteral(true, false, false, false));
+			((TextSelection)host.Dte.Api.ActiveDocument.Selection).MoveToLineAndOffset(File.ReadAllLines(file).Length, 1, false);
+			Assert.Equal("", host.Rft.FindLiteral(true, true, true, false));
+		}
+
+		[Fact]
 		public void EachKindOfLiteralGetsItsDatapoolCall()
 		{
 			string file = Script("x(\"a\"c, True, 1.5, .5, 7)");

@@ -96,8 +96,10 @@ namespace Tests
 				File.WriteAllText(file, File.ReadAllText(file).Replace("' Enter the script here.", "x(\"name\") + DpString(\"name\")"));
 			}
 			host.Dte.Api.OpenFile(EnvDTE.Constants.vsViewKindPrimary, Path.Combine(datastore, "Script2.vb"));
-			Dialogs.Answer(delegate { host.Rft.UpdateAssociatedScripts(datastore, datapool, "name", "fullName"); },
-				(Action<Form>)delegate (Form form)
+			// Checks every script and finishes, once the file named is gone.
+			Func<string, Action<Form>> finish = delegate (string gone)
+			{
+				return delegate (Form form)
 				{
 					TreeView tree = Dialogs.Find<TreeView>(form, delegate (TreeView t) { return true; });
 					foreach (TreeNode node in tree.Nodes)
@@ -107,11 +109,21 @@ namespace Tests
 							child.Checked = true;
 					}
 					((DpUpdateAssociateScriptPageControl)tree.Parent).AddToList();
+					if (gone != null)
+						File.Delete(gone);
 					Dialogs.Press(form, "Finish");
-				});
+				};
+			};
+			Dialogs.Answer(delegate { host.Rft.UpdateAssociatedScripts(datastore, datapool, "name", "fullName"); }, finish(null));
 			Assert.Contains("x(\"name\") + DpString(\"fullName\")", File.ReadAllText(Path.Combine(datastore, "Script1.vb")));
 			host.Dte.Api.ActiveDocument.Save("");
 			Assert.Contains("x(\"name\") + DpString(\"fullName\")", File.ReadAllText(Path.Combine(datastore, "Script2.vb")));
+
+			// A script that fails to be rewritten: the failure is shown and the operation ends.
+			int waiting = Dialogs.ProgressWindows();
+			string seen = Dialogs.Answer(delegate { host.Rft.UpdateAssociatedScripts(datastore, datapool, "fullName", "name"); }, finish(Path.Combine(datastore, "Script1.vb")), "OK");
+			Assert.Contains("Script1.vb", seen);
+			Assert.Equal(waiting, Dialogs.ProgressWindows());
 		}
 
 		[Fact]

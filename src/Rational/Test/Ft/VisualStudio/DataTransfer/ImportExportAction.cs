@@ -541,6 +541,7 @@ namespace Rational.Test.Ft.VisualStudio.DataTransfer
 				pageControl.exportNameField.Focus();
 				return;
 			}
+			SetPageComplete(true);
 			pageControl.exportNameField.Focus();
 			return;
 		}

@@ -357,7 +357,8 @@ namespace Rational.Test.Ft.VisualStudio.DataTransfer
 						foreach (FileInfo f in item.Directory.GetFiles()) {
 							new Rational.Test.Ft.Cm.CMFileTransaction(f.FullName).CheckoutIfNecessary("", false, false);
 						}
-					}catch (System.Exception) {
+					}catch (System.Exception e) {
+						new UIMessage().ShowThrowableAsError(e);
 					}
 				}
 				else

@@ -59,8 +59,8 @@ namespace Rational.Test.Ft.VisualStudio.Dp
 				InsertIntoService insertIntoService = new InsertIntoService(feedback, ideModes);
 				ScriptDefinition scriptDef = ScriptDefinition.Load(datastore, scriptName);
 				insertIntoService.InsertDataDrivenCommand(scriptDef, datastore, scriptName, startLine);
-				// The reopen runs on a separate thread; a failed open is swallowed, but GotoLine
-				// still acts on whichever document is active at that point.
+				// The reopen runs on a separate thread; the caret moves only in the reopened script,
+				// and a failed open is shown.
 				System.Threading.Thread thd = new System.Threading.Thread(new System.Threading.ThreadStart(OpenDelegate));
 				thd.Start();
 				feedback.Done();
@@ -77,9 +77,12 @@ namespace Rational.Test.Ft.VisualStudio.Dp
 			try 
 			{                
 				dte.OpenFile(EnvDTE.Constants.vsViewKindPrimary, file.FullName).Visible = true;
+				((TextDocument)dte.ActiveDocument.Object("TextDocument")).Selection.GotoLine( startLine, false /* extend selection */ );
 			}
-			catch (Exception ) {}
-			((TextDocument)dte.ActiveDocument.Object("TextDocument")).Selection.GotoLine( startLine, false /* extend selection */ );
+			catch (Exception ex)
+			{
+				new UIMessage().ShowThrowableAsError(ex);
+			}
 		}
 	}
 }

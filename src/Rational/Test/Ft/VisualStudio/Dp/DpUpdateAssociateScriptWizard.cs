@@ -62,8 +62,10 @@ namespace Rational.Test.Ft.VisualStudio.Dp
 			{
 				dpUpdateAssociateScriptPage.UpdateScript(dte, oldName, newName);
 			}
-			catch (Exception)
+			catch (Exception e)
 			{
+				rational_ide.GetIDE().SetOperationCompleted();
+				m.ShowThrowableAsError(e);
 				return false;
 			}
 			rational_ide.GetIDE().SetOperationCompleted();

@@ -74,6 +74,8 @@ namespace Rational.Test.Ft.VisualStudio.Dp
 		public override bool PerformFinish()
 		{
 			string sourceDpFile, exportedCSVFile, separator;
+			// The wizard is over once it finishes, so the flag is released here as on cancel.
+			UnsetWizardOpenFlag();
 			UIMessage m = new UIMessage();
 			// The source is the datastore joined to the datapool's relative path.
 			sourceDpFile												 = datastore + System.IO.Path.DirectorySeparatorChar + datapoolFile;
@@ -96,7 +98,7 @@ namespace Rational.Test.Ft.VisualStudio.Dp
 		}
 
 		/// <summary>
-		/// Only cancel clears the open flag; this method releases it.
+		/// Cancel releases the open flag, as finishing does.
 		/// </summary>
 		public override bool PerformCancel()
 		{

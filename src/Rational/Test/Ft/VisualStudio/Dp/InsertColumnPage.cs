@@ -131,9 +131,10 @@ namespace Rational.Test.Ft.VisualStudio.Dp
                 column = datapool.ConstructVariable();
 			column.SetName(GetColumnName());
 
-			// An index equal to the column count means "after the last column", which
-			// InsertVariable is not asked to handle, so it appends instead.
-			if (nColumn < datapool.GetVariableCount())
+			// An index equal to the column count means "after the last column", and -1 (no
+			// header selected) means no place at all; InsertVariable is asked to handle neither,
+			// so both append instead.
+			if (nColumn >= 0 && nColumn < datapool.GetVariableCount())
 			{
 				datapool.InsertVariable(column,nColumn);
 			}

@@ -344,6 +344,7 @@ namespace Rational.Test.Ft.VisualStudio.Dp
 				}
 				g.Dispose();
 			}
+			fileDialog.Dispose();
 			ValidatePage();
 		}
 

@@ -106,6 +106,7 @@ namespace Rational.Test.Ft.VisualStudio.Dp
 
 		override public bool PerformFinish()
 		{
+			UnsetWizardOpenFlag();
 			newDatapoolPage.GetImportFile();
 			newDatapoolPage.GetSeparator();
 			newDatapoolPage.IsFirstRowHeader();

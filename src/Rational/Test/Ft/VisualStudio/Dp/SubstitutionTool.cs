@@ -147,7 +147,7 @@ namespace Rational.Test.Ft.VisualStudio.Dp
 				int lineInx,vars;
 				vars = 1;
 				//find how far in the char is
-				while (char.IsLetterOrDigit(lineText[(lastIndex-2)-vars]) == true)
+				while ((lastIndex-2)-vars >= 0 && char.IsLetterOrDigit(lineText[(lastIndex-2)-vars]) == true)
 				{
 					vars++;
 				}
@@ -244,17 +244,18 @@ namespace Rational.Test.Ft.VisualStudio.Dp
 					{
 						// move up a line and to the end of the line
 						bLineChange = true;
+						// A line that cannot move (the first or last) gives 0, which ends the loop.
 						if (searchup)
 						{
 							ep.LineUp(1);
 							ep.EndOfLine();
-							tline = ep.Line;
+							tline = ep.Line == tline ? 0 : ep.Line;
 							ts.MoveToPoint(ep, false);
 						}
 						else
 						{
 							ep.LineDown(1);
-							tline = ep.Line;
+							tline = ep.Line == tline ? 0 : ep.Line;
 							ep.StartOfLine();
 							ts.MoveToPoint(ep, false);
 						}
@@ -381,7 +382,7 @@ namespace Rational.Test.Ft.VisualStudio.Dp
 							if (findValue.StartsWith("\"") && findValue.EndsWith("\""))
 							{
 								// maybe highlight the suffix if possible
-								if ((findValue.Length == 3) && (Linetext[ts.ActivePoint.LineCharOffset-1] == 'c'))
+								if ((findValue.Length == 3) && (ts.ActivePoint.LineCharOffset-1 < Linetext.Length) && (Linetext[ts.ActivePoint.LineCharOffset-1] == 'c'))
 									ts.MoveToLineAndOffset(ts.ActivePoint.Line, ts.ActivePoint.LineCharOffset + 1, true);
 								
 								break;
@@ -439,12 +440,12 @@ namespace Rational.Test.Ft.VisualStudio.Dp
 							if (searchup)
 							{
 								// two valid dot scenarios 1.2, -1.2     1.2.4 does not return
-								if (Linetext[ts.AnchorColumn-2] == '.')
+								if (ts.AnchorColumn > 1 && Linetext[ts.AnchorColumn-2] == '.')
 									continue;
 							}
 							// A '-' right before the number is pulled into the selection, so "-5"
 							// is replaced as a whole.
-							if (Linetext[ts.AnchorColumn-2] != '-')
+							if (ts.AnchorColumn < 2 || Linetext[ts.AnchorColumn-2] != '-')
 							{
 								break;
 							}
@@ -597,8 +598,8 @@ namespace Rational.Test.Ft.VisualStudio.Dp
 		
 				if (dm != null)
 				{
-					dm.Unload(this.ftData);
 					dm.Save(this.ftData);
+					dm.Unload(this.ftData);
 				}
 			}
 		}
