@@ -345,7 +345,8 @@ namespace Rational.Test.Ft.VisualStudio.Dialogs
 		public void MastershipStateChangedEventHandler (Object sender, EventArgs e)
 		{
 			m_selectionItemMgr.RefreshViewer(this.SelectionListView, this.DetailsListView, this.ProblemLabel);
-			RequestMastershipButton.Enabled = m_bShouldEnableRequestMastership;
+			if (m_bShouldEnableRequestMastership)
+				EnableRequestMastershipButton();
 		}
 
 		/// <summary>
@@ -363,7 +364,8 @@ namespace Rational.Test.Ft.VisualStudio.Dialogs
 			else
 			{
 				m_selectionItemMgr.RefreshViewer(this.SelectionListView, this.DetailsListView, this.ProblemLabel);
-				RequestMastershipButton.Enabled = m_bShouldEnableRequestMastership;
+				if (m_bShouldEnableRequestMastership)
+					EnableRequestMastershipButton();
 			}
 		}
 
