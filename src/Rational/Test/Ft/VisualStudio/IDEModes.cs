@@ -168,7 +168,7 @@ namespace Rational.Test.Ft.VisualStudio
 			IntPtr topWindow = IntPtr.Zero;
 			// Walks up the parent chain to the outermost window so the whole frame is hidden or
 			// shown, not just a child.
-			for (IntPtr hwnd = (IntPtr) dte.MainWindow.HWnd;
+			for (IntPtr hwnd = dte.MainWindow.HWnd;
 				hwnd != IntPtr.Zero; hwnd = GetParent(hwnd))
 			{
 				topWindow = hwnd;
@@ -184,24 +184,24 @@ namespace Rational.Test.Ft.VisualStudio
 
         public void Minimize()
         {
-            Win32Layer.SendMessage((IntPtr)dte.MainWindow.HWnd, WM_SYSCOMMAND, SC_MINIMIZE, 0);
+            Win32Layer.SendMessage(dte.MainWindow.HWnd, WM_SYSCOMMAND, SC_MINIMIZE, 0);
         }
 
         public void Maximize()
         {
-            Win32Layer.SendMessage((IntPtr)dte.MainWindow.HWnd, WM_SYSCOMMAND, SC_MAXIMIZE, 0);
+            Win32Layer.SendMessage(dte.MainWindow.HWnd, WM_SYSCOMMAND, SC_MAXIMIZE, 0);
         }
 
         public void Restore()
         {
-            IntPtr hwnd = (IntPtr)dte.MainWindow.HWnd;
+            IntPtr hwnd = dte.MainWindow.HWnd;
             // Restore is sent only when minimized, so a maximized window stays maximized.
             if (Win32Layer.IsIconic(hwnd))
             {
                 Win32Layer.SendMessage(hwnd, WM_SYSCOMMAND, SC_RESTORE, 0);
             }
             // Sets the low bit of the handle before calling SetForegroundWindow.
-            SetForegroundWindow((IntPtr)((Int64)(IntPtr)hwnd | 0x1L)); 
+            SetForegroundWindow((IntPtr)((Int64)hwnd | 0x1L)); 
 			this.Activate();
         }
 		private void Set(int actionMode)
@@ -246,7 +246,7 @@ namespace Rational.Test.Ft.VisualStudio
 
 		private bool GetMaximized()
 		{
-			IntPtr hWnd = (IntPtr) dte.MainWindow.HWnd;
+			IntPtr hWnd = dte.MainWindow.HWnd;
 			// A hidden window counts as not maximized.
 			return Win32Layer.IsWindowVisible(hWnd) && Win32Layer.IsZoomed(hWnd);
 		}

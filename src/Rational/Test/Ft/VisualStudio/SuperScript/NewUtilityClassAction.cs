@@ -33,8 +33,7 @@ namespace Rational.Test.Ft.VisualStudio.SuperScript {
     public bool Run() {
       try {
 		//	 Isolate a "class name" from the selection
-		string        fname                 = classFile;
-        var fi = new System.IO.FileInfo(fname);
+        System.IO.FileInfo fi = new System.IO.FileInfo(classFile);
         // classFile is expected to lie under datastore. For example, C:\proj\Util\Strings.vb with
         // datastore C:\proj gives "Util.Strings".
         string className = fi.FullName.Substring(datastore.Length);
