@@ -58,7 +58,7 @@ namespace Rational.Test.Ft.VisualStudio
             RftNet.dte = dte;
             CMDTEHolder.GetInstance().SetDTE( dte );
             this.ideModes = new IDEModes( dte );
-            rational_ide ide = new rational_ide( dte );
+            new rational_ide( dte );
             optionsManager = new MergedOptionsManager( new UIMessage(), ideModes );
             scriptAssets = new ScriptAssets();
             // Registers the maker for "vb" files with the source-control file factory so files
@@ -612,7 +612,7 @@ namespace Rational.Test.Ft.VisualStudio
             // The option's default value serves as a one-shot flag: once the environments are
             // enabled, the default is overridden to false and stored, so this block runs only
             // until that is saved.
-            bool optionIsEnabled = (bool) ( (OptionDefinitionJava) option ).GetDefaultValue();
+            bool optionIsEnabled = (bool) option.GetDefaultValue();
 
             if ( optionIsEnabled )
             {
@@ -643,10 +643,10 @@ namespace Rational.Test.Ft.VisualStudio
                 action.Run();
             }
             // After registering or unregistering, the datastore is refreshed so its state reflects
-            // the change. Option value 0 plus the explicit SetRefreshOption(2, false) determine
-            // what the refresh covers.
+            // the change. Option value 0 plus the explicit SetRefreshOption(O_UPDATE_TM_ASSOC,
+            // false) determine what the refresh covers.
             RefreshDatastoreAction refresh = new RefreshDatastoreAction( dte, datastore, 0 );
-            refresh.SetRefreshOption( 2, false );
+            refresh.SetRefreshOption( RefreshDatastoreAction.O_UPDATE_TM_ASSOC, false );
             refresh.Run();
 
         }

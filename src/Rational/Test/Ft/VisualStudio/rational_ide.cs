@@ -250,15 +250,6 @@ namespace Rational.Test.Ft.VisualStudio
 
 
         /// <summary>
-        /// Checks to see if the given location has an associated 
-        /// datastore.
-        /// </summary>
-        /// <param name="location">the location to check.</param>
-        /// <returns>the associated datastore, if there is one. 
-        /// Returns null otherwise.</returns>
-        /// 
-
-        /// <summary>
         /// Whether a project file is the project of a datastore folder: the folder it lies in,
         /// compared without regard to case or a trailing separator.
         /// </summary>
@@ -267,6 +258,14 @@ namespace Rational.Test.Ft.VisualStudio
             return String.Compare(Path.GetDirectoryName(projectFile), location.TrimEnd('\\', '/'), true) == 0;
         }
 
+        /// <summary>
+        /// Checks to see if the given location has an associated 
+        /// datastore.
+        /// </summary>
+        /// <param name="location">the location to check.</param>
+        /// <returns>the associated datastore, if there is one. 
+        /// Returns null otherwise.</returns>
+        /// 
         private EnvDTE.Project GetDatastore(string location)
         {
             // check every project.
@@ -513,9 +512,8 @@ namespace Rational.Test.Ft.VisualStudio
         {
             try
             {
-                // The empty GUID is passed as the view kind. Any failure to open the file is
-                // ignored.
-                this.dte.OpenFile("{00000000-0000-0000-0000-000000000000}", fileName).Visible=true;
+                // The primary view kind is passed. Any failure to open the file is ignored.
+                this.dte.OpenFile(EnvDTE.Constants.vsViewKindPrimary, fileName).Visible=true;
             }
             catch (Exception)
             {
@@ -784,7 +782,7 @@ namespace Rational.Test.Ft.VisualStudio
         {
             // Both select methods activate this window before looking up the datastore, even when
             // no datastore turns out to be found.
-            EnvDTE.Window w = this.dte.Windows.Item("{3AE79031-E1BC-11D0-8F78-00A0C9110057}");
+            EnvDTE.Window w = this.dte.Windows.Item(EnvDTE.Constants.vsWindowKindSolutionExplorer);
             w.Activate();
             EnvDTE.Project dstore=GetDatastore(datastore);
             if (dstore==null) 
@@ -805,7 +803,7 @@ namespace Rational.Test.Ft.VisualStudio
             // We need to know what project is the active project.
             // find the first project with our project kind.
 
-            EnvDTE.Window w = this.dte.Windows.Item("{3AE79031-E1BC-11D0-8F78-00A0C9110057}");
+            EnvDTE.Window w = this.dte.Windows.Item(EnvDTE.Constants.vsWindowKindSolutionExplorer);
             w.Activate();
 
             EnvDTE.Projects projects = this.dte.Solution.Projects;

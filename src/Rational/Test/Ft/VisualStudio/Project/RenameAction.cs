@@ -58,15 +58,15 @@ namespace Rational.Test.Ft.VisualStudio.Project
 
 			try
 			{
-				Automation m_VsAutomation = new Automation();
+				Automation automation = new Automation();
 			
 				StateCache.GetInstance().Enable();
 
-				// Only types 1, 3 and 4 are handled; any other value does nothing and Run still
-				// returns true.
+				// Only SCRIPT, FILE and PROJECT are handled; any other value does nothing and Run
+				// still returns true.
 				switch ( type )
 				{
-					case 1:  // script
+					case SCRIPT:
 						ScriptDefinition def = m_util.GetScriptDefinitionFromScriptFileName(oldFilePath);
 						CMScriptTransaction scriptTransaction = new CMScriptTransaction(def, uiFeedback);
 
@@ -78,11 +78,11 @@ namespace Rational.Test.Ft.VisualStudio.Project
 
 						// The editor holding the renamed script is closed, because its file path
 						// no longer exists.
-						m_VsAutomation.CloseActive(false);
+						automation.CloseActive(false);
 						
 						break;
 
-					case 3:  // folder or non-vp file
+					case FILE:  // folder or non-vp file
 
 						DiskObj diskObj = new DiskObj( oldFilePath );
 
@@ -100,7 +100,6 @@ namespace Rational.Test.Ft.VisualStudio.Project
 							}
 							else  // if not a log then a folder
 							{
-								DirectoryInfo dir = new DirectoryInfo(oldFilePath);
 								// A folder with any entry in it is never renamed; the user gets a
 								// message, and Run returns false.
 								String[] childFiles = Directory.GetFileSystemEntries( oldFilePath, "*.*" );
@@ -176,7 +175,7 @@ namespace Rational.Test.Ft.VisualStudio.Project
 
 							if ( fileType != 4 ) // close the active editor if not a map
 							{
-								m_VsAutomation.CloseActive(false);
+								automation.CloseActive(false);
 							}
 
 							if ( fileType == 42 ) // datapool
@@ -202,7 +201,7 @@ namespace Rational.Test.Ft.VisualStudio.Project
 						break;
 
 
-					case 4:  // project
+					case PROJECT:
 						ArrayList listVsItems = new ArrayList();
 						ArrayList listNewProject = new ArrayList();
 
@@ -293,10 +292,10 @@ namespace Rational.Test.Ft.VisualStudio.Project
 				ScriptDefinition.Store(def, def.GetScriptDefinitionFile());
 			}
 
-			Automation m_VsAutomation = new Automation();
+			Automation automation = new Automation();
 			// Refreshed once after all scripts are updated, so the checked-out state shows in the
 			// solution tree.
-			m_VsAutomation.SourceCodeControlRefreshStatus();
+			automation.SourceCodeControlRefreshStatus();
 		}
 
 		/// <summary>
@@ -339,8 +338,8 @@ namespace Rational.Test.Ft.VisualStudio.Project
 				ScriptDefinition.Store(def, def.GetScriptDefinitionFile());
 			}
 
-			Automation m_VsAutomation = new Automation();
-			m_VsAutomation.SourceCodeControlRefreshStatus();
+			Automation automation = new Automation();
+			automation.SourceCodeControlRefreshStatus();
 		}
 
 		private String GetProjectName( String sProjectLocation )
