@@ -43,7 +43,7 @@ namespace Rational.Test.Ft.VisualStudio.Cm
             // Failures to open the file are ignored, so callers get no error.
             try
             {
-                m_dte.ItemOperations.OpenFile(s, "{7651A703-06E5-11D1-8EBD-00A0C90F26EA}");
+                m_dte.ItemOperations.OpenFile(s, Constants.vsViewKindTextView);
             }
             catch (System.Exception)
             {
@@ -148,10 +148,8 @@ namespace Rational.Test.Ft.VisualStudio.Cm
 
         private void GetSelectedItems(UIHierarchyItems items, ArrayList itemList)
         {
-            UIHierarchyItem uiItem;
-            foreach (UIHierarchyItem temp in items)
+            foreach (UIHierarchyItem uiItem in items)
             {
-                uiItem = (UIHierarchyItem)temp;
                 if (uiItem.IsSelected)
                 {
                     itemList.Add(uiItem);

@@ -357,8 +357,8 @@ namespace Rational.Test.Ft.VisualStudio.Cm
           while (files.MoveNext())
           {
             ItemDetail detail = (ItemDetail)files.Current;
-              // Any status other than 0 counts as a problem, not only NOT_ALLOWED.
-              if (detail.GetPermission() != 0) return true;
+              // Any status other than ALLOWED counts as a problem, not only NOT_ALLOWED.
+              if (detail.GetPermission() != CMItemStatus.ALLOWED) return true;
           }
           return false;
         }

@@ -38,7 +38,7 @@ namespace Rational.Test.Ft.VisualStudio.Cm {
 	    if (m_DTE == null) {
 		throw new RationalTestException("Unable to complete the current operation because of an internal error.");
 	    }
-	    return (IntPtr) m_DTE.MainWindow.HWnd;
+	    return m_DTE.MainWindow.HWnd;
       }
     }
 }

@@ -20,9 +20,7 @@ namespace Rational.Test.Ft.VisualStudio.Cm
 		{
 			// Files use file-specific lookups for uncheckout, checkout and checkin; other
 			// operations fall back to the generic rules in ItemDetail.
-			CMOperation  op;
-			op = m_eOperation;
-			switch(op)
+			switch(m_eOperation)
 			{
 			    case CMOperation.UNCHECKOUT_OPERATION	:
 			    {

@@ -55,7 +55,6 @@ namespace Rational.Test.Ft.VisualStudio.Cm
 		// This method instantiates a file object
 		public IFileContent Instantiate(string sLocation, bool bUseEditor)
 		{
-			DiskObj 		dobj = new DiskObj(sLocation);
 			// Stored in a field, so the last call decides the mode for this instance.
 			m_bUseEditor = bUseEditor;
 			string dl = DatastoreDefinition.GetDatastorePathForFile(new System.IO.FileInfo(sLocation));

@@ -156,8 +156,7 @@ namespace Rational.Test.Ft.VisualStudio.Cm
 				return;
 			}
 			
-			CMOperation op = m_eOperation;
-		    switch(op)
+		    switch(m_eOperation)
 			{
 			    case CMOperation.CHECKIN_OPERATION :
 			    {

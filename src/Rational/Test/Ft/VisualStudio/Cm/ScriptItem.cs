@@ -32,9 +32,9 @@ namespace Rational.Test.Ft.VisualStudio.Cm
 			FileLinkedList list = new CMScriptTransaction(m_scriptdef).List();
 			// When adding to source control, zero-size files are filtered out of the detail list.
 			if (eOperation == CMOperation.ADDTOCM_OPERATION)
-				(list).FilterZeroSize();
+				list.FilterZeroSize();
 			if (eOperation == CMOperation.UNCHECKOUT_OPERATION)
-				(list).Filter(4);
+				list.Filter(4);
 			IEnumerator fileListEnum = list.GetEnumerator();
 			while(fileListEnum.MoveNext())
 			{
