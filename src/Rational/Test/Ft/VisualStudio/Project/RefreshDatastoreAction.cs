@@ -82,7 +82,7 @@ namespace Rational.Test.Ft.VisualStudio.Project
 			}
 
 			// Forces a refresh of the datastore definition.
-			Rational.Test.Ft.Script.Impl.DatastoreDefinition ds = Rational.Test.Ft.Script.Impl.DatastoreDefinition.Get(dsPath, true, true);
+			Rational.Test.Ft.Script.Impl.DatastoreDefinition.Get(dsPath, true, true);
 		}
 
 		/// <summary>
