@@ -27,7 +27,7 @@ namespace Rational.Test.Ft.VisualStudio.Dialogs
 		/// <summary>
 		/// Uses the main window of the development environment as the parent.
 		/// </summary>
-		public UIFeedback():this( ( CMDTEHolder.GetInstance()).GetMainWindowHWnd()) 
+		public UIFeedback():this( CMDTEHolder.GetInstance().GetMainWindowHWnd()) 
 		{
 		}
 		

@@ -169,13 +169,13 @@ namespace Rational.Test.Ft.VisualStudio.Dialogs
 			if( m_form != null )
 			{
 				// The step is at least 1, so every message moves the bar.
-				if ((m_fIncrementBy <= 0.0))
+				if (m_fIncrementBy <= 0.0)
 				{
 					m_fIncrementBy = 1.0;
 				}
 				// Once the total reaches 100 the step becomes 100. WorkedEventHandler applies only
 				// steps that keep Value below 100.
-				if ((int)m_fTotalProgress >= (int)POINT_COUNT)
+				if ((int)m_fTotalProgress >= POINT_COUNT)
 				{
 					m_fIncrementBy = POINT_COUNT;
 				}

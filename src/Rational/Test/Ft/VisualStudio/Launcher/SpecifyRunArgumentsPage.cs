@@ -106,7 +106,7 @@ namespace Rational.Test.Ft.VisualStudio.Launcher
 			if (args != "")
 			{
 				preferences.AddEntry(this.scriptLoc, args);
-				((WindowUIPreferences)preferences).Save();
+				preferences.Save();
 			}
 			return args;
 		}
