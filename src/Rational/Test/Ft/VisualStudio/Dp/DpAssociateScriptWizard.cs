@@ -31,7 +31,6 @@ namespace Rational.Test.Ft.VisualStudio.Dp
 		public override bool PerformFinish()
 		{
 			dpAssociateScriptPage.GetSelectedScriptsToAssoc();
-			string[] datastores = dpAssociateScriptPage.GetDatastores();
 			string[] fileNames = dpAssociateScriptPage.GetScripts();
 
 			// get message resource and error box handle

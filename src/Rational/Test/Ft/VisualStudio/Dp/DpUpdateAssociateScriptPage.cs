@@ -246,8 +246,7 @@ namespace Rational.Test.Ft.VisualStudio.Dp
 
 			EnvDTE.Document document=null;
 			
-			object[] d1 = GetScripts();
-			object[] d = d1;
+			object[] d = GetScripts();
 			ArrayList scripts = new ArrayList(d.Length);
 			for (int i = 0; i < d.Length; i++)
 			{
@@ -385,7 +384,7 @@ namespace Rational.Test.Ft.VisualStudio.Dp
 			
 			if (textDoc != null) // if nonnull the doc is an open code editor window, so do stuff
 			{
-				EnvDTE.EditPoint p1 = null;
+				EnvDTE.EditPoint matchEnd = null;
 				EnvDTE.TextRanges replaceText = null;
 								
 				EnvDTE.EditPoint p;
@@ -398,7 +397,7 @@ namespace Rational.Test.Ft.VisualStudio.Dp
 				{
 					// The match counts only if a DpFuncList name ends just before it.
 					// LineCharOffset is 1-based, hence the extra -1 when indexing the line text.
-					success = p.FindPattern(strLookFor, (int)EnvDTE.vsFindOptions.vsFindOptionsMatchWholeWord, ref p1, ref replaceText);
+					success = p.FindPattern(strLookFor, (int)EnvDTE.vsFindOptions.vsFindOptionsMatchWholeWord, ref matchEnd, ref replaceText);
 					if (success)
 					{
 						pos = p.LineCharOffset;

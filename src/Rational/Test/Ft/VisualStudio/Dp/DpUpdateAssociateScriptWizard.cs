@@ -53,8 +53,6 @@ namespace Rational.Test.Ft.VisualStudio.Dp
 		public override bool PerformFinish()
 		{
 			dpUpdateAssociateScriptPage.GetSelectedScriptsToUpdate();
-			string[] datastores = dpUpdateAssociateScriptPage.GetDatastores();
-			string[] scripts = dpUpdateAssociateScriptPage.GetScripts();
 			UIMessage m = new UIMessage();
 
 			rational_ide.GetIDE().SetOperationStarted();

@@ -501,12 +501,12 @@ namespace Rational.Test.Ft.VisualStudio.Dp
 				this.ftData = this.dpFile == null ? null : (Eclipse.Hyades.Edit.Datapool.IDatapool)dm.Load(this.dpFile, true);
 			}
 	
-			TextDocument text1 = (TextDocument) this.dte.ActiveDocument.Object("TextDocument");
-			TextSelection ts = text1.Selection;
+			TextDocument textDoc = (TextDocument) this.dte.ActiveDocument.Object("TextDocument");
+			TextSelection ts = textDoc.Selection;
 
-			string text2 = ts.Text;
+			string selectedText = ts.Text;
 			// Reselects the text if the selection does not already hold it.
-			if ((text2 == "") || (text2 != text))
+			if ((selectedText == "") || (selectedText != text))
 			{
 				ts.FindText(text, 0);
 			}
@@ -561,14 +561,14 @@ namespace Rational.Test.Ft.VisualStudio.Dp
 							{
 								rec = ftECl.ConstructRecord(null);
 								ftECl.AppendRecord(rec);
-								((IDatapoolCell)rec.GetCell(iDefValueColumn)).SetCellValue(text);
+								rec.GetCell(iDefValueColumn).SetCellValue(text);
 							}
 							else    // put text in all rows
 							{
 								for (int i=0; i < recCount; i++)
 								{
 									rec = (IDatapoolRecord) ftECl.GetRecord(i);
-									((IDatapoolCell)rec.GetCell(iDefValueColumn)).SetCellValue(text);
+									rec.GetCell(iDefValueColumn).SetCellValue(text);
 								}
 							}
 						}
@@ -590,7 +590,7 @@ namespace Rational.Test.Ft.VisualStudio.Dp
 								ftECl.AppendRecord(rec);
 
 								// change the value in the cell
-								((IDatapoolCell)rec.GetCell(iDefValueColumn)).SetCellValue(text);
+								rec.GetCell(iDefValueColumn).SetCellValue(text);
 							}
 						}
 					}
@@ -627,7 +627,7 @@ namespace Rational.Test.Ft.VisualStudio.Dp
 			}
 			else if (text.ToLower() == "true" || text.ToLower() == "false")
 			{
-				fullString = fullString = "DpBoolean(\"" + dpColumnName + "\")";
+				fullString = "DpBoolean(\"" + dpColumnName + "\")";
 			}
                 // CAN ONLY ADD A DP ACCESS FOR REPLACEMENT TO Strings, Booleans, and Doubles/Longs
 			else if (text.IndexOf(".") >= 0) 
