@@ -24,7 +24,7 @@ namespace Rational.Test.Ft.VisualStudio.Assets
 		private DTE dte;
                 DatastoreDefinition dd;
 		IEnumerator vpNames;
-		IEnumerator toNames;
+		IEnumerator testObjectNames;
 		ArrayList selectedVPNames = new ArrayList();
 		ArrayList selectedTestObjectNames = new ArrayList();
 		string selectedPrivateDatapool;
@@ -347,9 +347,9 @@ namespace Rational.Test.Ft.VisualStudio.Assets
 		{
 			if (scriptDef != null)
 			{
-				toNames = scriptDef.GetTestObjectNames();
+				testObjectNames = scriptDef.GetTestObjectNames();
 				// Restarts the shared enumerator that GetNextTestObjectName advances.
-				toNames.Reset();
+				testObjectNames.Reset();
 				return GetNextTestObjectName();
 			}
 			else
@@ -362,10 +362,10 @@ namespace Rational.Test.Ft.VisualStudio.Assets
 		/// </summary>
 		public string GetNextTestObjectName()
 		{
-			if (toNames != null)
+			if (testObjectNames != null)
 			{
-				if (toNames.MoveNext())
-					return (string)toNames.Current;
+				if (testObjectNames.MoveNext())
+					return (string)testObjectNames.Current;
 				else
 					return null;
 			}
@@ -491,12 +491,12 @@ namespace Rational.Test.Ft.VisualStudio.Assets
 					basename = basename.Replace('.', '\\');
 					// assume only UDC in VB
 					string file = datastore + "\\" + basename + ".vb";
-					dte.OpenFile("{00000000-0000-0000-0000-000000000000}", file).Visible = true;
+					dte.OpenFile(EnvDTE.Constants.vsViewKindPrimary, file).Visible = true;
 				}
 				else
 				{
-					// With no superclass, activates that tool window instead of opening a file.
-					dte.Windows.Item("{269A02DC-6AF8-11D3-BDC4-00C04F688E50}").Activate();
+					// With no superclass, activates the Object Browser instead of opening a file.
+					dte.Windows.Item(EnvDTE.Constants.vsWindowKindObjectBrowser).Activate();
 				}
 			}
 		}

@@ -52,7 +52,7 @@ namespace Rational.Test.Ft.VisualStudio.Assets
 					new UIMessage().ShowWarning(ex.Message + " " + ex.ToString());
 				}
 				// open the updated file instead of the modified one
-				dte.OpenFile("{00000000-0000-0000-0000-000000000000}", file.FullName).Visible = true;
+				dte.OpenFile(EnvDTE.Constants.vsViewKindPrimary, file.FullName).Visible = true;
 			}
 		}
 	}

@@ -58,7 +58,6 @@ namespace Rational.Test.Ft.VisualStudio.Script {
 
     private String getVpNameToAddToCurrentScrip(String vpName, String testObjectName){
         string         scriptName            = FileManager.StripFileSuffix(doc.Name);
-        string         scriptPath            = doc.FullName;        
         string         dataStorePath         = OptionManager.GetString("rt.datastore");
         String 		   retVal				= null;
         bool isManual = true;

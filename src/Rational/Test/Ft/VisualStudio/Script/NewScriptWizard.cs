@@ -99,7 +99,7 @@ namespace Rational.Test.Ft.VisualStudio.Script
 				String iteratorClass = "";
 				String iterator = selectNewScriptAssetsPage.GetScriptIterator();
 				DatapoolFactory.IteratorClassName[] iteratorClasses = DatapoolFactory.Get().GetIteratorClassNames();
-				int count = iteratorClasses == null ? (int) 0 : iteratorClasses.Length;
+				int count = iteratorClasses == null ? 0 : iteratorClasses.Length;
 				// Maps the iterator description chosen on the page to its class name; no match
 				// leaves it empty.
 				for(int i =0; i< count; i++)

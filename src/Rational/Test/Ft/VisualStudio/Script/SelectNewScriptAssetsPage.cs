@@ -111,7 +111,7 @@ namespace Rational.Test.Ft.VisualStudio.Script
 		private string[] GetIteratorDescriptions()
 		{
 			DatapoolFactory.IteratorClassName[] iteratorClasses = DatapoolFactory.Get().GetIteratorClassNames();
-			int count = iteratorClasses == null ? (int) 0 : iteratorClasses.Length;
+			int count = iteratorClasses == null ? 0 : iteratorClasses.Length;
 			String[] descriptions = new String[count];
 			for(int i= 0; i< count; i++)
 			{
