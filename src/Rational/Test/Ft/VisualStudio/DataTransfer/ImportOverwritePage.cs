@@ -49,6 +49,15 @@ namespace Rational.Test.Ft.VisualStudio.DataTransfer
 		/// <summary>Map of list items to file infos</summary>
 		private System.Collections.Hashtable m_fileTable;
 
+		/// <summary>
+		/// Whether a path lies in the datastore's log store, the "_logs" folder beside it, with
+		/// either separator.
+		/// </summary>
+		internal static bool IsInLogStore(string path, string datastore)
+		{
+			return path.Replace('/', '\\').StartsWith((datastore + "_logs\\").Replace('/', '\\'));
+		}
+
 		/// <summary>Constructor</summary>
 		/// <param name="datastore">Name of the datastore into which files will be imported</param>
 		public ImportOverwritePage(string datastore, ImportPage mainPage)
@@ -135,7 +144,7 @@ namespace Rational.Test.Ft.VisualStudio.DataTransfer
 							// Under the "_logs" folder, only the file LogManager.GetLogFile names
 							// for its own folder gets an item, shown under the folder's name.
 							// Other files there, and any file of no known kind, are skipped.
-							if (matches[i].Replace('/', '\\').StartsWith((datastore + "_logs\\").Replace('/', '\\'))
+							if (IsInLogStore(matches[i], datastore)
 								&& matches[i].Equals(LogManager.GetLogFile(fi.Directory.FullName)))
 							{
 								item.ImageIndex = LOG;
@@ -191,7 +200,7 @@ namespace Rational.Test.Ft.VisualStudio.DataTransfer
 						selectedFiles.Add(assets[i]);
 					}
 				}
-				else if (fi.FullName.Replace('/', '\\').StartsWith((datastore + "_logs\\").Replace('/', '\\')))
+				else if (IsInLogStore(fi.FullName, datastore))
 				{
 					FileInfo[] logFiles = fi.Directory.GetFiles();
 					for (int i = 0; i < logFiles.Length; i++)

@@ -352,7 +352,7 @@ namespace Rational.Test.Ft.VisualStudio.DataTransfer
 					testName = testName.Substring(0, testName.Length - item.Extension.Length).Replace("\\", ".").Trim(new char[] { '.' });
 					Rational.Test.Ft.Cm.CMScriptTransaction cmScriptTransaction = new Rational.Test.Ft.Cm.CMScriptTransaction(Rational.Test.Ft.Script.Impl.ScriptDefinition.Load(datastore, testName));
 					cmScriptTransaction.Remove(Rational.Test.Ft.Cm.CMBaseTransaction.REMOVE_KEEP);
-				}else if (item.FullName.Replace('/', '\\').StartsWith((datastore + "_logs\\").Replace('/', '\\'))) {
+				}else if (ImportOverwritePage.IsInLogStore(item.FullName, datastore)) {
 					try {
 						foreach (FileInfo f in item.Directory.GetFiles()) {
 							new Rational.Test.Ft.Cm.CMFileTransaction(f.FullName).CheckoutIfNecessary("", false, false);
